@@ -1,0 +1,1 @@
+enum Axis { HORIZONTAL, UPWARD, SLOPE}

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+enum CheetButton { Clothes, Upgrades, Wizard, Weapons, Enemies, Achievements }

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class DistanceAtackerPerson : Person {
+
+	/// <summary>
+	/// As an enemy it skips targets in state 4 and only attacks while Position &lt; 3.35.
+	/// </summary>
+	public override void EnemyChangeState() {
+		Person p=FindFriendInRange(true,false);
+		oponent=(p!=null && p.State!=4) ? p : null;
+		if(oponent==null) wizardIsOponent=isWisardInRange(true);
+		State=((wizardIsOponent || oponent!=null) && Position<3.35f) ? ATACK : WALK;
+	}
+	
+	public override void FriendChangeState() {
+		Person p=FindEnemyInRange(true);
+		oponent=(p!=null && (p.State==ATACK || p.State==WALK)) ? p : null;
+		State=(oponent!=null) ? ATACK : WALK;
+	}
+
+}
