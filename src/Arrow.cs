@@ -118,7 +118,7 @@ public class Arrow : Effect {
             foreach (Person p in list) {
                 // A person is hit when it sits at the arrow's x and the arrow is between its
                 // floating height and nose height.
-                if (p.Distance(fX / r) == 0 && GamePlace.PixelToLength(p.ability.noseHeight) > y / r && GamePlace.PixelToLength(p.ability.floating) < y / r && p.State != Person.DIE) {
+                if (p.Distance(fX / r) == 0 && GamePlace.PixelToLength(p.ability.noseHeight) > y / r && GamePlace.PixelToLength(p.ability.floating) < y / r && p.State != Person.DEATH) {
                     target = p;
                     inTarget = true;
                     this.transform.parent = p.transform;
@@ -140,7 +140,7 @@ public class Arrow : Effect {
             // A stuck arrow goes away when its target dies, or when the wizard dies if it stuck in
             // the wizard or the ground.
             if (target != null) {
-                if (target.State == Person.DIE) {
+                if (target.State == Person.DEATH) {
                     this.Determinate();
                 }
             }

@@ -8,6 +8,12 @@ public class BELNODORObject:Object2D
 	/// </summary>
 	public const float sideRate=0.625f;
 
+	/// <summary>
+	/// Special damage of a unit, as the damage type ids Person.Atacked switches on (2 fire, 4 poison,
+	/// any other id is not mitigated).
+	/// </summary>
+	public enum SpecialDmageType { FIRE = 2, SPIDER = 4, RAT = 5 }
+
 	protected static float screenWidth,screenHeight;
 	protected static float orthographicWidth,orthographicHeight;
 	protected static float gameOffsetOrtographic=0.0f;

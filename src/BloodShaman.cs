@@ -13,8 +13,8 @@ public class BloodShaman : Person {
 		Person p=FindFriendInRange(false,true);
 		oponent=(p!=null && p.State==ATACK) ? p : null;
 		if(oponent==null) wizardIsOponent=isWisardInRange(false);
-		State=(wizardIsOponent || oponent!=null) ? ATACK : WALK;
-		if(State==WALK) {
+		State=(wizardIsOponent || oponent!=null) ? ATACK : LIVE;
+		if(State==LIVE) {
 			List<Person> list=FindSickPersons(ability.longRange);
 			if(list.Count>0) {
 				State=DANCE;
@@ -24,9 +24,9 @@ public class BloodShaman : Person {
 
 	public override void FriendChangeState() {
 		Person p=FindEnemyInRange(false);
-		oponent=(p!=null && (p.State==ATACK || p.State==WALK)) ? p : null;
-		State=(oponent!=null) ? ATACK : WALK;
-		if(State==WALK) {
+		oponent=(p!=null && (p.State==ATACK || p.State==LIVE)) ? p : null;
+		State=(oponent!=null) ? ATACK : LIVE;
+		if(State==LIVE) {
 			List<Person> list=FindSickPersons(ability.longRange);
 			if(list.Count>0) {
 				State=DANCE;

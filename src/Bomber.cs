@@ -35,7 +35,12 @@ public class Bomber : Person {
 
 	
 	/// <summary>
-	/// Any spell hit zeroes its HP.
+	/// The damage type of his blast; he hates fire, so a fire hit zeroes his HP.
+	/// </summary>
+	private const int SPELL = Spell.FIRE_DAMAGE;
+
+	/// <summary>
+	/// A fire hit zeroes its HP.
 	/// </summary>
 	public override float Atacked(int type,float value) {
 		float v=base.Atacked(type,value);

@@ -29,20 +29,20 @@ public class Captain : Person {
 		Person p=FindFriendInRange(true,false);
 		oponent=(p!=null && p.State!=4) ? p : null;
 		if(oponent==null) wizardIsOponent=isWisardInRange(true);
-		State=((wizardIsOponent || oponent!=null) && Position<3.35f) ? ATACK : WALK;
-		if(State==WALK) {
+		State=((wizardIsOponent || oponent!=null) && Position<3.35f) ? ATACK : LIVE;
+		if(State==LIVE) {
 			// Roars once changeStateNum exceeds 50·(roared+1): first after 51 calls, then after
 			// 101.
-			State=(changeStateNum>(roared+1)*(50)) ? ROAR : WALK;
+			State=(changeStateNum>(roared+1)*(50)) ? ROAR : LIVE;
 		}
 	}
 	
 	public override void FriendChangeState() {
 		Person p=FindEnemyInRange(true);
-		oponent=(p!=null && (p.State==ATACK || p.State==WALK)) ? p : null;
-		State=(changeStateNum>(roared+1)*(50)) ? ROAR : WALK;
-		if(State==WALK) {
-			State=(changeStateNum>(roared+1)*(50)) ? ROAR : WALK;
+		oponent=(p!=null && (p.State==ATACK || p.State==LIVE)) ? p : null;
+		State=(changeStateNum>(roared+1)*(50)) ? ROAR : LIVE;
+		if(State==LIVE) {
+			State=(changeStateNum>(roared+1)*(50)) ? ROAR : LIVE;
 		}
 	}
 	

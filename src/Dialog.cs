@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using SpellActor;
 
 public class Dialog : ButtonBar
 {
@@ -443,12 +442,12 @@ public class Dialog : ButtonBar
 		StartCoroutine(StartCountDown(GamePlace.Mode == GameMode.TUTORIAL || GamePlace.Mode == GameMode.TRAINING));
 		if(GamePlace.Mode != GameMode.TUTORIAL && GamePlace.Mode != GameMode.TRAINING)
 		{
-			Audio.FadeOut(GamePlace.startMusic, 1f);
+			Audio.FadeOut(GamePlace.startMusic, 1f, true);
 		}
 		if(GamePlace.Mode == GameMode.TRAINING)
 		{
 			GemFrame gf = GameObject.Find("GemFrame").GetComponent<GemFrame>();
-			gf.FillGemFrame();
+			gf.FillGemFrame(null);
 			gf.StartCoroutine( gf.ShowGemsFirst());
 		}
 		NewTipButton.Clear();
@@ -843,7 +842,7 @@ public class Dialog : ButtonBar
 		
 		if(!tutorial)
 		{
-			gemFrame.FillGemFrame();
+			gemFrame.FillGemFrame(null);
 		}
 		Stage.Tutorial(TutorialEvent.STAGE_LOADED,null);
 		

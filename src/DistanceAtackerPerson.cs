@@ -9,13 +9,13 @@ public class DistanceAtackerPerson : Person {
 		Person p=FindFriendInRange(true,false);
 		oponent=(p!=null && p.State!=4) ? p : null;
 		if(oponent==null) wizardIsOponent=isWisardInRange(true);
-		State=((wizardIsOponent || oponent!=null) && Position<3.35f) ? ATACK : WALK;
+		State=((wizardIsOponent || oponent!=null) && Position<3.35f) ? ATACK : LIVE;
 	}
 	
 	public override void FriendChangeState() {
 		Person p=FindEnemyInRange(true);
-		oponent=(p!=null && (p.State==ATACK || p.State==WALK)) ? p : null;
-		State=(oponent!=null) ? ATACK : WALK;
+		oponent=(p!=null && (p.State==ATACK || p.State==LIVE)) ? p : null;
+		State=(oponent!=null) ? ATACK : LIVE;
 	}
 
 }

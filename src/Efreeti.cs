@@ -47,7 +47,7 @@ public class Efreeti : Person {
 		}
 		// Summons when the count exceeds 6·rised. rised grows by 2, so the thresholds are 0, 12,
 		// 24 and so on.
-		State=(changeStateNum>(rised*6)) ? SUMMON_SKELETONS : WALK;
+		State=(changeStateNum>(rised*6)) ? SUMMON_SKELETONS : LIVE;
 		Direction=enemy;
 		animator.SetBool("enemy",enemy);
 		walk=enemy;

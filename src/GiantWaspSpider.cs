@@ -20,7 +20,7 @@ public class GiantWaspSpider : Person {
 			OvipositNum++;
 			State=OVIPOSIT;
 		} else {
-			State=(wizardIsOponent || oponent!=null) ? ATACK : WALK;
+			State=(wizardIsOponent || oponent!=null) ? ATACK : LIVE;
 		}
 	}
 
@@ -30,6 +30,6 @@ public class GiantWaspSpider : Person {
 	}
 
 	public void EndOviposit() {
-		State=WALK;
+		State=LIVE;
 	}
 }

@@ -34,7 +34,7 @@ class HelpSystem
         // A hint is only scheduled when helping is on, the first history flag is set, the mode is
         // story or training, and the current stage is below 5.
         enabled = IsHelpingEnabled && _Save.saveData.CurrentGameHistory.otherDatas[0]
-            && (GamePlace.Mode == GameMode.STORY || GamePlace.Mode == GameMode.TRAINING)
+            && (GamePlace.Mode == GameMode.NORMAL || GamePlace.Mode == GameMode.TRAINING)
             && _Save.saveData.CurrentStages.currentStage < 5;
 
         // The fractional part becomes milliseconds: with t = 0.59 this gives 0 seconds and 590 ms

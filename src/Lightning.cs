@@ -86,7 +86,7 @@ public class Lightning : Effect {
 				}
 			}
 			if(selected != null) {
-				bool shielded = selected.Type == PersonType.SHIELDED_ORC;
+				bool shielded = selected.Type == Person.VIKING_GUARDIAN;
 				position = selected.Position;
 				corp.right = position + 0.2f;
 
@@ -102,9 +102,9 @@ public class Lightning : Effect {
 					selected.StopPerson();
 				}
 
-				// A shielded orc takes only a fifth of the damage and also stops the chain below.
-				selected.Atacked(damageType.FIRE, 0.04f * value * Wizard.Magic * (shielded ? 0.2f : 1f));
-				Stage.Tutorial(TutorialEvent.LIGHTNING_STRIKE);
+				// The shield bearer (the viking chief) takes only a fifth of the damage and also stops the chain below.
+				selected.Atacked(Spell.FIRE_DAMAGE, 0.04f * value * Wizard.Magic * (shielded ? 0.2f : 1f));
+				Stage.Tutorial(TutorialEvent.LIGHTNING_STRIKE, null);
 
 				// Fork strength: level 1 keeps 30% of val and level 2 keeps 50%, so val 10 gives 3
 				// or 5; with no upgrade it is 0 and the chain ends.

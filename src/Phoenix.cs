@@ -47,7 +47,7 @@ public class Phoenix : Effect {
 
 					// Damage falls off linearly to zero at 0.5 distance and doubles at upgrade
 					// level 2.
-					enemyList[i].Atacked(damageType.FIRE, (range - dist) * time_value * 0.0004f * value * Wizard.Magic);
+					enemyList[i].Atacked(Spell.FIRE_DAMAGE, (range - dist) * time_value * 0.0004f * value * Wizard.Magic);
 
 					if(enemyList[i].ability.resurrectable &&
 						enemyList[i].actualHP > 0f &&
@@ -83,8 +83,8 @@ public class Phoenix : Effect {
 		curse.transform.localPosition = cursePos;
 
 		float width = person.ability.width;
-		// A shielded orc's curse is drawn half as wide.
-		width *= person.Type == PersonType.SHIELDED_ORC ? 0.5f : 1f;
+		// The shield bearer's (the viking chief's) curse is drawn half as wide.
+		width *= person.Type == Person.VIKING_GUARDIAN ? 0.5f : 1f;
 
 		curse.transform.localScale = new Vector3(width/30f, 1f, 1f);
 

@@ -60,7 +60,7 @@ public class Smoke: Effect {
         if(!healed) {
 			try{
 	            // A null person throws here, so the catch handles the wizard.
-	            person.Atacked(damageType.POISON, (float)lastFreshTimeSpan.TotalSeconds*value);
+	            person.Atacked(Spell.POISON_DAMAGE, (float)lastFreshTimeSpan.TotalSeconds*value);
 	            if(age.TotalSeconds > lifeTime || person.actualHP <= 0f) {
 	                Heal();
 	            }
@@ -70,7 +70,7 @@ public class Smoke: Effect {
 				// of max HP.
 				if(Wizard.ActualHP > (float)lastFreshTimeSpan.TotalSeconds * value && Wizard.ActualHP > Wizard.Abilities.maxHP/50f) {
 
-					Wizard.Atacked(damageType.POISON, (float)lastFreshTimeSpan.TotalSeconds*value);
+					Wizard.Atacked(Spell.POISON_DAMAGE, (float)lastFreshTimeSpan.TotalSeconds*value, null);
 					// In the tutorial, wizard poison does not run out over time.
 					if(GamePlace.Mode != GameMode.TUTORIAL){
 			            if(age.TotalSeconds > lifeTime || Wizard.ActualHP <= 0f) {

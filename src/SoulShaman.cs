@@ -94,14 +94,14 @@ public class SoulShaman : Person {
         this.oponent = f != null && f.State != 4 ? f : null;
         if (this.oponent == null) { this.wizardIsOponent = this.isWisardInRange(true); }
         // The shaman only attacks once its position is below 3.35; otherwise it keeps walking.
-        this.State = (this.wizardIsOponent || this.oponent != null) && this.Position < 3.35f ? Person.ATACK : Person.GO_LEFT;
+        this.State = (this.wizardIsOponent || this.oponent != null) && this.Position < 3.35f ? Person.ATACK : Person.LIVE;
 
     }
     public override void FriendChangeState()
     {
         Person e = this.FindEnemyInRange(false);
-        this.oponent = e != null && (e.State == Person.ATACK || e.State == Person.GO_LEFT) ? e : null;
-        this.State = this.oponent != null ? Person.ATACK : Person.GO_LEFT;
+        this.oponent = e != null && (e.State == Person.ATACK || e.State == Person.LIVE) ? e : null;
+        this.State = this.oponent != null ? Person.ATACK : Person.LIVE;
         this.bearState = false;
     }
 

@@ -20,7 +20,7 @@ public class SummonGuardian : MonoBehaviour {
 			Person[] persons = GamePlace.friends.GetComponentsInChildren<Person>();
 
             foreach(Person pers in persons) {
-				if((pers.Type == PersonType.VIKING_GUARDIAN) && pers.State != 4) {
+				if((pers.Type == Person.GOLEM_PERSON) && pers.State != 4) {
 					alive_guardians++;
 				}
 			}
@@ -33,7 +33,7 @@ public class SummonGuardian : MonoBehaviour {
 		// On this tutorial stage the guardian gets fixed stats.
 		bool frozen = _Save.saveData.CurrentStages.currentStage == 3 && GamePlace.Mode == GameMode.TUTORIAL;
 
-		PersonAbility ability = PersonAbility.GetPersonAbility(PersonType.VIKING_GUARDIAN);
+		PersonAbility ability = PersonAbility.GetPersonAbility(Person.GOLEM_PERSON);
 
 		float star2_price = star2 ? 1.33f : 1f;
 
@@ -43,6 +43,6 @@ public class SummonGuardian : MonoBehaviour {
 		ability.instanceHP = ability.maxHP;
 		ability.strength = frozen ? 10f : normal_val*Wizard.Strength*0.015f*star2_price;
 
-		Person.StartNewPerson(PersonType.VIKING_GUARDIAN, false, GamePlace.LengthToPixel(GamePlace.MarkerPosition) - 5f, ability);
+		Person.StartNewPerson(Person.GOLEM_PERSON, false, GamePlace.LengthToPixel(GamePlace.MarkerPosition) - 5f, ability);
     }
 }

@@ -39,7 +39,7 @@ public class SwordCut : Effect {
 					&& (enemyList[i].BackPosition > GamePlace.PixelToLength(40f)) && enemyList[i].actualHP > 0f) {
 
 				// Damage scales as 1/Position, so closer enemies take more.
-				enemyList[i].Atacked(damageType.MECHANIC, 1f / enemyList[i].Position * bigValue * Wizard.Strength*0.02f);
+				enemyList[i].Atacked(Spell.MECHANIC_DAMAGE, 1f / enemyList[i].Position * bigValue * Wizard.Strength*0.02f);
 				enemyMissed = false;
 			}
 		}

@@ -41,7 +41,7 @@ public class Transformation : Effect {
 
 		selected.FastDie();
 
-		PersonAbility ability = PersonAbility.GetPersonAbility(PersonType.GINGERBREAD);
+		PersonAbility ability = PersonAbility.GetPersonAbility(Person.CHICKEN);
 		
 		// The new creature inherits rate times the current HP and strength and keeps the gold
 		// reward.
@@ -50,7 +50,7 @@ public class Transformation : Effect {
 		ability.strength = selected.ability.strength*rate;
 		ability.gold = selected.ability.gold;
 		
-		Person.StartNewPerson(PersonType.GINGERBREAD, enemy, GamePlace.LengthToPixel(selected.Position), ability);
+		Person.StartNewPerson(Person.CHICKEN, enemy, GamePlace.LengthToPixel(selected.Position), ability);
 
 		AudioSource chickenSound = GameObject.Find("SpellChickenSound").GetComponent<AudioSource>();
 

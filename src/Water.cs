@@ -87,7 +87,7 @@ public class Water : Effect {
             if(water_dist > 0f) {
 	            float massive_value = (float)(water_dist * Wizard.Magic * lastFreshTimeSpan.TotalMilliseconds * 0.005f);
 				float petrol_addition_value = star1 ? 1.25f : 1f;
-				MINDISTANCE -= 0.0005f * enemyList[i].Atacked(damageType.WATER, (massive_value*(val/10f))*petrol_addition_value);
+				MINDISTANCE -= 0.0005f * enemyList[i].Atacked(Spell.WATER_DAMAGE, (massive_value*(val/10f))*petrol_addition_value);
 
                 if(enemyList[i].ability.moveable) {
                     // Heavier enemies are pushed less.

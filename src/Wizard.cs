@@ -428,7 +428,7 @@ public class Wizard : MonoBehaviour {
 				FreshShield();
 				// With upgrade 10 at level 1 or higher, a live attacker is hit back for a quarter
 				// of the blocked damage.
-				if(_Save.saveData.CurrentEvolution.upgrades[10] >= 1 && p != null && p.State != Person_state.DEAD)
+				if(_Save.saveData.CurrentEvolution.upgrades[10] >= 1 && p != null && p.State != Person.DEATH)
 				{
 					p.Atacked(type , value/4f , p);
 				}
@@ -483,15 +483,15 @@ public class Wizard : MonoBehaviour {
 			// Gold is divided by the game's time multiplier, so faster play earns less per coin.
 			float goldPrice = num / GamePlace.timeMultiplier () * staminaPrice;
 			_Save.saveData.CurrentEvolution.Gold += goldPrice;
-			// Gold in water or from shield
+			// Gold taken from the pirates (types 17-20)
 			if (type == 20 || type == 18 || type == 17 || type == 19) {
 				_Save.saveData.CurrentGameHistory.IncreaseAchivementValue (
-					ACHIVEMENTS.GOLD_IN_WATER, (int)goldPrice);
+					GameHistory.ACHI_TAKE_WHAT_YA_CAN, (int)goldPrice);
 			}
 			// Type 22 gold still counts toward the total but not toward the gold-earned
 			// achievement.
 			if(type != 22)
-				_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(ACHIVEMENTS.GOLD_EARNED, (int)goldPrice);
+				_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_HEAR_ME_ROAR, (int)goldPrice);
 		}
 	}
 	
@@ -581,7 +581,7 @@ public class Wizard : MonoBehaviour {
 			staticObject.StartCoroutine(SwordMove2(2,2));
 			break;
 		case 15: // for achivement
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (ACHIVEMENTS.MAX_REFLECTED_SPELL, value);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_AVATAR_STATE, value);
 			break;
 		}
 	}

@@ -50,7 +50,7 @@ public class Wolf : Person {
     #region StartWolf
 
     public static void StartWolf() {
-        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(16);
+        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(16, 1);
 
         GameObject wolf = null;
         float position = 75f;
@@ -85,7 +85,7 @@ public class Wolf : Person {
         get { return state; }
         set {
             // Once dead, the state is frozen unless the revive flag lets it move to 1.
-            if (this.state != Person.DIE || (value == 1 && wolfGemEnable)) {
+            if (this.state != Person.DEATH || (value == 1 && wolfGemEnable)) {
                 this.state = value;
                 animator.SetInteger("life", state);
             }
@@ -185,7 +185,7 @@ public class Wolf : Person {
                 }
             }
         }
-        this.State = fight ? Person.ATACK : Person.GO_LEFT;
+        this.State = fight ? Person.ATACK : Person.LIVE;
         
         if (fight) {
             this.Direction = false;
@@ -194,12 +194,12 @@ public class Wolf : Person {
 
         // With no fight, it picks the nearest valid recent attacker, then the leftmost enemy
         // before 3.3, else patrols between 0.6 and 1.
-        if (this.State != Person.ATACK || this.oponent == null || this.oponent.State == Person.DIE) {
+        if (this.State != Person.ATACK || this.oponent == null || this.oponent.State == Person.DEATH) {
             float min = 10000;
             for (int a = 0; a < Wolf.LAST_ATACKERS_SIZE; a++) {
                 Person aux = Wolf.lastAtackers[a];
                 if (aux != null) {
-                    if (aux.State != Person.DIE && !aux.ability.invisible &&
+                    if (aux.State != Person.DEATH && !aux.ability.invisible &&
                         aux.Enemy && aux.Position < 3.3) {
 
                         if (min > Math.Abs(aux.Position - this.Position)) {
@@ -213,14 +213,14 @@ public class Wolf : Person {
             if (min == 10000) {
                 float minEnemy = 10000;
                 foreach (Person enemy in GamePlace.enemies.GetComponentsInChildren<Person>()) {
-                    if (enemy != null && enemy.State != Person.DIE && 
+                    if (enemy != null && enemy.State != Person.DEATH && 
                         enemy.Position < minEnemy && enemy.Position < 3.3) {
                         minEnemy = enemy.Position;
                         this.oponent = enemy;
                     }
                 }
                 if (minEnemy == 10000) {
-                    this.State = this.Position > 1f || this.Position < GUARD_POS_MIN ? Wolf.RUN : Person.GO_LEFT;
+                    this.State = this.Position > 1f || this.Position < GUARD_POS_MIN ? Wolf.RUN : Person.LIVE;
                 }
                 else {
                     this.State = Wolf.RUN;
@@ -232,7 +232,7 @@ public class Wolf : Person {
 
             }
         }
-        if (this.State == Person.GO_LEFT) {
+        if (this.State == Person.LIVE) {
             this.Direction = false;
 
         }
@@ -251,7 +251,7 @@ public class Wolf : Person {
     #region Time
 
     protected override void Time(double seconds) {
-        if (this.IsFenrirUpgraded(FenrirUpgrades.AUTOHEAL) && this.State != Person.DIE) {
+        if (this.IsFenrirUpgraded(FenrirUpgrades.AUTOHEAL) && this.State != Person.DEATH) {
             this.actualHP += this.ability.maxHP * (float)seconds * 0.01f;
         }
 
@@ -277,7 +277,7 @@ public class Wolf : Person {
     protected override void Move(double seconds) {
         if (!Wolf.jumping) {
             if (State == RUN) {
-                if (oponent != null && oponent.State != Person.DIE) {
+                if (oponent != null && oponent.State != Person.DEATH) {
                     // Keeps between 0.35 and 0.45 behind the opponent; inside that band the
                     // direction does not change.
                     if (this.Position < this.oponent.Position - 0.45) {
@@ -326,7 +326,7 @@ public class Wolf : Person {
         if (this.oponent != null && this.oponent.actualHP > 0) {
             float lastHP = this.oponent.Atacked(1, Wizard.Stamina * multiplier * ability.strength / ability.atackInSeconds, this);
             if (this.oponent.actualHP <= 0) {
-                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(2);
+                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(2, 1);
             }
             return lastHP;
         }
@@ -344,7 +344,7 @@ public class Wolf : Person {
             if ((DateTime.Now - Wolf.lastLongStrike).TotalSeconds >= Wolf.LONG_STRIKE_TIME) {
                 int count = 0;
                 foreach (Person p in GamePlace.enemies.GetComponentsInChildren<Person>()) {
-                    if (p.State != Person.DIE) {
+                    if (p.State != Person.DEATH) {
                         float distance = this.Position - p.Position;
                         distance *= this.Direction ? 1 : -1;
                         if (distance > 0 && distance < 1) {
@@ -371,7 +371,7 @@ public class Wolf : Person {
 
     public void RangeAtack () {
         foreach (Person p in GamePlace.enemies.GetComponentsInChildren<Person>()) {
-            if (p.State != Person.DIE) {
+            if (p.State != Person.DEATH) {
                 // Hits every enemy between the leap start and a little past the current position,
                 // in either direction.
                 bool what = Wolf.jumpBase < p.Position && p.Position < Position + 0.15;
@@ -379,7 +379,7 @@ public class Wolf : Person {
                 if (what || what2)  {
                     p.Atacked(1, Wizard.Stamina * 2 * this.ability.strength / this.ability.atackInSeconds, this);
                     if (p.actualHP <= 0) {
-                        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(2);
+                        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(2, 1);
                     }
                 }
                 Wolf.defending = true;
