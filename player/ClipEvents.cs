@@ -132,8 +132,17 @@ static class ClipTable {
 		Host.ClipEvents.Add(new ClipEvent("clip:gemdDeLocked", "Child", 0.5f, false, "DeytroyParent"));
 		Host.ClipEvents.Add(new ClipEvent("clip:GemLockBum", "Child", 0.5f, false, "DeytroyParent"));
 
-		// Not here yet, no condition can say when they are due: the intro's own clip (musicStarter.StrtSwordSound and StrtMusic,
-		// Splash.End), the credits' clip (the four Finale.Show... and WriteThanks), DifficultySelection.IsOut (its animator is only
-		// enabled), and the removal of the plain effects started by trigger "start" (FireBigExp, IceMagic's sparkles, HypnoStart).
+		// Default clips, played from the moment the animator is there and enabled: the intro (swords, music, then the menu),
+		// the credits (each logo 5 s, the certificate 8 s, then the thanks), the difficulty chooser's slide out (its animator is
+		// switched on by the choice).
+		Host.ClipEvents.Add(new ClipEvent("default", "musicStarter", 1f, false, "StrtSwordSound"));
+		Host.ClipEvents.Add(new ClipEvent("default", "musicStarter", 2f, false, "StrtMusic"));
+		Host.ClipEvents.Add(new ClipEvent("default", "Splash", 4f, false, "End"));
+		Host.ClipEvents.Add(new ClipEvent("default", "Finale", 1f, false, "ShowBELNODOR"));
+		Host.ClipEvents.Add(new ClipEvent("default", "Finale", 6f, false, "ShowWELRAVIA"));
+		Host.ClipEvents.Add(new ClipEvent("default", "Finale", 11f, false, "ShowBRANELOR"));
+		Host.ClipEvents.Add(new ClipEvent("default", "Finale", 16f, false, "ShowSTT"));
+		Host.ClipEvents.Add(new ClipEvent("default", "Finale", 25f, false, "WriteThanks"));
+		Host.ClipEvents.Add(new ClipEvent("default", "DifficultySelection", 1f, false, "IsOut"));
 	}
 }

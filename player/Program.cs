@@ -17,7 +17,7 @@ static class Program
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Host.BuildScene = Scenes.Build;
 		ClipTable.Register();
-		Host.LoadScene(Environment.GetEnvironmentVariable("FIRST_SCENE") ?? "Splash"); // TEMP
+		Host.LoadScene("Splash");
 
 		// Standard input is read aside, so frames keep running while no command comes.
 		var reader = new Thread(() =>
@@ -171,6 +171,8 @@ static class Program
 			Console.WriteLine("  text: " + texts[0].text.Replace("\n", "\\n"));
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  position: ({0:0.###}, {1:0.###}, {2:0.###})", p.x, p.y, p.z));
 		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  screen: ({0:0}, {1:0})", s.x, s.y));
+		Vector3 k = go.transform.localScale;
+		Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  scale: ({0:0.###}, {1:0.###}, {2:0.###})", k.x, k.y, k.z));
 		if (animators.Length > 0)
 			Console.WriteLine("  animator: " + Describe(animators[0]));
 		if (animations.Length > 0)

@@ -23,7 +23,11 @@ public static class Scenes
 	{
 		var go = new GameObject(name);
 		if (parent != null)
+		{
 			go.transform.parent = parent.transform;
+			go.transform.localPosition = new Vector3(0f, 0f, 0f);
+			go.transform.localScale = new Vector3(1f, 1f, 1f);
+		}
 		return go;
 	}
 
@@ -39,7 +43,8 @@ public static class Scenes
 			Add<Button>(n, bar);
 	}
 
-	// An engine part the code reaches only by enumerating (GetComponentsInChildren()[i]), taken from the engine's blanks.
+	// An engine part taken from the engine's blanks now: where the code reaches it only by enumerating
+	// (GetComponentsInChildren()[i]), or where a clip plays from the scene's start.
 	static void Blank<T>(GameObject go)
 	{
 		go.GetComponent<T>();
@@ -70,7 +75,7 @@ public static class Scenes
 
 	#region Intro and loaders
 
-	// The intro: its animation calls musicStarter (music, swords) and Splash.End (to the menu).
+	// The intro: its animation, playing from the start, calls musicStarter (music, swords) and Splash.End (to the menu).
 	static void Intro()
 	{
 		MainCamera();
@@ -197,9 +202,11 @@ public static class Scenes
 		slots.AddComponent<SlotDialog>();
 		Buttons(slots, "Slot1Base", "Slot2Base", "Slot3Base", "Slot1DeleteButton", "Slot2DeleteButton", "Slot3DeleteButton", "SlotYes", "SlotNo");
 
-		// The first-visit difficulty chooser.
+		// The first-visit difficulty chooser; its animator (the slide out, which ends in IsOut) stays
+		// off until the choice switches it on.
 		GameObject difficulty = Obj("DifficultySelection");
 		difficulty.AddComponent<DifficultySelection>();
+		difficulty.GetComponent<Animator>().enabled = false;
 		Buttons(difficulty, "StandardDifficulty", "VeteranDifficulty", "SelectDifficultyButton");
 
 		Add<MobileInfoPanel>("MobileInfo");
@@ -223,7 +230,8 @@ public static class Scenes
 		LockTemplate("GemLockDown");
 
 		// The board: 40 gems in 4 rows (row r spans columns 3-r..9+r) and 2x20 spares, each gem
-		// with a child sprite that plays the gem's animations. GemFrame reads the gems' places.
+		// with a child sprite that plays the gem's animations. GemFrame reads the gems' places: a
+		// triangle grid in rows going down from the frame's top edge (its place on screen).
 		GameObject frame = Obj("GemFrame");
 		Blank<SpriteRenderer>(frame);
 		const float step = 1f / 14f, rowHeight = step * 2f * 0.8660254f;
@@ -232,7 +240,7 @@ public static class Scenes
 			for (int col = 3 - row; col <= 9 + row; col++)
 			{
 				GameObject gem = BoardGem("Gem" + n++, frame);
-				gem.transform.localPosition = new Vector3((col - 6) * step, -0.12f - row * rowHeight, -0.1f);
+				gem.transform.localPosition = new Vector3((col - 7) * step, -0.12f - row * rowHeight, -0.1f);
 			}
 		for (int i = 1; i <= 20; i++)
 			BoardGem("AuxUpGem" + i, frame);
@@ -300,16 +308,19 @@ public static class Scenes
 		// The battlefield's art is a wide strip: GamePlace sizes itself, and the board below it, from its
 		// first sprite, so a child sprite of that shape stands for the art (the engine's blank is square).
 		GameObject place = Obj("Gameplace");
-		Blank<SpriteRenderer>(Obj("GameplaceSprite", place));
-		place.transform.Find("GameplaceSprite").localScale = new Vector3(16f, 5f, 1f);
+		GameObject field = Obj("GameplaceSprite", place);
+		field.transform.localScale = new Vector3(16f, 5f, 1f);
+		Blank<SpriteRenderer>(field);
 		place.AddComponent<GamePlace>();
 	}
 
 	static GameObject BoardGem(string name, GameObject frame)
 	{
 		GameObject gem = Obj(name, frame);
-		gem.transform.localScale = new Vector3(2f / 14f, 2f / 14f * 0.8660254f, 1f);
+		gem.transform.localScale = new Vector3(2f / 14f, 2f / 14f, 1f);
+		// The sprite's resting place under the gem, as GemFrame puts it back after a join.
 		GameObject sprite = Obj(name + "Sprite", gem);
+		sprite.transform.localPosition = new Vector3(0.88f, -0.78f, 0f);
 		Blank<SpriteRenderer>(sprite);
 		Blank<Animation>(sprite);
 		gem.AddComponent<Gem>();
@@ -376,11 +387,14 @@ public static class Scenes
 		Add<FireBall>("FireBall", prefs);
 		Add<EarthSpikes>("EarthSpike", prefs);
 		GameObject dust = Obj("DustCloud", prefs);
+		dust.AddComponent<Effect>();
 		Add<CorpEffect>("Dust", dust);
 		Add<LifeUp>("LifeUp", prefs);
 		GameObject lightning = Obj("Lightning", prefs);
 		lightning.AddComponent<Lightning>();
 		lightning.AddComponent<CorpEffect>();
+		Add<Effect>("LightningBegin", prefs);
+		Add<Effect>("LightningEnd", prefs);
 		Add<Freeze>("Freeze", prefs);
 		Add<Ice>("Ice", prefs);
 		Add<Poison>("Poison", prefs);
@@ -396,11 +410,19 @@ public static class Scenes
 		Add<CorpEffect>("water1", cannon);
 		Add<Wind>("Wind", prefs);
 		Add<Arrow>("Arrow", prefs);
-		// The hypnosis beam (its age is read through Effect) with its middle and end pieces, and the mark on the victim.
+		// Clones whose clips end in Effect.Determinate: the dead enemy's coins (Person.Die hides up to
+		// three of its coin sprites, fewer for more gold), the monk's prayer.
+		GameObject coins = Obj("Coins", prefs);
+		coins.AddComponent<Effect>();
+		for (int i = 1; i <= 4; i++)
+			Blank<SpriteRenderer>(Obj("Coin" + i, coins));
+		Add<Effect>("Pray", prefs);
+		// The hypnosis beam (its age is read through Effect) with its middle and end pieces (the end's clip removes
+		// the beam through Child), and the mark on the victim.
 		GameObject beam = Obj("HypnoStart", prefs);
 		beam.AddComponent<Effect>();
 		Obj("HypnoMid", beam);
-		Obj("HypnoEnd", beam);
+		Add<Child>("HypnoEnd", beam);
 		GameObject hypnotise = Obj("Hypnotise", prefs);
 		hypnotise.AddComponent<Hypnosis>();
 		hypnotise.AddComponent<CorpEffect>();
@@ -424,7 +446,7 @@ public static class Scenes
 
 	#region Credits
 
-	// The credits: Finale's animation shows the names; any button returns to the menu.
+	// The credits: Finale's animation, playing from the start, shows the names; any button returns to the menu.
 	static void CongratulationScene()
 	{
 		MainCamera();

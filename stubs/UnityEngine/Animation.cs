@@ -99,10 +99,10 @@ namespace UnityEngine
 			clocks.Add(new ClipClock(when));
 		}
 
-		// A new (or copied) animator is in the state its parameters give, from now.
+		// A new (or copied) animator plays its default clip ("default") and is in the state its parameters give, from now.
 		internal void Begin()
 		{
-			clocks = new List<ClipClock>();
+			clocks = new List<ClipClock> { new ClipClock("default") };
 			foreach (ClipEvent e in Host.ClipEvents)
 			{
 				int eq = e.When.IndexOf('=');
