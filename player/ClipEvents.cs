@@ -1,7 +1,7 @@
 // The start's clip event table: the game methods that only Unity animation clips call, and when each fires.
 using UnityEngine;
 
-static class ClipTable {
+public static class ClipTable {
 	public static void Register() {
 		// Units: Person.State goes to the unit's own animator as the int "life". INSTANTINATED(1) is born, LIVE(2) and ATACK(3)
 		// re-think, ATACK strikes once a second (a strike deals strength/atackInSeconds), DEATH(4) is removed: FastDie is Destroy()

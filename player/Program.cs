@@ -6,18 +6,26 @@ using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	static readonly ConcurrentQueue<string> commands = new ConcurrentQueue<string>();
 	static volatile bool inputEnded;
 
-	static void Main()
+	// Sets up the device and loads that scene.
+	public static void Boot(string scene)
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Host.BuildScene = Scenes.Build;
-		ClipTable.Register();
-		Host.LoadScene("Splash");
+		Host.QuitRequested = false;
+		if (Host.ClipEvents.Count == 0)
+			ClipTable.Register();
+		Host.LoadScene(scene);
+	}
+
+	static void Main()
+	{
+		Boot("Splash");
 
 		// Standard input is read aside, so frames keep running while no command comes.
 		var reader = new Thread(() =>
@@ -45,7 +53,7 @@ static class Program
 	}
 
 	// One command; false on quit.
-	static bool Run(string line)
+	public static bool Run(string line)
 	{
 		if (line.Length == 0 || line.StartsWith("#"))
 			return true;
