@@ -10,10 +10,9 @@ public class Store : ButtonBar
     {
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.WindowsEditor)
         {
-            StoreEventHandler.SetStoreEventHandler();
-
             if (!SoomlaStore.Initialized)
             {
+                StoreEventHandler.SetStoreEventHandler();
                 SoomlaStore.Initialize(new Products());
             }
 

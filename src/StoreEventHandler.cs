@@ -13,8 +13,8 @@ public class StoreEventHandler{
 
 	
 	/// <summary>
-	/// Call this once: each call adds every handler again, so a second call would run Store
-	/// transactions twice per event.
+	/// Store.Start calls this once, before the store is first initialised: each call adds every
+	/// handler again.
 	/// </summary>
 	public static void SetStoreEventHandler () {
 

@@ -1,31 +1,17 @@
-// Stand-in for the Soomla store SDK (Soomla, Soomla.Store): the store's item classes, holding what Products gives them.
+// Stand-in for the Soomla store SDK (Soomla.Store): the store's item classes, holding what the store uses of what Products gives them.
 using System.Collections.Generic;
 
-namespace Soomla {
-	public abstract class SoomlaEntity<T> {
-		public string Name { get; }
-		public string Description { get; }
+namespace Soomla.Store {
+	public abstract class VirtualItem {
 		public string ID { get; }
 
-		protected SoomlaEntity(string name, string description, string id) {
-			Name = name;
-			Description = description;
-			ID = id;
-		}
-	}
-}
-
-namespace Soomla.Store {
-	public abstract class VirtualItem : Soomla.SoomlaEntity<VirtualItem> {
-		protected VirtualItem(string name, string description, string itemId) : base(name, description, itemId) {
+		protected VirtualItem(string name, string description, string itemId) {
+			ID = itemId;
 		}
 	}
 
 	public abstract class PurchasableVirtualItem : VirtualItem {
-		public PurchaseType PurchaseType { get; }
-
 		protected PurchasableVirtualItem(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId) {
-			PurchaseType = purchaseType;
 		}
 	}
 
@@ -65,12 +51,7 @@ namespace Soomla.Store {
 	}
 
 	public class VirtualCategory {
-		public string Name { get; }
-		public List<string> GoodItemIds { get; }
-
 		public VirtualCategory(string name, List<string> goodItemIds) {
-			Name = name;
-			GoodItemIds = goodItemIds;
 		}
 	}
 
@@ -78,12 +59,7 @@ namespace Soomla.Store {
 	}
 
 	public class PurchaseWithMarket : PurchaseType {
-		public string ProductId { get; }
-		public double Price { get; }
-
 		public PurchaseWithMarket(string productId, double price) {
-			ProductId = productId;
-			Price = price;
 		}
 	}
 }

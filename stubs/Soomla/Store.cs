@@ -1,15 +1,12 @@
 // Stand-in for the Soomla store SDK (Soomla.Store): keeps the assets and balances; the market answers every purchase unpaid unless a test set Market.PayNext.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace Soomla.Store {
 	public interface IStoreAssets {
-		int GetVersion();
 		VirtualCurrency[] GetCurrencies();
 		VirtualGood[] GetGoods();
 		VirtualCurrencyPack[] GetCurrencyPacks();
-		VirtualCategory[] GetCategories();
 	}
 
 	public static class StoreEvents {
@@ -39,14 +36,10 @@ namespace Soomla.Store {
 
 		public static bool Initialized { get; private set; }
 
-		public static bool Initialize(IStoreAssets storeAssets) {
-			if (Initialized) {
-				return false;
-			}
+		public static void Initialize(IStoreAssets storeAssets) {
 			Assets = storeAssets;
 			Initialized = true;
 			if (StoreEvents.OnSoomlaStoreInitialized != null) StoreEvents.OnSoomlaStoreInitialized();
-			return true;
 		}
 
 		public static void StartIabServiceInBg() {
@@ -67,25 +60,16 @@ namespace Soomla.Store {
 		internal static bool Answer(PurchasableVirtualItem item) {
 			bool paid = PayNext;
 			PayNext = false;
-			PurchaseWithMarket market = item.PurchaseType as PurchaseWithMarket;
-			string product = market != null ? market.ProductId + " (" + market.Price.ToString(CultureInfo.InvariantCulture) + ")" : item.ID;
-			Console.WriteLine("Market: purchase of " + product + (paid ? " paid" : " cancelled, unpaid"));
+			Console.WriteLine("Market: purchase of " + item.ID + (paid ? " paid" : " cancelled, unpaid"));
 			return paid;
 		}
 	}
 
 	public static class StoreInventory {
-		// Soomla's error code for an item id the store does not know.
-		const int ITEM_NOT_FOUND = 1;
-
 		internal static readonly Dictionary<string, int> Balances = new Dictionary<string, int>();
 
 		public static void BuyItem(string itemId) {
-			PurchasableVirtualItem item = Find(itemId) as PurchasableVirtualItem;
-			if (item == null) {
-				if (StoreEvents.OnUnexpectedStoreError != null) StoreEvents.OnUnexpectedStoreError(ITEM_NOT_FOUND);
-				return;
-			}
+			PurchasableVirtualItem item = (PurchasableVirtualItem)Find(itemId);
 			if (StoreEvents.OnItemPurchaseStarted != null) StoreEvents.OnItemPurchaseStarted(item);
 			if (StoreEvents.OnMarketPurchaseStarted != null) StoreEvents.OnMarketPurchaseStarted(item);
 			if (!Market.Answer(item)) {
@@ -98,10 +82,6 @@ namespace Soomla.Store {
 		}
 
 		public static int GetItemBalance(string itemId) {
-			if (Find(itemId) == null) {
-				if (StoreEvents.OnUnexpectedStoreError != null) StoreEvents.OnUnexpectedStoreError(ITEM_NOT_FOUND);
-				return 0;
-			}
 			int balance;
 			Balances.TryGetValue(itemId, out balance);
 			return balance;
@@ -110,11 +90,7 @@ namespace Soomla.Store {
 		static void Give(PurchasableVirtualItem item) {
 			VirtualCurrencyPack pack = item as VirtualCurrencyPack;
 			if (pack != null) {
-				VirtualCurrency currency = Find(pack.CurrencyItemId) as VirtualCurrency;
-				if (currency == null) {
-					if (StoreEvents.OnUnexpectedStoreError != null) StoreEvents.OnUnexpectedStoreError(ITEM_NOT_FOUND);
-					return;
-				}
+				VirtualCurrency currency = (VirtualCurrency)Find(pack.CurrencyItemId);
 				int balance;
 				Balances.TryGetValue(currency.ID, out balance);
 				balance += pack.CurrencyAmount;
@@ -122,20 +98,15 @@ namespace Soomla.Store {
 				if (StoreEvents.OnCurrencyBalanceChanged != null) StoreEvents.OnCurrencyBalanceChanged(currency, balance, pack.CurrencyAmount);
 				return;
 			}
-			VirtualGood good = item as VirtualGood;
-			if (good != null) {
-				int old;
-				Balances.TryGetValue(good.ID, out old);
-				Balances[good.ID] = 1;
-				if (StoreEvents.OnGoodBalanceChanged != null) StoreEvents.OnGoodBalanceChanged(good, 1, 1 - old);
-			}
+			VirtualGood good = (VirtualGood)item;
+			int old;
+			Balances.TryGetValue(good.ID, out old);
+			Balances[good.ID] = 1;
+			if (StoreEvents.OnGoodBalanceChanged != null) StoreEvents.OnGoodBalanceChanged(good, 1, 1 - old);
 		}
 
 		static VirtualItem Find(string itemId) {
 			IStoreAssets assets = SoomlaStore.Assets;
-			if (assets == null) {
-				return null;
-			}
 			foreach (VirtualCurrency currency in assets.GetCurrencies()) {
 				if (currency.ID == itemId) return currency;
 			}
