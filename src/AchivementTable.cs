@@ -172,6 +172,9 @@ public class AchivementTable : MenuColumn
         // through Play Games.
         PlayGamesPlatform.DebugLogEnabled = true;
         PlayGamesPlatform.Activate();
+        // The menu is outside any battle: the rank achievements set here must not be dropped as
+        // training when the last battle was one.
+        GamePlace.Mode = GameMode.NORMAL;
         
         // Setup achivement icons
         setupAchivementIcons();

@@ -36,10 +36,6 @@ namespace GooglePlayGames {
 
 		internal readonly ILocalUser localUser;
 
-		// For tests: the best score kept per leaderboard id, and the progress kept per achievement id.
-		public IReadOnlyDictionary<string, long> Scores { get { return scores; } }
-		public IReadOnlyDictionary<string, double> Progress { get { return progress; } }
-
 		public bool IsAuthenticated() {
 			return authenticated;
 		}
