@@ -173,6 +173,9 @@ public static class Program
 		Console.WriteLine(PathOf(go) + ":");
 		Console.WriteLine("  active: yes");
 		Console.WriteLine("  renderer: " + (renderers.Length == 0 ? "none" : renderers[0].enabled ? "shown" : "hidden"));
+		Collider2D[] colliders = go.GetComponents<Collider2D>();
+		if (colliders.Length > 0)
+			Console.WriteLine("  collider: " + (colliders[0].enabled ? "on" : "off"));
 		if (sprites.Length > 0)
 			Console.WriteLine("  sprite: " + (sprites[0].sprite == null ? "none" : sprites[0].sprite.name));
 		if (texts.Length > 0)

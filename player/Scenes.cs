@@ -105,6 +105,11 @@ public static class Scenes
 
 		// The left bar: Chamber handles every button whose name has Clothes, Upgrades, Weapon, Enemies, Achivements, Wizard, Back or StartGame.
 		GameObject chamber = Obj("Chamber");
+		// The chamber's art is a wide strip at the top: Chamber sizes itself, the wall and the columns below it from
+		// its first sprite, so a child sprite of that shape stands for the art (the engine's blank is square).
+		GameObject chamberArt = Obj("ChamberSprite", chamber);
+		chamberArt.transform.localScale = new Vector3(4f, 1f, 1f);
+		Blank<SpriteRenderer>(chamberArt);
 		chamber.AddComponent<Chamber>();
 		Buttons(chamber, "ClothesButton", "UpgradesButton", "WeaponsButton", "EnemiesButton", "AchivementsMenuButton", "WizardButton", "BackButton", "StartGameButton");
 		Add<BELNODORObject>("WallBackground");
@@ -177,6 +182,9 @@ public static class Scenes
 		GameObject menuDialog = Obj("MenuDialog");
 		menuDialog.AddComponent<MenuDialog>();
 		Buttons(menuDialog, "DialogButtonGetIt", "DialogButtonUpgrade", "DialogExit");
+		// An upgrade's star price: its text is in the group the dialog hides for a maxed upgrade.
+		GameObject levelPoint = Obj("DialogUpgradeLevelPoint", menuDialog);
+		Obj("DialogUpgradeLevelPointValueText", levelPoint);
 
 		// The level cube and the settings cube.
 		GameObject cube = Obj("Cube");

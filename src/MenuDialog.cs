@@ -409,10 +409,11 @@ public class MenuDialog : ButtonBar
 		
 		dialogTexts.transform.localScale = new Vector3(0.092f, 0.08f, 1f);
 		
-		// Only the renderers are hidden here; the button colliders are switched off in DialogOut.
-		// Switching between dialogs while open can leave an earlier button's collider active.
+		// The buttons are hidden and switched off; each Show method turns on only its own.
 		getItButton.GetComponent<Renderer>().enabled = false;
 		upgradeButton.GetComponent<Renderer>().enabled = false;
+		getItButton.GetComponent<Collider2D>().enabled = false;
+		upgradeButton.GetComponent<Collider2D>().enabled = false;
 		
 		// The picture scale is reset here, so ShowEquipmentDialog must set the clothing scale
 		// after calling this, and ShowUpgradeDialog applies iconScale afterwards.
