@@ -201,6 +201,10 @@ public static class Scenes
 		GameObject slots = Obj("SlotDialog", dialog);
 		slots.AddComponent<SlotDialog>();
 		Buttons(slots, "Slot1Base", "Slot2Base", "Slot3Base", "Slot1DeleteButton", "Slot2DeleteButton", "Slot3DeleteButton", "SlotYes", "SlotNo");
+		// The page's parts, hidden until setVisibility shows the slot dialog's children (and the dialog's close hides them).
+		foreach (string part in new[] { "Slot1Active", "Slot1StarText", "Slot1DifficultyText", "Slot1New", "Slot2Active", "Slot2StarText", "Slot2DifficultyText", "Slot2New",
+			"Slot3Active", "Slot3StarText", "Slot3DifficultyText", "Slot3New", "SlotSelected", "SlotDelete" })
+			Obj(part, slots).GetComponent<SpriteRenderer>().enabled = false;
 
 		// The first-visit difficulty chooser; its animator (the slide out, which ends in IsOut) stays
 		// off until the choice switches it on.
@@ -211,6 +215,12 @@ public static class Scenes
 
 		Add<MobileInfoPanel>("MobileInfo");
 		Add<MessageText>("MessageText");
+
+		// The audio the volume setters walk: the menu music on "Musics", the menu's sounds under "Sounds".
+		Blank<AudioSource>(Obj("Musics"));
+		GameObject sounds = Obj("Sounds");
+		foreach (string s in new[] { "PaperSound", "CrashSound", "CoinSound", "UpgradeSound", "ButtonSoundDown", "ButtonSoundUp" })
+			Blank<AudioSource>(Obj(s, sounds));
 	}
 
 	#endregion

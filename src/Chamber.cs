@@ -406,7 +406,8 @@ public class Chamber : ButtonBar
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape) && !AchivementTable.CancelTransaction())
+        // With the big dialog open, Escape only closes it (MenuBigDialog.Update).
+        if (Input.GetKeyDown(KeyCode.Escape) && MenuBigDialog.GetState() == MenuBigDialog.NO_STATE && !AchivementTable.CancelTransaction())
         {
             _Save.Save();
             Application.Quit();

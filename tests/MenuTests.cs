@@ -1,0 +1,210 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The menu jobs M1-M8, played through the start's menu scene.
+public class MenuTests
+{
+	static bool Shown(string path)
+	{
+		return Host.FindPath(path).GetComponent<Renderer>().enabled;
+	}
+
+	static SaveData Saved()
+	{
+		SaveData saved = new SaveData();
+		saved.Load();
+		return saved;
+	}
+
+	[Fact]
+	public void M1_ASaveLeftByAnEarlierRunIsLoadedWithItsThreeSlots()
+	{
+		Play.NewPlayer("MenuScene");
+		SaveData s = _Save.saveData;
+		for (int i = 0; i < 3; i++)
+			s.CurrentStages.AddOneStar(0);
+		s.CurrentGame = 2;
+		s.CurrentGameHistory.otherDatas[1] = true;
+		s.CurrentGameHistory.otherDatas[2] = true;
+		s.CurrentStages.AddOneStar(0);
+		s.CurrentEvolution.Gold = 777;
+		_Save.Save();
+
+		Play.Again("MenuScene");
+		Play.Do("wait 0.2");
+		Assert.Equal("777", Play.Text("GoldText"));
+		Assert.True(Shown("ChoosenGame2"));
+		Play.Do("click SettingsButton", "click ChangeCampaignButton");
+		Assert.Equal("3", Play.Text("Slot1StarText"));
+		Assert.Equal("standard", Play.Text("Slot1DifficultyText"));
+		Assert.Equal("1", Play.Text("Slot2StarText"));
+		Assert.Equal("veteran", Play.Text("Slot2DifficultyText"));
+		Assert.True(Shown("Slot3New"));
+		Assert.DoesNotContain("Exception", Play.Log.ToString());
+	}
+
+	[Fact]
+	public void M2_VeteranIsSavedAndItsEnemiesAreAFifthStronger()
+	{
+		Play.NewPlayer("MenuScene");
+		Play.Do("wait 0.2", "click VeteranDifficulty", "click SelectDifficultyButton");
+		Assert.True(Saved().CurrentGameHistory.otherDatas[2]);
+
+		// A star on stage 1, so the battle offers the normal mode (the tutorial keeps enemies as they are).
+		_Save.saveData.CurrentStages.AddOneStar(0);
+		Play.Do("click SelectGameButton", "wait 1.5", "click NormalButton", "click GameButton");
+		Person enemy = null;
+		for (int i = 0; i < 30 && enemy == null; i++)
+		{
+			Play.Do("wait 0.5");
+			enemy = Host.Objects.Select(g => g.GetComponent<Person>()).FirstOrDefault(p => p != null && p.Enemy);
+		}
+		Assert.NotNull(enemy);
+		PersonAbility standard = PersonAbility.GetPersonAbility(enemy.Type);
+		float stage = PersonAbility.GetEnemyStageMultyplier(enemy.Type, 1);
+		Assert.Equal(standard.maxHP * 1.2f * stage, enemy.ability.maxHP, 3);
+		Assert.Equal(standard.strength * 1.2f * stage, enemy.ability.strength, 3);
+	}
+
+	[Fact]
+	public void M3_TheLevelCubeTurnsAndShowsLocksMedalsAndStarsNeeded()
+	{
+		Play.NewPlayer("MenuScene");
+		for (int i = 0; i < 4; i++)
+			_Save.saveData.CurrentStages.AddOneStar(0);
+		_Save.Save();
+		Play.Again("MenuScene");
+
+		Play.Do("wait 0.5");
+		Assert.True(Shown("LittleGold"));
+		Assert.False(Shown("LittleChallenge"));
+		Assert.False(Shown("BlockedText"));
+
+		Play.Do("click ArrowRight", "wait 1.2");
+		Assert.Equal(1, LevelSelectCube.I());
+		Assert.True(Shown("level2"));
+		Assert.False(Shown("level2_locked"));
+		Assert.False(Shown("LittleTutorial"));
+
+		Play.Do("drag Cube -360 0", "wait 1.2");
+		Assert.Equal(2, LevelSelectCube.I());
+		Assert.True(Shown("level3_locked"));
+		Assert.True(Shown("BlockedText"));
+		Assert.Equal("6", Play.Text("BlockedText"));
+
+		Play.Do("click ArrowLeft", "wait 1.2");
+		Assert.Equal(1, LevelSelectCube.I());
+		Assert.False(Shown("BlockedText"));
+	}
+
+	[Fact]
+	public void M4_ALockedStageDoesNotStartAndADemoStageOpensTheStore()
+	{
+		Play.NewPlayer("MenuScene");
+		for (int i = 0; i < 3; i++)
+			_Save.saveData.CurrentStages.AddOneStar(0);
+		_Save.saveData.CurrentStages.selectedStage = 2;
+		_Save.Save();
+		Play.Again("MenuScene");
+
+		Play.Do("wait 0.2", "click SelectGameButton", "wait 1.2");
+		Assert.Equal("MenuScene", Application.loadedLevelName);
+		Assert.Equal(0, Saved().CurrentStages.currentStage);
+		Assert.Equal(0, MenuBigDialog.GetState());
+
+		Play.Do("click ArrowRight", "wait 1.2", "click SelectGameButton", "wait 0.2");
+		Assert.Equal(3, LevelSelectCube.I());
+		Assert.Equal(MenuBigDialog.STORE, MenuBigDialog.GetState());
+		Assert.True(Shown("BuyFullGameButton"));
+		Assert.Equal("MenuScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void M5_SettingsSlidersSetTheVolumesAndTheCheckBoxesAreSaved()
+	{
+		Play.NewPlayer("MenuScene");
+		Play.Do("wait 0.2", "click SettingsButton", "drag MusicBarButton -100 0", "drag SoundBarButton -35 0",
+			"click vibrateCheckBox", "click showInfoCheckBox");
+		float sound = _Save.saveData.Sounds;
+		Assert.Equal(0f, Host.FindPath("Musics").GetComponent<AudioSource>().volume);
+		Assert.InRange(sound, 0.1f, 0.9f);
+		Assert.Equal(sound, Host.FindPath("Sounds/PaperSound").GetComponent<AudioSource>().volume);
+		Assert.True(Shown("vibrateChecked"));
+		Assert.True(Shown("showInfoChecked"));
+		Assert.True(Shown("MobileInfo"));
+
+		Play.Do("click DialogBackButton");
+		SaveData saved = Saved();
+		Assert.Equal(0f, saved.Music);
+		Assert.Equal(sound, saved.Sounds);
+		Assert.True(saved.vibrate);
+		Assert.True(saved.showInfo);
+
+		// The next visit sets the game's audio from the save.
+		Play.Again("MenuScene");
+		Assert.Equal(0f, Host.FindPath("Musics").GetComponent<AudioSource>().volume);
+		Assert.Equal(sound, Host.FindPath("Sounds/CrashSound").GetComponent<AudioSource>().volume);
+	}
+
+	[Fact]
+	public void M6_CreditsPageAndAfterTheBossTheCreditsScene()
+	{
+		Play.NewPlayer("MenuScene");
+		Play.Do("wait 0.2", "click SettingsButton", "click CreditsButton");
+		Assert.True(Shown("CreditsDialog"));
+		Assert.False(Shown("SettingsDialog"));
+
+		_Save.saveData.CurrentGameHistory.bossKilled = true;
+		Play.Do("click CreditsButton", "wait 1.2");
+		Assert.Equal("CongratulationScene", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void M7_DeleteASlotAfterTheQuestionAndChangeToAnother()
+	{
+		Play.NewPlayer("MenuScene");
+		_Save.saveData.CurrentGame = 2;
+		_Save.saveData.CurrentStages.AddOneStar(0);
+		_Save.saveData.CurrentGame = 1;
+		_Save.Save();
+		Play.Again("MenuScene");
+
+		Play.Do("wait 0.2", "click SettingsButton", "click ChangeCampaignButton", "click Slot2DeleteButton");
+		Assert.True(Shown("SlotDelete"));
+		Assert.False(Shown("Slot2StarText"));
+		Play.Do("click SlotNo");
+		Assert.False(Shown("SlotDelete"));
+		Assert.True(Saved().IsOpened(2));
+
+		Play.Do("click Slot2DeleteButton", "click SlotYes");
+		Assert.True(Shown("Slot2New"));
+		Assert.False(Saved().IsOpened(2));
+		Assert.Equal(0, Saved().GetStages(2).AllStar);
+
+		Play.Do("click Slot3Base", "click DialogBackButton", "wait 1.5");
+		Assert.Equal("MenuScene", Application.loadedLevelName);
+		Assert.Equal(3, _Save.saveData.CurrentGame);
+		Assert.True(Shown("ChoosenGame3"));
+		Assert.Equal(3, Saved().CurrentGame);
+	}
+
+	[Fact]
+	public void M8_ExitButtonCubeFaceAndEscapeSaveAndQuit()
+	{
+		Play.NewPlayer("MenuScene");
+		foreach (string exit in new[] { "click ExitButton", "click SettingsCube", "key Escape" })
+		{
+			Play.Again("MenuScene");
+			bool vibrate = _Save.saveData.vibrate;
+			// Escape with the settings open only closes them.
+			Play.Do("wait 0.2", "click SettingsButton", "click vibrateCheckBox", "key Escape", "wait 0.7");
+			Assert.False(Host.QuitRequested);
+			Assert.Equal(vibrate, Saved().vibrate);
+
+			Play.Do(exit);
+			Assert.True(Host.QuitRequested, exit);
+			Assert.Equal(!vibrate, Saved().vibrate);
+		}
+	}
+}
