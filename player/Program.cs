@@ -90,6 +90,13 @@ public static class Program
 						Console.WriteLine("no object " + path);
 						break;
 					}
+					// As in Unity, an object whose colliders are all off gets no touches.
+					Collider2D[] colliders = go.GetComponents<Collider2D>();
+					if (cmd != "up" && colliders.Length > 0 && !Array.Exists(colliders, c => c.enabled))
+					{
+						Console.WriteLine(path + " takes no touches: its collider is off");
+						break;
+					}
 					if (cmd != "up")
 						Host.MousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
 					if (cmd == "click" || cmd == "down" || cmd == "drag")

@@ -156,7 +156,7 @@ public class MenuTests
 		Assert.False(Shown("SettingsDialog"));
 
 		_Save.saveData.CurrentGameHistory.bossKilled = true;
-		Play.Do("click CreditsButton", "wait 1.2");
+		Play.Do("click DialogBackButton", "wait 1", "click SettingsButton", "click CreditsButton", "wait 1.2");
 		Assert.Equal("CongratulationScene", Application.loadedLevelName);
 	}
 
