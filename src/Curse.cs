@@ -33,6 +33,8 @@ class Curse : Effect
     /// </summary>
     private IEnumerator End(bool statSkeleton, float position, float enemyHP, float enemyStrengt, float armor)
     {
+        // Ends the curse's Fresh, so one death raises one skeleton, not one for every frame of the wait.
+        alive = false;
         transform.parent = GamePlace.effects.transform;
         GetComponent<Animator>().SetBool("cursed", false);
         yield return new WaitForSeconds(1.3f);

@@ -115,7 +115,8 @@ public class LifeUp : Effect
     /// </summary>
     public void Heal()
     {
-        float abilityBonus = star1 ? 0.9f : 1.2f;
+        // The first star increases the effect, as its upgrade text says: 1.2 against 0.9.
+        float abilityBonus = star1 ? 1.2f : 0.9f;
 
         if (upNum < 10)
         {
