@@ -7,8 +7,9 @@ public static class ClipTable {
 		// re-think, ATACK strikes once a second (a strike deals strength/atackInSeconds), DEATH(4) is removed: FastDie is Destroy()
 		// for every unit, and for the wolf it also arms its return 30 s later.
 		Host.ClipEvents.Add(new ClipEvent("life=1", "Person", 0.5f, false, "Born"));
-		Host.ClipEvents.Add(new ClipEvent("life=2", "Person", 0.5f, true, "ChangeState"));
-		Host.ClipEvents.Add(new ClipEvent("life=3", "Person", 1f, true, "AtackOponent"));
+		// The faun's walk has no re-think (it runs to the wizard's gold and back); the monk's attack clip prays instead (below).
+		Host.ClipEvents.Add(new ClipEvent("life=2", "Person-Faun", 0.5f, true, "ChangeState"));
+		Host.ClipEvents.Add(new ClipEvent("life=3", "Person-ShadowMonk", 1f, true, "AtackOponent"));
 		Host.ClipEvents.Add(new ClipEvent("life=3", "Person", 1f, true, "PlaySound", 0));
 		// Shadow monk: its attack clip prays, and Pray strikes itself.
 		Host.ClipEvents.Add(new ClipEvent("life=3", "ShadowMonk", 1f, true, "Pray"));

@@ -289,6 +289,11 @@ public static class Scenes
 		Add<BELNODORObject>("DialogShadow");
 		Slider("MusicBarButton", "MusicBar", "MusicBarFrame");
 		Slider("SoundBarButton", "SoundBar", "SoundBarFrame");
+		// Its pages, shown and hidden with their children (texts, pictures, medals); the dialog's slide out hides them all.
+		Page(dialog, "NormalDialog", "NormalHighScore", "NormalPic");
+		Page(dialog, "ChallengeDialog", "ChallengePic");
+		Page(dialog, "PauseDialog", "PauseModeText", "PauseDifficultyText");
+		Page(dialog, "EndBattleDialog", "EndGameText1", "EndGameText2", "EndGameText3", "MedalsPlace", "MedalBronze", "MedalSilver", "MedalGold", "DialogSword", "DialogSword2");
 
 		Add<CountDown>("Countdown");
 		Add<CancelButton>("UndoButton");
@@ -312,6 +317,13 @@ public static class Scenes
 		field.transform.localScale = new Vector3(16f, 5f, 1f);
 		Blank<SpriteRenderer>(field);
 		place.AddComponent<GamePlace>();
+	}
+
+	static void Page(GameObject dialog, string name, params string[] parts)
+	{
+		GameObject page = Obj(name, dialog);
+		foreach (string part in parts)
+			Obj(part, page);
 	}
 
 	static GameObject BoardGem(string name, GameObject frame)

@@ -149,15 +149,16 @@ public class Person: BELNODORObject {
 	}
 
 	/// <summary>
-	/// Enemies are not damaged once the wizard is dead, but they can still be healed. The value is
-	/// capped at maxHP, and the first drop to 0 or below triggers Die exactly once.
+	/// Enemies are not damaged once the wizard is dead, but they can still be healed; in training the
+	/// wizard's fall kills them. The value is capped at maxHP, and the first drop to 0 or below
+	/// triggers Die exactly once.
 	/// </summary>
 	public float actualHP {
 		get{
 			return ability.instanceHP;
 		}
 		set{
-			if (Wizard.ActualHP>0 || !enemy || value>ability.instanceHP) {
+			if (Wizard.ActualHP>0 || !enemy || value>ability.instanceHP || GamePlace.Mode==GameMode.TRAINING) {
 				ability.instanceHP = value<=ability.maxHP?value:ability.maxHP;
 				lifeBar.setLifebar(ability.maxHP, ability.instanceHP);
 				if (ability.instanceHP<=0 && State != DEATH)

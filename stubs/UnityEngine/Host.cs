@@ -465,11 +465,15 @@ namespace UnityEngine
 			return eventsByWhen.TryGetValue(when, out List<ClipEvent> found) ? found : noEvents;
 		}
 
-		// Whether go carries a component of that type name (or of a type derived from it); null matches any object.
+		// Whether go carries a component of that type name (or of a type derived from it); null matches any object;
+		// "A-B" matches what carries an A but no B (a unit whose own clip lacks that event).
 		internal static bool Carries(GameObject go, string script)
 		{
 			if (script == null)
 				return true;
+			int cut = script.IndexOf('-');
+			if (cut > 0)
+				return Carries(go, script.Substring(0, cut)) && !Carries(go, script.Substring(cut + 1));
 			foreach (Component c in go.components)
 				for (Type t = c.GetType(); t != null; t = t.BaseType)
 					if (t.Name == script)
