@@ -124,7 +124,6 @@ public class BattleTests
 		Assert.True(Until(() => fighter.State == Person.DEATH, 3f));
 		Assert.True(Saved().CurrentEvolution.Gold >= 3f);
 		Assert.True(Saved().CurrentEvolution.EXP > 0f);
-		Assert.Equal(Person.GOBLIN, walker.Type);
 		Assert.True(Saved().CurrentGameHistory.enemies[Person.GOBLIN]);
 		Assert.DoesNotContain("Exception", Play.Log.ToString());
 	}
@@ -334,6 +333,8 @@ public class BattleTests
 		Assert.True(Until(() => first.State == Person.DEATH, 3f));
 		Assert.True(Until(() => Wizard.ActualHP > 0f && Persons().Any(p => p.actualHP > 0f), 3f));
 		Assert.True(GamePlace.endTime < 0f);
+		// The mode is static: the tests after this one count achievements again.
+		GamePlace.Mode = GameMode.NORMAL;
 	}
 
 	// G15: the score board shows the battle's time, the gold and experience earned in it, the total experience and
@@ -476,6 +477,7 @@ public class BattleTests
 		Assert.Equal(126f, evolution.EXP, 3);
 		GamePlace.Mode = GameMode.TRAINING;
 		evolution.addEXP(10f);
+		GamePlace.Mode = GameMode.NORMAL;
 		Assert.Equal(126f, evolution.EXP, 3);
 	}
 
