@@ -303,14 +303,14 @@ public static class Scenes
 		GameObject dialog = Obj("Dialog");
 		dialog.AddComponent<Dialog>();
 		Buttons(dialog, "TutorialButton", "NormalButton", "TrainingButton", "ChallengeButton", "GameButton", "ContinueButton", "MenuButton", "CancelButton",
-			"NewGameButton", "BackButton", "GuideButton", "NextInfo", "PrewInfo", "NewLevelUnlocked", "UpgradeYourself");
+			"BackButton", "GuideButton", "NextInfo", "PrewInfo", "NewLevelUnlocked", "UpgradeYourself");
 		Add<BELNODORObject>("DialogShadow");
 		Slider("MusicBarButton", "MusicBar", "MusicBarFrame");
 		Slider("SoundBarButton", "SoundBar", "SoundBarFrame");
 		// Its pages, shown and hidden with their children (texts, pictures, medals); the dialog's slide out hides them all.
 		Page(dialog, "NormalDialog", "NormalHighScore", "NormalPic");
 		Page(dialog, "ChallengeDialog", "ChallengePic");
-		Page(dialog, "PauseDialog", "PauseModeText", "PauseDifficultyText");
+		Buttons(Page(dialog, "PauseDialog", "PauseModeText", "PauseDifficultyText"), "NewGameButton");
 		Page(dialog, "EndBattleDialog", "EndGameText1", "EndGameText2", "EndGameText3", "MedalsPlace", "MedalBronze", "MedalSilver", "MedalGold", "DialogSword", "DialogSword2");
 
 		Add<CountDown>("Countdown");
@@ -337,11 +337,12 @@ public static class Scenes
 		place.AddComponent<GamePlace>();
 	}
 
-	static void Page(GameObject dialog, string name, params string[] parts)
+	static GameObject Page(GameObject dialog, string name, params string[] parts)
 	{
 		GameObject page = Obj(name, dialog);
 		foreach (string part in parts)
 			Obj(part, page);
+		return page;
 	}
 
 	static GameObject BoardGem(string name, GameObject frame)

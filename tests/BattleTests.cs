@@ -251,16 +251,17 @@ public class BattleTests
 		Assert.True(Until(() => Application.loadedLevelName == "MenuScene", 4f));
 	}
 
-	// G11: while the spells button is held, the spell list shows the unlocked spells and the battle waits.
+	// G11: while the spells button is held, the spell list shows the unlocked spells and the battle waits; the button
+	// takes touches once stage 2 has a star (GamePlace.Start).
 	[Fact]
 	public void HoldingTheSpellsButtonShowsTheSpellList()
 	{
-		Battle(1, 1);
+		Battle(2, 1);
 		Assert.True(Begin());
 		Play.Do("down SpellsButton", "wait 0.3");
 		Assert.True(GamePlace.Pause);
 		Assert.True(Shown("DialogUpgrade_0") && Shown("DialogUpgrade_1"));
-		Assert.False(Shown("DialogUpgrade_5"));
+		Assert.False(Shown("DialogUpgrade_14"));
 		Play.Do("up SpellsButton", "wait 0.3");
 		Assert.False(GamePlace.Pause);
 	}

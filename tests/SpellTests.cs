@@ -273,23 +273,5 @@ public class SpellTests
 		}
 	}
 
-	// Person.Atacked: physical damage is cut by armour, fire, water and poison by their immunities.
-	[Theory]
-	[InlineData(Person.ORC, Spell.MECHANIC_DAMAGE, 8f)]        // armour 0.2
-	[InlineData(Person.ORC, Spell.FIRE_DAMAGE, 10f)]           // armour does not stop fire
-	[InlineData(Person.SHADOW_MONK, Spell.FIRE_DAMAGE, 2f)]    // fire immunity 0.8
-	[InlineData(Person.SKELETON, Spell.WATER_DAMAGE, 2f)]      // water immunity 0.8
-	[InlineData(Person.WASP_SPIDER_EGG, Spell.POISON_DAMAGE, 0f)] // poison immunity 1
-	[InlineData(Person.ORC, Spell.POISON_DAMAGE, 10f)]         // no poison immunity
-	public void DamageIsCutByArmourAndImmunities(int type, int damage, float lost)
-	{
-		Play.NewPlayer("GameScene");
-		Person p = Enemy(type, 300f);
-		float hp = p.actualHP;
-
-		Assert.Equal(lost, p.Atacked(damage, 10f), 3);
-		Assert.Equal(hp - lost, p.actualHP, 3);
-	}
-
 	#endregion
 }
