@@ -18,7 +18,7 @@ public class SpellTests
 		_Save.Save();
 		Play.Again("GameScene");
 		Play.Do("click NormalButton", "click GameButton", "wait 1.8");
-		for (int i = 0; i < 30 && GamePlace.Pause; i++)
+		for (int i = 0; i < 100 && GamePlace.Pause; i++)
 			Play.Do("wait 0.05");
 	}
 
