@@ -143,8 +143,9 @@ public class GemTests
 		Assert.Equal(countdown ? "go" : null, shown?.name);
 		if (mode == GameMode.TUTORIAL)
 			Assert.Equal(Gem.FIRE, At(1, 8).Type);
+		// Training sends its first enemy at once (which one goes on from the last training battle).
 		if (mode == GameMode.TRAINING)
-			Assert.Equal("Goblin(Clone)", GamePlace.enemies.GetComponentInChildren<Person>().gameObject.name);
+			Assert.NotNull(GamePlace.enemies.GetComponentInChildren<Person>());
 		if (mode == GameMode.CHALLENGE)
 			Assert.Equal("Ogre(Clone)", GamePlace.enemies.GetComponentInChildren<Person>().gameObject.name);
 	}
