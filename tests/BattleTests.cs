@@ -92,11 +92,6 @@ public class BattleTests
 		return saved;
 	}
 
-	static bool Shown(string path)
-	{
-		return Host.FindPath(path).GetComponent<Renderer>().enabled;
-	}
-
 	static int Count(string name, string parent = null)
 	{
 		return Host.Objects.Count(o => o.name == name && (parent == null || (o.transform.parent != null && o.transform.parent.gameObject.name == parent)));
@@ -208,7 +203,7 @@ public class BattleTests
 		Assert.True(Begin());
 		Person champion = Champion(Person.GOBLIN, 200f);
 		Play.Do("wait 0.7");
-		Assert.True(Shown("StarFull1"));
+		Assert.True(Play.Shown("StarFull1"));
 		champion.Atacked(0, 10f);
 		Play.Do("wait 0.5");
 		Assert.Equal(1, PixelStars.Stars);
@@ -260,8 +255,8 @@ public class BattleTests
 		Assert.True(Begin());
 		Play.Do("down SpellsButton", "wait 0.3");
 		Assert.True(GamePlace.Pause);
-		Assert.True(Shown("DialogUpgrade_0") && Shown("DialogUpgrade_1"));
-		Assert.False(Shown("DialogUpgrade_14"));
+		Assert.True(Play.Shown("DialogUpgrade_0") && Play.Shown("DialogUpgrade_1"));
+		Assert.False(Play.Shown("DialogUpgrade_14"));
 		Play.Do("up SpellsButton", "wait 0.3");
 		Assert.False(GamePlace.Pause);
 	}
@@ -281,11 +276,11 @@ public class BattleTests
 		Assert.True(Until(() => PixelStars.Stars == 2, 2f));
 		Spawn(Person.BOMBER_MAN, 40f);
 		Assert.True(Until(() => Wizard.ActualHP <= 0f, 3f));
-		Assert.True(Until(() => Shown("NewLevelUnlocked"), 4f));
+		Assert.True(Until(() => Play.Shown("NewLevelUnlocked"), 4f));
 
 		Assert.Equal("new high score", Play.Text("EndGameText3"));
 		Assert.EndsWith(" sec", Play.Text("EndGameText2"));
-		Assert.True(Shown("MedalSilver") && !Shown("MedalGold"));
+		Assert.True(Play.Shown("MedalSilver") && !Play.Shown("MedalGold"));
 		Assert.Equal("TryAgain", Host.FindPath("GameButton").GetComponent<SpriteRenderer>().sprite.name);
 		StageInformation stages = Saved().CurrentStages;
 		Assert.Equal(3, stages.GetStageStar(0));

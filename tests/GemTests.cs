@@ -96,11 +96,6 @@ public class GemTests
 		return new GemInfo(up ? Gem.AIR : Gem.WATER, 1);
 	}
 
-	static bool Shown(string path)
-	{
-		return Host.FindPath(path).GetComponent<Renderer>().enabled;
-	}
-
 	[Fact]
 	public void SceneStartSetsUpTheBattleAndAStageWithoutStarsStartsItsTutorial()
 	{
@@ -110,16 +105,16 @@ public class GemTests
 		Assert.Same(Host.FindPath("Game_Music_1").GetComponent<AudioSource>(), GamePlace.music1);
 		Assert.Equal("0", Play.Text("TextGold"));
 		// Stage 1's table has one slot: the ornaments cover the other two.
-		Assert.True(Shown("GemTableOrnamentic1"));
+		Assert.True(Play.Shown("GemTableOrnamentic1"));
 
-		Until(() => GamePlace.Mode == GameMode.TUTORIAL && Shown("TutorialArrowFor"), 5);
+		Until(() => GamePlace.Mode == GameMode.TUTORIAL && Play.Shown("TutorialArrowFor"), 5);
 		Assert.Equal(GameMode.TUTORIAL, GamePlace.Mode);
 		Assert.True(GamePlace.startMusic.isPlaying);
 		// The tutorial's board: three fire gems in row 2 and one in row 1, the rest air and water; the arrow shows the first move.
 		Assert.Equal(new[] { Gem.FIRE, Gem.FIRE, Gem.FIRE }, new[] { At(2, 3).Type, At(2, 4).Type, At(2, 5).Type });
 		Assert.Equal(Gem.FIRE, At(1, 8).Type);
 		Assert.Equal("GemCyUp", At(1, 4).GetComponentsInChildren<SpriteRenderer>()[0].sprite.name);
-		Assert.True(Shown("TutorialArrowFor"));
+		Assert.True(Play.Shown("TutorialArrowFor"));
 		Assert.DoesNotContain("Exception", Play.Log.ToString());
 	}
 
@@ -279,21 +274,21 @@ public class GemTests
 	// The tutorial's pointers as the player sees them: the arrow from the gem to move, the hand on the gem or the table to tap.
 	static void ArrowFrom(int r, int c)
 	{
-		Assert.True(Shown("TutorialArrowFor"));
+		Assert.True(Play.Shown("TutorialArrowFor"));
 		Assert.Same(At(r, c), GemFrame.moovableGem);
 	}
 
 	static void HandOn(int r, int c)
 	{
-		Assert.True(Shown("TutorialHandSprite"));
-		Assert.False(Shown("TutorialArrowFor"));
+		Assert.True(Play.Shown("TutorialHandSprite"));
+		Assert.False(Play.Shown("TutorialArrowFor"));
 		Vector3 hand = Host.FindPath("TutorialHand").transform.localPosition;
 		Assert.Equal(At(r, c).transform.localPosition.x + GemFrame.distanceHorizontal / 2f, hand.x, 3);
 	}
 
 	static void HandOnTable()
 	{
-		Assert.True(Shown("TutorialHandSprite"));
+		Assert.True(Play.Shown("TutorialHandSprite"));
 		Vector3 table = Host.FindPath("GemTable").transform.position;
 		Assert.Equal(table.x + 1, Host.FindPath("TutorialHand").transform.position.x, 3);
 	}
@@ -307,7 +302,7 @@ public class GemTests
 	public void Stage1TutorialLeadsFromTheFirstSlideToTheFirstFireball()
 	{
 		Play.NewPlayer("GameScene");
-		Until(() => GamePlace.Mode == GameMode.TUTORIAL && Shown("TutorialArrowFor"), 5);
+		Until(() => GamePlace.Mode == GameMode.TUTORIAL && Play.Shown("TutorialArrowFor"), 5);
 		ArrowFrom(1, 8);
 		// Only the shown move is allowed: another row does not slide.
 		Play.Do("drag " + Name(3, 4) + " " + Step + " 0", "wait 0.5");
@@ -322,7 +317,7 @@ public class GemTests
 		HandOnTable();
 		// The fireball kills the enemy; the next lesson's arrow shows the 60° diagonal, and a weak enemy comes.
 		Play.Do("click GemTable");
-		Until(() => Shown("TutorialArrowFor"), 4);
+		Until(() => Play.Shown("TutorialArrowFor"), 4);
 		ArrowFrom(2, 6);
 		Assert.Equal(1, Enemies());
 		Assert.Equal(10f, GamePlace.enemies.GetComponentsInChildren<Person>().Single(p => p.State != Person.DEATH).actualHP);
@@ -342,8 +337,8 @@ public class GemTests
 		HandOnTable();
 		// The explosion shows the lesson on new gems and the arrow of the next move.
 		Play.Do("click GemTable");
-		Until(() => Shown("TutorialArrowFor"), 3);
-		Assert.True(Shown("NewGemPace"));
+		Until(() => Play.Shown("TutorialArrowFor"), 3);
+		Assert.True(Play.Shown("NewGemPace"));
 		ArrowFrom(1, 6);
 		Assert.DoesNotContain("Exception", Play.Log.ToString());
 	}
@@ -355,7 +350,7 @@ public class GemTests
 		Until(() => GamePlace.Mode == GameMode.TUTORIAL && GemFrame.tutorialClickEnable, 12);
 		// The board merges fourteen times by itself, then the hand shows the water gem and the new spell's text shows.
 		HandOn(1, 5);
-		Assert.True(Shown("NewSpell3"));
+		Assert.True(Play.Shown("NewSpell3"));
 		Assert.Equal((Gem.WATER, 10), (At(1, 5).Type, At(1, 5).Value));
 		Play.Do("click " + Name(1, 5), "wait 0.4");
 		HandOn(1, 7);
@@ -363,7 +358,7 @@ public class GemTests
 		HandOnTable();
 		// Water and soul: the water dragon; its cast brings the second wave, whose last enemy has 1000 HP.
 		Play.Do("click GemTable", "wait 1.2");
-		Assert.False(Shown("NewSpell3"));
+		Assert.False(Play.Shown("NewSpell3"));
 		Assert.Contains(GamePlace.enemies.GetComponentsInChildren<Person>(), p => p.ability.maxHP == 1000);
 		Assert.DoesNotContain("Exception", Play.Log.ToString());
 	}
@@ -378,7 +373,7 @@ public class GemTests
 
 		Play.Do("click " + Name(2, 4), "wait 0.6");
 		Assert.Equal("GemReDown7", Host.FindPath("TableGem1").GetComponent<SpriteRenderer>().sprite.name);
-		Assert.True(Shown("fire_icon"));
+		Assert.True(Play.Shown("fire_icon"));
 		// The tapped gem is replaced on the board.
 		Assert.Equal((Gem.WATER, 1), (At(2, 4).Type, At(2, 4).Value));
 		Assert.False(Host.FindPath("UndoButton").GetComponent<Animator>().GetBool("in"));
@@ -386,12 +381,12 @@ public class GemTests
 		// Fire and air make lightning, which stage 3 unlocks: not yet a spell here. Undo shows with two gems.
 		Play.Do("click " + Name(2, 5), "wait 0.6");
 		Assert.Equal("GemCyUp4", Host.FindPath("TableGem2").GetComponent<SpriteRenderer>().sprite.name);
-		Assert.False(Shown("fire_icon"));
-		Assert.True(Shown("SpellIcon"));
+		Assert.False(Play.Shown("fire_icon"));
+		Assert.True(Play.Shown("SpellIcon"));
 		Assert.True(Host.FindPath("UndoButton").GetComponent<Animator>().GetBool("in"));
 
 		Play.Do("click UndoButton", "wait 0.3");
-		Assert.True(Shown("fire_icon"));
+		Assert.True(Play.Shown("fire_icon"));
 		Assert.True(Host.FindPath("TableGem2").GetComponent<Animation>().IsPlaying("gemout"));
 		Assert.False(Host.FindPath("UndoButton").GetComponent<Animator>().GetBool("in"));
 		// Casting now throws the fireball of the one gem left.

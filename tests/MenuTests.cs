@@ -5,11 +5,6 @@ using Xunit;
 // The menu jobs M1-M8, played through the start's menu scene.
 public class MenuTests
 {
-	static bool Shown(string path)
-	{
-		return Host.FindPath(path).GetComponent<Renderer>().enabled;
-	}
-
 	static SaveData Saved()
 	{
 		SaveData saved = new SaveData();
@@ -34,13 +29,13 @@ public class MenuTests
 		Play.Again("MenuScene");
 		Play.Do("wait 0.2");
 		Assert.Equal("777", Play.Text("GoldText"));
-		Assert.True(Shown("ChoosenGame2"));
+		Assert.True(Play.Shown("ChoosenGame2"));
 		Play.Do("click SettingsButton", "click ChangeCampaignButton");
 		Assert.Equal("3", Play.Text("Slot1StarText"));
 		Assert.Equal("standard", Play.Text("Slot1DifficultyText"));
 		Assert.Equal("1", Play.Text("Slot2StarText"));
 		Assert.Equal("veteran", Play.Text("Slot2DifficultyText"));
-		Assert.True(Shown("Slot3New"));
+		Assert.True(Play.Shown("Slot3New"));
 		Assert.DoesNotContain("Exception", Play.Log.ToString());
 	}
 
@@ -77,25 +72,25 @@ public class MenuTests
 		Play.Again("MenuScene");
 
 		Play.Do("wait 0.5");
-		Assert.True(Shown("LittleGold"));
-		Assert.False(Shown("LittleChallenge"));
-		Assert.False(Shown("BlockedText"));
+		Assert.True(Play.Shown("LittleGold"));
+		Assert.False(Play.Shown("LittleChallenge"));
+		Assert.False(Play.Shown("BlockedText"));
 
 		Play.Do("click ArrowRight", "wait 1.2");
 		Assert.Equal(1, LevelSelectCube.I());
-		Assert.True(Shown("level2"));
-		Assert.False(Shown("level2_locked"));
-		Assert.False(Shown("LittleTutorial"));
+		Assert.True(Play.Shown("level2"));
+		Assert.False(Play.Shown("level2_locked"));
+		Assert.False(Play.Shown("LittleTutorial"));
 
 		Play.Do("drag Cube -360 0", "wait 1.2");
 		Assert.Equal(2, LevelSelectCube.I());
-		Assert.True(Shown("level3_locked"));
-		Assert.True(Shown("BlockedText"));
+		Assert.True(Play.Shown("level3_locked"));
+		Assert.True(Play.Shown("BlockedText"));
 		Assert.Equal("6", Play.Text("BlockedText"));
 
 		Play.Do("click ArrowLeft", "wait 1.2");
 		Assert.Equal(1, LevelSelectCube.I());
-		Assert.False(Shown("BlockedText"));
+		Assert.False(Play.Shown("BlockedText"));
 	}
 
 	[Fact]
@@ -116,7 +111,7 @@ public class MenuTests
 		Play.Do("click ArrowRight", "wait 1.2", "click SelectGameButton", "wait 0.2");
 		Assert.Equal(3, LevelSelectCube.I());
 		Assert.Equal(MenuBigDialog.STORE, MenuBigDialog.GetState());
-		Assert.True(Shown("BuyFullGameButton"));
+		Assert.True(Play.Shown("BuyFullGameButton"));
 		Assert.Equal("MenuScene", Application.loadedLevelName);
 	}
 
@@ -130,9 +125,9 @@ public class MenuTests
 		Assert.Equal(0f, Host.FindPath("Musics").GetComponent<AudioSource>().volume);
 		Assert.InRange(sound, 0.1f, 0.9f);
 		Assert.Equal(sound, Host.FindPath("Sounds/PaperSound").GetComponent<AudioSource>().volume);
-		Assert.True(Shown("vibrateChecked"));
-		Assert.True(Shown("showInfoChecked"));
-		Assert.True(Shown("MobileInfo"));
+		Assert.True(Play.Shown("vibrateChecked"));
+		Assert.True(Play.Shown("showInfoChecked"));
+		Assert.True(Play.Shown("MobileInfo"));
 
 		Play.Do("click DialogBackButton");
 		SaveData saved = Saved();
@@ -152,8 +147,8 @@ public class MenuTests
 	{
 		Play.NewPlayer("MenuScene");
 		Play.Do("wait 0.2", "click SettingsButton", "click CreditsButton");
-		Assert.True(Shown("CreditsDialog"));
-		Assert.False(Shown("SettingsDialog"));
+		Assert.True(Play.Shown("CreditsDialog"));
+		Assert.False(Play.Shown("SettingsDialog"));
 
 		_Save.saveData.CurrentGameHistory.bossKilled = true;
 		Play.Do("click DialogBackButton", "wait 1", "click SettingsButton", "click CreditsButton", "wait 1.2");
@@ -171,21 +166,21 @@ public class MenuTests
 		Play.Again("MenuScene");
 
 		Play.Do("wait 0.2", "click SettingsButton", "click ChangeCampaignButton", "click Slot2DeleteButton");
-		Assert.True(Shown("SlotDelete"));
-		Assert.False(Shown("Slot2StarText"));
+		Assert.True(Play.Shown("SlotDelete"));
+		Assert.False(Play.Shown("Slot2StarText"));
 		Play.Do("click SlotNo");
-		Assert.False(Shown("SlotDelete"));
+		Assert.False(Play.Shown("SlotDelete"));
 		Assert.True(Saved().IsOpened(2));
 
 		Play.Do("click Slot2DeleteButton", "click SlotYes");
-		Assert.True(Shown("Slot2New"));
+		Assert.True(Play.Shown("Slot2New"));
 		Assert.False(Saved().IsOpened(2));
 		Assert.Equal(0, Saved().GetStages(2).AllStar);
 
 		Play.Do("click Slot3Base", "click DialogBackButton", "wait 1.5");
 		Assert.Equal("MenuScene", Application.loadedLevelName);
 		Assert.Equal(3, _Save.saveData.CurrentGame);
-		Assert.True(Shown("ChoosenGame3"));
+		Assert.True(Play.Shown("ChoosenGame3"));
 		Assert.Equal(3, Saved().CurrentGame);
 	}
 

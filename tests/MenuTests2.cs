@@ -11,11 +11,6 @@ public class MenuTests2
 		return Host.FindPath("MenuDialog").GetComponent<Animator>().GetBool("menuDialogIn");
 	}
 
-	static bool Shown(string path)
-	{
-		return Host.FindPath(path).GetComponent<Renderer>().enabled;
-	}
-
 	// A save with that many stars on stage 1, loaded anew into the menu.
 	static void PlayerWithStars(int stars)
 	{
@@ -42,12 +37,12 @@ public class MenuTests2
 		Play.Do("click ClothesButton", "wait 1");
 		Assert.Equal(MenuColumn.ACTIVE, clothes.State);
 		Assert.True(clothes.transform.localPosition.y < outY - 3f);
-		Assert.True(Shown("ClothesSelected"));
+		Assert.True(Play.Shown("ClothesSelected"));
 
 		Play.Do("click WeaponsButton", "wait 1.5");
 		Assert.Equal(MenuColumn.NOT_ACTIVE, clothes.State);
 		Assert.True(Mathf.Abs(clothes.transform.localPosition.y - outY) < 0.1f);
-		Assert.False(Shown("ClothesSelected"));
+		Assert.False(Play.Shown("ClothesSelected"));
 		Assert.Equal(MenuColumn.ACTIVE, Host.FindPath("WeaponsTable").GetComponent<MenuColumn>().State);
 	}
 
@@ -77,10 +72,10 @@ public class MenuTests2
 		Evo.Gold = 1000;
 		Play.Do("click DialogButtonUpgrade", "click 1_Clothe", "click DialogButtonUpgrade", "click 1_Clothe", "click DialogButtonUpgrade");
 		Assert.Equal(4, Evo.clothes[1]);
-		Assert.True(Shown("1_Clothe_Up3"));
+		Assert.True(Play.Shown("1_Clothe_Up3"));
 		// At the top level the dialog offers nothing, even when it was showing an upgradable clothe before.
 		Play.Do("click 0_Clothe", "click 1_Clothe");
-		Assert.False(Shown("DialogButtonUpgrade"));
+		Assert.False(Play.Shown("DialogButtonUpgrade"));
 		Assert.False(Host.FindPath("DialogButtonUpgrade").GetComponent<Collider2D>().enabled);
 
 		Play.Again("MenuScene");
@@ -97,7 +92,7 @@ public class MenuTests2
 		Evo.Gold = 250;
 		Play.Do("click WeaponsButton", "wait 1", "click 2_StaveButton");
 		Assert.False(DialogOpen());
-		Assert.True(Shown("2_StaveButton/Locked"));
+		Assert.True(Play.Shown("2_StaveButton/Locked"));
 
 		Play.Do("click 1_StaveButton");
 		Assert.Equal("Roar of the Wild", Play.Text("DialogName"));
@@ -105,8 +100,8 @@ public class MenuTests2
 		Assert.Equal(50f, Evo.Gold);
 		Assert.Equal(1, Evo.staves[1]);
 		Assert.Equal(1, Evo.currentStave);
-		Assert.True(Shown("1_Stave"));
-		Assert.False(Shown("0_Stave"));
+		Assert.True(Play.Shown("1_Stave"));
+		Assert.False(Play.Shown("0_Stave"));
 
 		Play.Do("click 1_WeaponButton", "click DialogButtonGetIt");
 		Assert.Equal(0, Evo.weapons[1]);
@@ -116,10 +111,10 @@ public class MenuTests2
 		Evo.Gold = 1000;
 		Play.Do("click 1_StaveButton", "click DialogButtonUpgrade", "click 1_StaveButton", "click DialogButtonUpgrade", "click 1_StaveButton", "click DialogButtonUpgrade");
 		Assert.Equal(4, Evo.staves[1]);
-		Assert.True(Shown("1_StaveButton_Up3"));
+		Assert.True(Play.Shown("1_StaveButton_Up3"));
 		Play.Do("click 1_StaveButton");
-		Assert.False(Shown("DialogButtonUpgrade"));
-		Assert.False(Shown("DialogButtonGetIt"));
+		Assert.False(Play.Shown("DialogButtonUpgrade"));
+		Assert.False(Play.Shown("DialogButtonGetIt"));
 
 		Play.Again("MenuScene");
 		Assert.Equal(4, Evo.staves[1]);
@@ -187,11 +182,11 @@ public class MenuTests2
 		_Save.Save();
 		Play.Again("MenuScene");
 		Play.Do("click EnemiesButton", "wait 1", "click 2_Enemy");
-		Assert.True(Shown("2_EnemyLocked"));
+		Assert.True(Play.Shown("2_EnemyLocked"));
 		Assert.False(DialogOpen());
 
 		Play.Do("click 1_Enemy");
-		Assert.False(Shown("1_EnemyLocked"));
+		Assert.False(Play.Shown("1_EnemyLocked"));
 		Assert.True(DialogOpen());
 		Assert.Equal("Orc", Play.Text("DialogName"));
 		Assert.Equal("25", Play.Text("DialogEnemyLifePoints"));
@@ -213,8 +208,8 @@ public class MenuTests2
 		Play.Again("MenuScene");
 		Play.Do("click AchivementsMenuButton", "wait 1");
 		Assert.Equal("237.5", Play.Text("TotalScore"));
-		Assert.False(Shown("4_AchivementDisable"));
-		Assert.True(Shown("0_AchivementDisable"));
+		Assert.False(Play.Shown("4_AchivementDisable"));
+		Assert.True(Play.Shown("0_AchivementDisable"));
 
 		Play.Do("click 0_Achivement");
 		Assert.Equal("Beat Gimli", Play.Text("DialogName"));
@@ -240,10 +235,10 @@ public class MenuTests2
 			"click WizardButton", "click WizardButton", "click WizardButton", "click WizardButton", "click WizardButton" };
 		Play.Do(sequence);
 		Assert.Equal(!before, SaveData.DevelopFunctionsON);
-		Assert.Equal(!before, Shown("DevelopSettings"));
+		Assert.Equal(!before, Play.Shown("DevelopSettings"));
 		Play.Do(sequence);
 		Assert.Equal(before, SaveData.DevelopFunctionsON);
-		Assert.Equal(before, Shown("DevelopSettings"));
+		Assert.Equal(before, Play.Shown("DevelopSettings"));
 		Assert.True(_Save.saveData.isDemo);
 	}
 }

@@ -29,6 +29,11 @@ static class Play
 			Program.Run(c);
 	}
 
+	public static bool Shown(string path)
+	{
+		return Host.FindPath(path).GetComponent<Renderer>().enabled;
+	}
+
 	public static string Text(string path)
 	{
 		return Host.FindPath(path).GetComponent<TextMesh>().text;
