@@ -267,6 +267,9 @@ public class GemTests
 		Assert.Same(centre, At(2, 6));
 		Assert.Equal((Gem.FIRE, 13), (centre.Type, centre.Value));
 		Assert.False(GemLock.IsLocked(2, 6));
+		// The broken chain goes at the end of its clip.
+		for (int i = 0; i < 20 && centre.GetComponentInChildren<GemLock>() != null; i++)
+			Play.Do("wait 0.1");
 		Assert.Null(centre.GetComponentInChildren<GemLock>());
 		Assert.DoesNotContain("Exception", Play.Log.ToString());
 	}
