@@ -204,9 +204,11 @@ public class GamePlace : BELNODORObject {
 	}
 
 	/// <summary>
-	/// Adds the time since beginPause to pauseAll. Any exception from these calls is swallowed.
+	/// Acts only when paused, so a second call does not add the time since beginPause twice. Adds
+	/// that time to pauseAll. Any exception from these calls is swallowed.
 	/// </summary>
 	public static void PauseOff() {
+		if(pause==false) return;
 		pause=false;
 		try {
 			pauseAll+=System.DateTime.Now-beginPause;

@@ -275,12 +275,14 @@ public class LevelSelectCube : ButtonBar
 	
 	/// <summary>
 	/// Face k shows level k+1 as unlocked only when UnlockedStage &gt;= k; face 1 always shows
-	/// level1. Cases 0 and 10 do not call falseAll, so they only clear the neighbour they leave.
+	/// level1, as does case 0 (at or just past the first face). Cases 0 and 10 do not call falseAll,
+	/// so they only clear the neighbour they leave.
 	/// </summary>
 	private void FreshSides ()
 	{
 		switch (cubeState) {
 		case 0:
+			l1.enabled = true;
 			l2.enabled = false;
 			l2L.enabled = false;
 			break;

@@ -114,6 +114,7 @@ public class MenuBigDialog : ButtonBar
 				BELNODORObject.SetEnableWidthChildren(GameObject.Find("MobileSettings"), enVib);
 				if(enVib){
 					GameObject.Find ("showInfoChecked").renderer.enabled = _Save.saveData.showInfo;
+					GameObject.Find ("vibrateChecked").renderer.enabled = _Save.saveData.vibrate;
 				}
 				break;
 			case CREDITS:

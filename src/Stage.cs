@@ -116,11 +116,11 @@ public class Stage : MonoBehaviour
 
 		if (GamePlace.Mode == GameMode.NORMAL) {
 			Normal(second);
-            _Save.saveData.CurrentGameHistory.SetAchivementValue(4, second);
+            if (GamePlace.endTime < 0) _Save.saveData.CurrentGameHistory.SetAchivementValue(4, second);
 		}
 		else if (GamePlace.Mode == GameMode.CHALLENGE) {
 			Challenge(second);
-            _Save.saveData.CurrentGameHistory.SetAchivementValue(4, second);
+            if (GamePlace.endTime < 0) _Save.saveData.CurrentGameHistory.SetAchivementValue(4, second);
         }
 		else if (GamePlace.Mode == GameMode.TRAINING) {
 

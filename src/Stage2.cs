@@ -131,6 +131,10 @@ class Stage2
 				switch(spells) {
 					case(1):
 						break;
+					case(2):
+						// The first fireball may have killed every scarecrow; the second needs one to meet.
+						Person.StartNewPerson(-4, 200);
+						break;
 					case(3):
 						GemFrame.setTutorialHand(new GemPosition(4,2));
 						GameObject.Find("NewSpell2").renderer.enabled = false;

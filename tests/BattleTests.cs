@@ -259,6 +259,12 @@ public class BattleTests
 		Assert.False(Play.Shown("DialogUpgrade_14"));
 		Play.Do("up SpellsButton", "wait 0.3");
 		Assert.False(GamePlace.Pause);
+
+		// The back key resumes the battle while the button is still held; the release leaves the clock alone.
+		Play.Do("down SpellsButton", "wait 1", "key Escape", "wait 0.5");
+		double resumed = GamePlace.getTime().TotalSeconds;
+		Play.Do("up SpellsButton");
+		Assert.True(GamePlace.getTime().TotalSeconds >= resumed);
 	}
 
 	// G12: the wizard falls: medal, time and high score shown; stars, high score and the next stage saved; the new
@@ -286,6 +292,9 @@ public class BattleTests
 		Assert.Equal(3, stages.GetStageStar(0));
 		Assert.True(stages.stageHighScore[0] > 0f);
 		Assert.Equal(1, stages.UnlockedStage);
+		// The seconds lived (Vulcan) stop at the fall, however long the end page stays.
+		Play.Do("wait 2");
+		Assert.True(_Save.saveData.CurrentGameHistory.Achivements[GameHistory.ACHI_VULCAN] <= GamePlace.endTime);
 
 		Play.Do("click NewLevelUnlocked");
 		Assert.True(Until(() => Application.loadedLevelName == "MenuScene", 4f));

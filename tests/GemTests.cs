@@ -343,6 +343,19 @@ public class GemTests
 		Until(() => Play.Shown("TutorialArrowFor"), 3);
 		Assert.True(Play.Shown("NewGemPace"));
 		ArrowFrom(1, 6);
+
+		// As when the first blast reaches all three, no scarecrow is left. The lessons go on: a slide, two gems, undo,
+		// another gem and the second fireball, which still meets an enemy; the spider comes and the hand shows a gem.
+		foreach (Person p in GamePlace.enemies.GetComponentsInChildren<Person>())
+			p.Atacked(0, 1000f);
+		Drag(1, 6, -Step, 0);
+		foreach (string step in new[] { "gem", "gem", "UndoButton", "gem", "GemTable" })
+		{
+			Until(() => GemFrame.tutorialClickEnable, 4);
+			Play.Do("click " + (step == "gem" ? GemFrame.clickableGem.name : step), "wait 0.4");
+		}
+		Until(() => GamePlace.enemies.GetComponentsInChildren<Person>().Any(p => p.Type == Person.GIANT_WASP_SPIDER), 4);
+		HandOn(2, 4);
 		Assert.DoesNotContain("Exception", Play.Log.ToString());
 	}
 

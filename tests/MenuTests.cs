@@ -66,6 +66,9 @@ public class MenuTests
 	public void M3_TheLevelCubeTurnsAndShowsLocksMedalsAndStarsNeeded()
 	{
 		Play.NewPlayer("MenuScene");
+		// Turned a little back from the first face, the cube still shows stage 1's picture.
+		Play.Do("drag Cube 30 0");
+		Assert.True(Play.Shown("level1"));
 		for (int i = 0; i < 4; i++)
 			_Save.saveData.CurrentStages.AddOneStar(0);
 		_Save.Save();
@@ -119,8 +122,10 @@ public class MenuTests
 	public void M5_SettingsSlidersSetTheVolumesAndTheCheckBoxesAreSaved()
 	{
 		Play.NewPlayer("MenuScene");
-		Play.Do("wait 0.2", "click SettingsButton", "drag MusicBarButton -100 0", "drag SoundBarButton -35 0",
-			"click vibrateCheckBox", "click showInfoCheckBox");
+		// A new player's save has vibrate off: the page opens without its tick.
+		Play.Do("wait 0.2", "click SettingsButton");
+		Assert.False(Play.Shown("vibrateChecked"));
+		Play.Do("drag MusicBarButton -100 0", "drag SoundBarButton -35 0", "click vibrateCheckBox", "click showInfoCheckBox");
 		float sound = _Save.saveData.Sounds;
 		Assert.Equal(0f, Host.FindPath("Musics").GetComponent<AudioSource>().volume);
 		Assert.InRange(sound, 0.1f, 0.9f);
