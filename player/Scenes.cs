@@ -144,12 +144,15 @@ public static class Scenes
 				Obj(k + "_Star", item);
 		}
 		upgrades.AddComponent<UpdadeTable>();
+		// The highlight that UpdadeTable shows when something can be upgraded.
+		Obj("HighlightSprite", Obj("Highlight", Obj("Upgrades")));
 
 		GameObject weapons = Obj("WeaponsTable");
 		for (int i = 0; i < 10; i++)
 		{
-			Add<Button>(i + "_StaveButton", weapons);
-			Add<Button>(i + "_WeaponButton", weapons);
+			// Each button's lock sprite, which WeaponTable shows while the clothe of that index is not bought.
+			Obj("Locked", Add<Button>(i + "_StaveButton", weapons).gameObject);
+			Obj("Locked", Add<Button>(i + "_WeaponButton", weapons).gameObject);
 		}
 		weapons.AddComponent<WeaponTable>();
 
@@ -269,6 +272,7 @@ public static class Scenes
 		GameObject table = Obj("GemTable");
 		for (int i = 1; i <= 3; i++)
 			Add<Gem>("TableGem" + i, table);
+		Obj("GemTableFreeze", table);
 		Add<BELNODORObject>("OrnamentLeft");
 		Add<BELNODORObject>("OrnamentRight");
 
@@ -314,9 +318,25 @@ public static class Scenes
 		Page(dialog, "EndBattleDialog", "EndGameText1", "EndGameText2", "EndGameText3", "MedalsPlace", "MedalBronze", "MedalSilver", "MedalGold", "DialogSword", "DialogSword2");
 
 		Add<CountDown>("Countdown");
-		Add<CancelButton>("UndoButton");
+		// Out until a gem is on the table.
+		Add<CancelButton>("UndoButton").GetComponent<CircleCollider2D>().enabled = false;
 		Add<SpellsButton>("SpellsButton");
-		Add<Sounds>("Sounds");
+		// The audio the volume setters walk: the battle's music under "Musics", the sounds its scripts find under "Sounds".
+		GameObject musics = Obj("Musics");
+		foreach (string m in new[] { "Start_Music", "Celebration_Music", "Game_Music_1", "Game_Music_2_4", "Game_Music_3_6", "Game_Music_5",
+			"Game_Music_7_8", "Game_Music_9_10" })
+			Blank<AudioSource>(Obj(m, musics));
+		GameObject sounds = Add<Sounds>("Sounds").gameObject;
+		foreach (string s in new[] { "BattleAnimalDieSound", "BattleBeastDieSound1", "BattleBeastDieSound2", "BattleGhostDieSound",
+			"BattleHumanDieSound1", "BattleHumanDieSound2", "BattleHumanDieSound3", "BattleHumanDieSound4", "BattleMalletSound1",
+			"BattleMalletSound2", "BattleMalletSound3", "BattleScratchSound1", "BattleScratchSound2", "BattleSwordSound1", "BattleSwordSound2",
+			"BattleSwordSound3", "BattleSwordSound4", "BattleWolfAtackSound", "BattleWomanDieSound", "BlastSound1", "BlastSound2",
+			"CountDownReverseSound", "CountDownSound", "EndGameSound", "GongSound", "JoinSound", "SpellArrowSound1", "SpellArrowSound2",
+			"SpellArrowSound3", "SpellArrowSound4", "SpellChickenSound", "SpellDustSound", "SpellEarthcSound1", "SpellEarthcSound2",
+			"SpellEarthcSound3", "SpellEarthcSound4", "SpellEarthcSound5", "SpellElectricShockSound1", "SpellElectricShockSound2",
+			"SpellElectricSound", "SpellFierebellSound", "SpellHealSound", "SpellIceCrackSound", "SpellIceSound", "SpellPhoenixSound",
+			"SpellShortWindSound", "SpellSound", "ThunderSound" })
+			Blank<AudioSource>(Obj(s, sounds));
 		Add<PixelStars>("PixelStars");
 		Add<WindSound>("WindSound");
 		Add<WaterSound>("WaterSound");
@@ -403,7 +423,7 @@ public static class Scenes
 		Unit<DarkElf>("DarkElf", prefs);
 		Unit<Druid>("Druid", prefs);
 		Unit<Person>("ShadowLion", prefs);
-		Unit<IceMagic>("IceMagic", prefs);
+		Obj("IceSparkle", Unit<IceMagic>("IceMagic", prefs));
 		Unit<Person>("Dragon", prefs);
 		Unit<Healing>("WhiteBat", prefs);
 		Unit<Person>("Viking", prefs);

@@ -232,9 +232,14 @@ public class BattleTests
 		Assert.False(GamePlace.Pause);
 		Assert.NotEqual(time, Play.Text("TextTime1") + Play.Text("TextTime2"));
 
-		Play.Do("key Escape", "wait 0.3", "drag MusicBarButton -200 0", "click ContinueButton", "wait 0.5");
+		Play.Do("key Escape", "wait 0.3", "drag MusicBarButton -200 0", "drag SoundBarButton -200 0", "click ContinueButton", "wait 0.5");
 		Assert.False(GamePlace.Pause);
 		Assert.Equal(0f, Saved().Music);
+		// The sliders reach the battle's music, which plays on after Continue, and its sounds.
+		AudioSource music = Host.FindPath("Musics/Start_Music").GetComponent<AudioSource>();
+		Assert.Equal(0f, music.volume);
+		Assert.True(music.isPlaying);
+		Assert.Equal(0f, Host.FindPath("Sounds/GongSound").GetComponent<AudioSource>().volume);
 
 		Spawn(Person.GOBLIN, 200f);
 		Play.Do("click Gameplace", "wait 0.3", "click NewGameButton", "wait 0.3", "click GameButton");

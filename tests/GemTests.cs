@@ -228,6 +228,9 @@ public class GemTests
 		SlideIntoTriangle(new GemInfo(Gem.SILVER, 1));
 		Assert.Equal((Gem.FIRE, 13), (At(2, 6).Type, At(2, 6).Value));
 		Assert.Equal("Wolf(Clone)", GamePlace.friends.GetComponentInChildren<Wolf>().gameObject.name);
+		// Another silver merge while the wolf lives calls that wolf again: still one wolf.
+		SlideIntoTriangle(new GemInfo(Gem.SILVER, 1));
+		Assert.Single(GamePlace.friends.GetComponentsInChildren<Wolf>());
 
 		// Gold in the middle turns the enemies into chickens.
 		Assert.Contains(GamePlace.enemies.GetComponentsInChildren<Person>(), p => p.Type != Person.CHICKEN);
@@ -387,7 +390,8 @@ public class GemTests
 		Lay((r, c, up) => (r, c) == (2, 4) ? new GemInfo(Gem.FIRE, 7) : (r, c) == (2, 5) ? new GemInfo(Gem.AIR, 4) : Checker(up),
 			(up, first, join) => Checker(up));
 
-		Play.Do("click " + Name(2, 4), "wait 0.6");
+		// Before the first gem the undo button is out: a tap on it changes nothing.
+		Play.Do("click UndoButton", "click " + Name(2, 4), "wait 0.6");
 		Assert.Equal("GemReDown7", Host.FindPath("TableGem1").GetComponent<SpriteRenderer>().sprite.name);
 		Assert.True(Play.Shown("fire_icon"));
 		// The tapped gem is replaced on the board.

@@ -111,19 +111,36 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public float time { get; set; }
+		float playedTime;
+		System.DateTime playedSince;
+
+		// Seconds played: they run on while the source plays, so a paused track is resumed (GamePlace.PauseOff).
+		public float time
+		{
+			get { return isPlaying ? playedTime + (float)(System.DateTime.Now - playedSince).TotalSeconds : playedTime; }
+			set { playedTime = value; playedSince = System.DateTime.Now; }
+		}
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool isPlaying { get; private set; }
 
-		public void Play() { isPlaying = true; }
-		public void PlayDelayed(float delay) { isPlaying = true; }
-		public void Pause() { isPlaying = false; }
+		public void Play()
+		{
+			if (!isPlaying)
+				playedSince = System.DateTime.Now;
+			isPlaying = true;
+		}
+		public void PlayDelayed(float delay) { Play(); }
+		public void Pause()
+		{
+			playedTime = time;
+			isPlaying = false;
+		}
 
 		public void Stop()
 		{
 			isPlaying = false;
-			time = 0f;
+			playedTime = 0f;
 		}
 	}
 

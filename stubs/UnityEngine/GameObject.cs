@@ -40,7 +40,8 @@ namespace UnityEngine
 			go = Host.FindPath(parts[0]) ?? new GameObject(parts[0]);
 			if (parts.Length == 1)
 				return go;
-			return go.transform.Find(string.Join("/", parts, 1, parts.Length - 1)).gameObject;
+			Transform child = go.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
+			return child != null ? child.gameObject : new GameObject(parts[parts.Length - 1]);
 		}
 
 		public T AddComponent<T>() where T : Component

@@ -110,19 +110,15 @@ namespace UnityEngine
 			return new List<Transform>(children).GetEnumerator();
 		}
 
-		// Child by name or "A/B" path; a missing child is made as a blank placeholder.
+		// Child by name or "A/B" path; null when there is no such child.
 		public Transform Find(string name)
 		{
 			Transform t = this;
 			foreach (string part in name.Split('/'))
 			{
-				Transform next = t.Child(part);
-				if (next == null)
-				{
-					next = new GameObject(part).transform;
-					next.SetParent(t);
-				}
-				t = next;
+				t = t.Child(part);
+				if (t == null)
+					return null;
 			}
 			return t;
 		}
