@@ -199,7 +199,12 @@ public static class Scenes
 		// The big dialog on "Dialog": settings, store, credits and slot pages.
 		GameObject dialog = Obj("Dialog");
 		dialog.AddComponent<MenuBigDialog>();
-		Buttons(dialog, "CreditsButton", "ChangeCampaignButton", "vibrateCheckBox", "showInfoCheckBox");
+		Buttons(dialog, "CreditsButton", "ChangeCampaignButton");
+		// The settings page's boxes and ticks, which the page switches on with "MobileSettings" and the dialog's slide out off.
+		GameObject mobile = Obj("MobileSettings", dialog);
+		Buttons(mobile, "vibrateCheckBox", "showInfoCheckBox");
+		Obj("vibrateChecked", mobile);
+		Obj("showInfoChecked", mobile);
 		Add<DialogBackButton>("DialogBackButton", dialog);
 		Add<BELNODORObject>("DialogShadow");
 		Slider("MusicBarButton", "MusicBar", "MusicBarFrame");

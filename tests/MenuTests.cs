@@ -140,6 +140,9 @@ public class MenuTests
 		Assert.Equal(sound, saved.Sounds);
 		Assert.True(saved.vibrate);
 		Assert.True(saved.showInfo);
+		// The page opens again in the same visit, and its boxes still take touches.
+		Play.Do("wait 1", "click SettingsButton", "click vibrateCheckBox");
+		Assert.False(_Save.saveData.vibrate);
 
 		// The next visit sets the game's audio from the save.
 		Play.Again("MenuScene");
