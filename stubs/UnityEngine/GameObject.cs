@@ -37,11 +37,7 @@ namespace UnityEngine
 			if (name == "Main Camera")
 				return Camera.main.gameObject;
 			string[] parts = name.Trim('/').Split('/');
-			go = Host.FindPath(parts[0]) ?? new GameObject(parts[0]);
-			if (parts.Length == 1)
-				return go;
-			Transform child = go.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
-			return child != null ? child.gameObject : new GameObject(parts[parts.Length - 1]);
+			return new GameObject(parts[parts.Length - 1]);
 		}
 
 		public T AddComponent<T>() where T : Component
