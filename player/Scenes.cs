@@ -150,9 +150,14 @@ public static class Scenes
 		GameObject weapons = Obj("WeaponsTable");
 		for (int i = 0; i < 10; i++)
 		{
-			// Each button's lock sprite, which WeaponTable shows while the clothe of that index is not bought.
-			Obj("Locked", Add<Button>(i + "_StaveButton", weapons).gameObject);
-			Obj("Locked", Add<Button>(i + "_WeaponButton", weapons).gameObject);
+			GameObject stave = Add<Button>(i + "_StaveButton", weapons).gameObject;
+			GameObject weapon = Add<Button>(i + "_WeaponButton", weapons).gameObject;
+			// The lock sprite of slots 1 to 9, which WeaponTable shows while the clothe of that index is not bought.
+			if (i > 0)
+			{
+				Obj("Locked", stave);
+				Obj("Locked", weapon);
+			}
 		}
 		weapons.AddComponent<WeaponTable>();
 

@@ -102,6 +102,9 @@ public class MenuTests2
 		Assert.Equal(1, Evo.currentStave);
 		Assert.True(Play.Shown("1_Stave"));
 		Assert.False(Play.Shown("0_Stave"));
+		Play.Do("click 0_StaveButton");
+		Assert.Equal("Firefly", Play.Text("DialogName"));
+		Assert.Equal(0, Evo.currentStave);
 
 		Play.Do("click 1_WeaponButton", "click DialogButtonGetIt");
 		Assert.Equal(0, Evo.weapons[1]);
