@@ -30,15 +30,18 @@ public class SpellTests
 	}
 
 	// Taps a board gem of each colour (W water, F fire, E earth, A air, S soul) onto the table, a
-	// level 1 gem where there is one.
+	// level 1 gem where there is one. The board is random: a colour it lacks is given to another
+	// free gem first.
 	static void Tap(string colours)
 	{
 		foreach (char c in colours)
 		{
-			Gem gem = GameObject.Find("GemFrame").GetComponentsInChildren<Gem>()
-				.Where(g => g.Type == "WFEAS".IndexOf(c) + 1 && g.name.StartsWith("Gem") && g.GetComponentInChildren<GemLock>() == null)
-				.OrderBy(g => g.Value).First();
-			Play.Do("click " + gem.name, "wait 0.2");
+			int type = "WFEAS".IndexOf(c) + 1;
+			Gem[] free = GameObject.Find("GemFrame").GetComponentsInChildren<Gem>()
+				.Where(g => g.Type <= 5 && g.name.StartsWith("Gem") && g.GetComponentInChildren<GemLock>() == null)
+				.OrderBy(g => g.Type != type).ThenBy(g => g.Value).ToArray();
+			free[0].Type = type;
+			Play.Do("click " + free[0].name, "wait 0.2");
 		}
 	}
 
