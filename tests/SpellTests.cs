@@ -37,11 +37,11 @@ public class SpellTests
 		foreach (char c in colours)
 		{
 			int type = "WFEAS".IndexOf(c) + 1;
-			Gem[] free = GameObject.Find("GemFrame").GetComponentsInChildren<Gem>()
-				.Where(g => g.Type <= 5 && g.name.StartsWith("Gem") && g.GetComponentInChildren<GemLock>() == null)
-				.OrderBy(g => g.Type != type).ThenBy(g => g.Value).ToArray();
-			free[0].Type = type;
-			Play.Do("click " + free[0].name, "wait 0.2");
+			Gem gem = GameObject.Find("GemFrame").GetComponentsInChildren<Gem>()
+				.Where(g => g.Type <= Gem.BaseGemMaxNum && g.name.StartsWith("Gem") && g.GetComponentInChildren<GemLock>() == null)
+				.OrderBy(g => g.Type != type).ThenBy(g => g.Value).First();
+			gem.Type = type;
+			Play.Do("click " + gem.name, "wait 0.2");
 		}
 	}
 
