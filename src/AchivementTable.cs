@@ -436,7 +436,7 @@ public class AchivementTable : MenuColumn
             (LeaderboardScoreData data) => {
                 // Only the player's own rank and the approximate number of players are used from
                 // the 25 loaded scores.
-                SetLeaderBoardAchivements(data.PlayerScore.rank, data.ApproximateCount);
+                SetLeaderBoardAchivements(data.PlayerScore == null ? 0 : data.PlayerScore.rank, data.ApproximateCount);
             });
         }
     }
@@ -451,8 +451,9 @@ public class AchivementTable : MenuColumn
         if (!cacelled)
         {
             // Percentile is the share of players ranked above this player. For example, rank 1
-            // gives 0%, and rank 51 of 1000 gives 5%, which unlocks 25 to 30 but not 31.
-            double percent = (100.0 * (((double) rank) - 1)) / all;
+            // gives 0%, and rank 51 of 1000 gives 5%, which unlocks 25 to 30 but not 31. No rank
+            // yet (0) counts as 100%, which unlocks none.
+            double percent = rank < 1 ? 100.0 : (100.0 * (((double) rank) - 1)) / all;
             MessageText.Write("rank: " + rank + "   all: " + all + "   -> " + percent + " %");
         
               

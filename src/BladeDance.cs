@@ -103,7 +103,7 @@ public class BladeDance : Effect
                     transform.localPosition = new Vector3(realPos + (left ? -0.1f : 0.35f), 0, -1f);
 
                     // Stretches the clone while far away, e.g. a gap of 0.7 gives a scale of 2.
-                    float scale = 2 * Mathf.Max(0, distance - 0.2f) + 1;
+                    float scale = 2 * Mathf.Max(0, Mathf.Abs(distance) - 0.2f) + 1;
                     transform.localScale = new Vector3((left ? 1 : -1) * scale, 1, 1);
 
                     sprite.color = new Vector4(1, 1, 1, Mathf.Min(0.85f, (0.4f + 0.5f / Mathf.Abs(distance)) / 5f));

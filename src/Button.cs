@@ -28,15 +28,17 @@ public class Button : MonoBehaviour {
 
     void OnMouseUp()
     {
-        // Exceptions thrown by the bar's ButtonUp are swallowed, so a failing handler stops the
-        // click silently.
+        // Exceptions thrown by the bar's ButtonUp are caught and logged, so a failing handler
+        // stops the click with an error.
         try
         {
             buttonBar.ButtonUp(realName, gameObject);
 
         }
-        catch (Exception)
-        { }
+        catch (Exception e)
+        {
+            Debug.LogError(e);
+        }
 
     }
 
@@ -56,7 +58,7 @@ public class Button : MonoBehaviour {
     public ButtonBar getButtonBar(Transform parent)
     {
         // counter is reset on every recursive call, so it never passes 1. The search goes on up
-        // the parents until one has a ButtonBar, or until parent is null.
+        // the parents until one has a ButtonBar, or until parent is null, which gives null.
         int counter = 0;
         try
         {
@@ -67,7 +69,7 @@ public class Button : MonoBehaviour {
         catch (Exception)
         {
             counter++;
-            if (counter <= 5)
+            if (counter <= 5 && parent != null)
                 return getButtonBar(parent.parent);
             else
             { 

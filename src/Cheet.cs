@@ -170,6 +170,10 @@ public class ExcelXML{
 				addCellText=true;
 				cellText=txt;
 			}
+			// A row after rows that Excel skipped as blank carries its 1-based ss:Index.
+			else if(txt.Contains("<Row ")&&txt.Contains("Index")){
+				topCellIndex=short.Parse(between(txt.Substring(txt.IndexOf("Index")),"\"","\""))-1;
+			}
 			// Starts new line
 			else if(txt.Contains("</Row>")){
 				topCellIndex++;
@@ -276,8 +280,12 @@ public class ExcelXML{
 		
 		
 
+		// The attributes are looked for in the cell's opening tag alone, so a cell's text is never
+		// taken for one.
+		string tag = s.Substring(0, s.IndexOf('>') + 1);
+
 		// Set Index
-		int insexOfIndex = s.IndexOf("Index");
+		int insexOfIndex = tag.IndexOf("Index");
 		if(insexOfIndex!=-1){
 			// This reads the 1-based ss:Index attribute, which moves the column when Excel skips
 			// empty cells.
@@ -286,11 +294,11 @@ public class ExcelXML{
 		}
 		
 		//Get Merge Across
-		int mergeAcross=s.IndexOf("MergeAcross");
+		int mergeAcross=tag.IndexOf("MergeAcross");
 		int merACR = mergeAcross == -1 ? 0 : short.Parse(between(s.Substring(mergeAcross, 27), "\"", "\""));
 		
 		//Get Merge Down
-		int mergeDown=s.IndexOf("MergeDown");
+		int mergeDown=tag.IndexOf("MergeDown");
 		int merDWN = mergeDown == -1 ? 0 : short.Parse(between(s.Substring(mergeDown, 27), "\"", "\""));
 		
 		// Read Data From Text

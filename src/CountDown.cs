@@ -36,8 +36,8 @@ public class CountDown:MonoBehaviour
 	{
 		if(count>0)
 		{
-			// Milliseconds is only the 0–999 part of the span, not the total elapsed time.
-			float miliSecond=(DateTime.Now-begin).Milliseconds;
+			// The whole time since the last step, so a late frame still moves the count on.
+			float miliSecond=(float)(DateTime.Now-begin).TotalMilliseconds;
 			if(miliSecond>400)
 			{
 				// Steps come 400 ms apart, but GO waits over 800 ms. So "3" shows at 0.4 s, "2" at

@@ -267,10 +267,10 @@ public class Dialog : ButtonBar
 		{
 			if(state == Dialog.ENDBATTLE && GamePlace.Mode != GameMode.TUTORIAL)
 			{
-				// After a non-tutorial battle, Try Again returns to the mode page instead of
-				// starting at once. Any mode other than normal maps to the challenge page,
-				// including training.
-				int dialogState = (selectedMode == GameMode.NORMAL ? Dialog.NORMAL : Dialog.CHALLENGE);
+				// After a non-tutorial battle, Try Again returns to the page of the mode played
+				// instead of starting at once.
+				int dialogState = (selectedMode == GameMode.NORMAL ? Dialog.NORMAL
+									: selectedMode == GameMode.TRAINING ? Dialog.TRAINING : Dialog.CHALLENGE);
 				DialogSlideIn(dialogState);
 			}
 			else

@@ -91,7 +91,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 	public Evolution (SerializationInfo info, StreamingContext ctxt)
 	{ 
 		//Get the values from info and assign them to the appropriate properties
-		gold = (int) info.GetValue ("gold", typeof(int));
+		gold = (float) info.GetValue ("gold", typeof(float));
 		exp = (float) info.GetValue("exp", typeof(float));
 		for (int i=0;i<upgrades.Length;i++) {
 			upgrades[i]=(int)info.GetValue("upgrade_"+i,typeof(int));

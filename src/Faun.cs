@@ -20,7 +20,7 @@ public class Faun : Person {
 		Position+=(haveGold ? f : -f);
 		// The first crossing of -0.25 takes a third of the gold, by integer division (10 → 3), and
 		// turns it back.
-		if(Position<-0.25) {
+		if(Position<-0.25 && !haveGold) {
 			if(haveGold==false) {
 				int g=Wizard.GetGold()/3;
 				ability.gold=g;

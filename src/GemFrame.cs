@@ -1159,8 +1159,7 @@ public class GemFrame : BELNODORObject
 		bool result = false;
 		for (int i = 0; i < 4 && !result; i++)
 		{
-			// Edge columns 0 and 12 are left out of this search.
-			for (int j = 1; j < 12 && !result; j++)
+			for (int j = 0; j < 13 && !result; j++)
 			{
 				try
 				{
@@ -1792,8 +1791,8 @@ public class GemFrame : BELNODORObject
 		float z = 0f;
 		float num4 = arrowFromX - arrowToX;
 		float num5 = arrowFromY - arrowToY;
-		// The angle is in degrees; Atan gives radians, and the factor of pi*18 converts them.
-		z = ((!(num4 != 0f)) ? ((!(arrowFromY > arrowToY)) ? (-90) : 90) : (((arrowFromX > arrowToX) ? 0 : 180) + Mathf.Atan(num5 / num4) * (float)Math.PI * 18f));
+		// The angle is in degrees; Atan gives radians, and the factor of 180/pi converts them.
+		z = ((!(num4 != 0f)) ? ((!(arrowFromY > arrowToY)) ? (-90) : 90) : (((arrowFromX > arrowToX) ? 0 : 180) + Mathf.Atan(num5 / num4) * 180f / (float)Math.PI));
 		TutorialArrow.transform.localRotation = default(Quaternion);
 		TutorialArrow.transform.Rotate(new Vector3(0f, 0f, 1f), z);
 		// The hand travels from the source to the target every 2 seconds with cosine easing, and

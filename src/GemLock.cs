@@ -107,14 +107,15 @@ public class GemLock : BELNODORObject {
 	/// </summary>
 	public static void Restart() 
 	{
-		// Destroy may throw on an entry whose object is already gone; the catch lets the list be
-		// cleared regardless.
+		// An entry whose object is already gone is skipped, so every lock still there is destroyed;
+		// the catch lets the list be cleared regardless.
 		try
 		{
 			//Eliminamos las cerraduras
 			for (int i = locks.Count - 1; i >= 0; i--) 
 			{
-				Destroy(locks[i].gameObject);
+				if (locks[i] != null)
+					Destroy(locks[i].gameObject);
 			}
 		}
 		catch (Exception){}

@@ -775,9 +775,8 @@ public class GemTable : BELNODORObject {
 		mg.mooving = false;
 		mg.tableGem.transform.position = new Vector3(mg.originalX, mg.originalY, -2.1f);
 		mg.tableGem.transform.localScale = new Vector3(mg.originalScale, mg.originalScale, 1);
-		// An all-zero quaternion is used as the reset rotation before setParams applies the final
-		// orientation.
-		mg.tableGem.transform.localRotation = new Quaternion(0,0,0,0);
+		// The identity is the reset rotation before setParams applies the final orientation.
+		mg.tableGem.transform.localRotation = new Quaternion(0,0,0,1);
 		//Se genera el cambio de tamaño de la Gema en la mesa.
 		mg.tableGem.GetComponent<Gem>().setParams(mg.type, mg.value, mg.orientationUp);
 	}

@@ -11,7 +11,7 @@ public class Ice : Effect
     public void StartIce(Person p, float t, bool makeWeaker)
     {
         GameObject.Find("SpellIceSound").GetComponent<AudioSource>().Play();
-        weaker = makeWeaker;
+        weaker = makeWeaker && p != null && p.Enemy;
         person = p;
         lifeTime = t;
         melted = false;
@@ -24,8 +24,8 @@ public class Ice : Effect
 
             if (weaker && person.Enemy)
             {
-                // Star1 ice divides an enemy's HP by 1.6 while frozen; melting multiplies it back
-                // only if it is still an enemy then.
+                // Star1 ice divides an enemy's HP by 1.6 while frozen; melting multiplies it back,
+                // whichever side the person is on by then.
                 person.ability.maxHP /= 1.6f;
                 person.actualHP /= 1.6f;
             }
@@ -55,7 +55,7 @@ public class Ice : Effect
                 {
                     anim.SetTrigger("end");
                     person.StartPerson();
-                    if (weaker && person.Enemy)
+                    if (weaker)
                     {
                         person.ability.maxHP *= 1.6f;
                         person.actualHP *= 1.6f;

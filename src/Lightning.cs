@@ -72,20 +72,20 @@ public class Lightning : Effect {
 			for(int i = 0; i < enemyList.Length; i++) {
 				bool had = PersonIDs.Contains(enemyList[i].ID);
 				// Only enemies the bolt front has passed count, the nearest one wins, and state 4,
-				// non-shockable and high-floating enemies are skipped; every candidate is added to
-				// the list even if a nearer one replaces it later.
+				// non-shockable and high-floating enemies are skipped; only the one struck is added
+				// to the list.
 				if(!had && position > enemyList[i].Position && minPos > enemyList[i].Position && enemyList[i].BackPosition > 0.35f &&
 						enemyList[i].State != 4 && enemyList[i].ability.shockable && enemyList[i].ability.floating < 20) {
 
 						selected = enemyList[i];
 						minPos = enemyList[i].Position - 0.1f;
-						PersonIDs.Add(enemyList[i].ID);
 				}
 				while(GamePlace.Pause) {
 					yield return new WaitForSeconds(0.01f);
 				}
 			}
 			if(selected != null) {
+				PersonIDs.Add(selected.ID);
 				bool shielded = selected.Type == Person.VIKING_GUARDIAN;
 				position = selected.Position;
 				corp.right = position + 0.2f;

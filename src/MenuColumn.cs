@@ -89,7 +89,7 @@ public class MenuColumn : ButtonBar
 			float num3 = base.transform.localPosition.y + this.speed * num;
 			// Past the top bound: pull back by 0.5% of the overshoot per millisecond. Beyond 1
 			// unit the column is clamped to 1 unit past the bound and the inertia stops.
-			if (num3 + this.speed * num < this.topPoint.y)
+			if (num3 < this.topPoint.y)
 			{
 				num2 = (this.topPoint.y - num3) * 0.005f * num;
 				if (this.topPoint.y - num3 > 1f)

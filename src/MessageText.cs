@@ -6,6 +6,7 @@ public class MessageText : ButtonBar {
 	}
 
 	private static string text = string.Empty ;
+	private bool hidden ;
 	public static int maxLine = 25 ;
 
 
@@ -14,7 +15,7 @@ public class MessageText : ButtonBar {
 
 	void Update () {
 		GetComponent<TextMesh> ().text = text ;
-		GetComponent<Renderer> ().enabled = SaveData.DevelopFunctionsON;
+		GetComponent<Renderer> ().enabled = SaveData.DevelopFunctionsON && ! hidden ;
 	}
 
 	/// <summary>
@@ -40,6 +41,7 @@ public class MessageText : ButtonBar {
 	public override void ButtonUp (string buttonName, GameObject go) {
 		// Toggles visibility, but the overlay can only show while the develop functions are on.
 		GetComponent<Renderer> ().enabled = ! GetComponent<Renderer> ().enabled && SaveData.DevelopFunctionsON;
+		hidden = ! GetComponent<Renderer> ().enabled ;
 	}
 
 	public static void Clear ( ) {

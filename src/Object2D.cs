@@ -59,10 +59,9 @@ public class Object2D : MonoBehaviour {
 	    
 	    Rect tSpaceR = getScreenSpace();
 
-	    // Size per unit scale; note x scale divides height and y scale width, which matches only
-	    // for equal x and y scales.
-	    float tHeight = tSpaceR.height / transform.localScale.x;
-	    float tWidth = tSpaceR.width / transform.localScale.y;
+	    // Size per unit scale, each axis by its own scale.
+	    float tHeight = tSpaceR.height / transform.localScale.y;
+	    float tWidth = tSpaceR.width / transform.localScale.x;
 
 	    float setWidth = width / tWidth;
 	    float setHeight = height / tHeight;

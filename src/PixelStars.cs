@@ -179,8 +179,8 @@ public class PixelStars : MonoBehaviour {
                 }
             }
             if (total > 0) {
-                // Range with ints excludes the upper bound.
-                int random = UnityEngine.Random.Range(0, total - 1);
+                // Range with ints excludes the upper bound, so every live enemy can be picked.
+                int random = UnityEngine.Random.Range(0, total);
                 alive[random].actualHP = 0f;
             }
         }

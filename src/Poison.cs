@@ -125,7 +125,7 @@ public class Poison : Effect {
 
     private void Explode() {
         transform.localPosition = new Vector3(spellPos, 0, 0);
-        transform.rotation = new Quaternion(0,0,0,0);
+        transform.rotation = new Quaternion(0,0,0,1);
         exploded = true;
         anim.SetTrigger("start");
     }

@@ -168,14 +168,14 @@ public class ScoreBoard : BELNODORObject
                 updateBoard = true;
             }
 
-            // The thousands comma is swapped for a space, so 12345 shows as "12 345".
-            string val = string.Format("{0:0,0}", (int)_Save.saveData.CurrentEvolution.EXP);
+            // The thousands comma is swapped for a space, so 12345 shows as "12 345" and 7 as "7".
+            string val = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:#,0}", (int)_Save.saveData.CurrentEvolution.EXP);
             textAllEXP.text = "(" + val.Replace(',', ' ') + ")";
             if (beginExp < 0)
             {
                 beginExp = (int)_Save.saveData.CurrentEvolution.EXP;
             }
-            val = string.Format("{0:0,0}", (int)(_Save.saveData.CurrentEvolution.EXP - beginExp));
+            val = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:#,0}", (int)(_Save.saveData.CurrentEvolution.EXP - beginExp));
             textEXP.text = val.Replace(',', ' ');
 
             // This is the fraction of the current level already filled. With minimum 100, next

@@ -54,9 +54,8 @@ public class ScrollBar : BELNODORObject
     }
 
     /// <summary>
-    /// Sets the position and bar fill from a value in 0..1. Here min and max are in world units,
-    /// unlike the screen pixels Start and OnMouseDown use, and Update compares them against the
-    /// mouse position.
+    /// Sets the position and bar fill from a value in 0..1. Its own min and max are in world units,
+    /// so the screen pixels that Start and OnMouseDown keep for a drag are left as they are.
     /// </summary>
     public void SetValue(float value)
     {
@@ -66,8 +65,8 @@ public class ScrollBar : BELNODORObject
         Vector3 v1 = new Vector3(b.min.x, b.max.y, 0);
         Vector3 v2 = new Vector3(b.max.x, b.min.y, 0f);
 
-        min = v1.x + (v2.x - v1.x) * 0.065f;
-        max = v2.x - (v2.x - v1.x) * 0.055f;
+        float min = v1.x + (v2.x - v1.x) * 0.065f;
+        float max = v2.x - (v2.x - v1.x) * 0.055f;
 
         transform.position = new Vector3(min + (max - min) * value, transform.position.y, transform.position.z);
     }

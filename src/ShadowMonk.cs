@@ -60,6 +60,8 @@ public class ShadowMonk : Person {
 		oponent = person!=null && person.State!=DEATH?person:null;
 		if (oponent==null)
 			wizardIsOponent = isWisardInRange(true);
+		else
+			wizardIsOponent = false;
 		State = (wizardIsOponent || oponent!=null) && Position < 3.35f?ATACK:LIVE;
     }
 

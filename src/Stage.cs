@@ -27,6 +27,7 @@ public class Stage : MonoBehaviour
 
 		pause = false;
 		started = false;
+		trainingLastEnemyNum = 0;
 
 		levelEnemies[0] = Stage1.getEnemyList();
 		levelEnemies[1] = Stage2.getEnemyList();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A wave that pushes and damages enemies, limited in how many exist at once.
+/// A wave that pushes and damages enemies, limited in how many are summoned in a battle.
 /// </summary>
 public class Water : Effect {
 
@@ -17,7 +17,7 @@ public class Water : Effect {
 
     public static bool Summonable {
         get {
-            // Two waves at once, three at upgrade level 2; Restart resets the count.
+            // Two waves a battle, three at upgrade level 2; Restart resets the count.
             return summoned < 2 || (star2 && summoned < 3);
         }
     }

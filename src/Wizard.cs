@@ -385,7 +385,7 @@ public class Wizard : MonoBehaviour {
 		lifeBar_m.transform.localScale = new Vector3(lifebarWidth,1 , 1);
 		// Health and stamina bars are only drawn once the wizard has taken damage; at full HP the
 		// width is 0 and they are hidden.
-		bool b = lifebarWidth < 1;
+		bool b = lifebarWidth > 0;
 		wizardBarBack.GetComponent<Renderer>().enabled = b;
 		lifeBar_p.GetComponent<Renderer>().enabled = b;
 		lifeBar_m.GetComponent<Renderer>().enabled = b;

@@ -66,9 +66,9 @@ public class WizardTable : MenuColumn
 		int num2 = _Save.saveData.CurrentEvolution.clothes[currentClothe];
 		int num3 = _Save.saveData.CurrentEvolution.staves[currentStave];
 		int num4 = _Save.saveData.CurrentEvolution.weapons[currentWeapon];
-		// Digits are grouped by thousands with spaces, for example 12345 becomes "12 345 xp". The
-		// ',' in the format is the group marker and is replaced afterwards.
-		string text = string.Format("{0:0,0}", num);
+		// Digits are grouped by thousands with spaces, for example 12345 becomes "12 345 xp" and 7
+		// "7 xp". The ',' in the format is the group marker and is replaced afterwards.
+		string text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:#,0}", num);
 		this.XP.text = text.Replace(',', ' ') + " xp";
 		this.Level.text = "Level: " + level;
 		// A value of 0 or lower is taken to mean there is no next level, and shows "-".

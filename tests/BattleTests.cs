@@ -240,6 +240,10 @@ public class BattleTests
 		Assert.Equal(0f, music.volume);
 		Assert.True(music.isPlaying);
 		Assert.Equal(0f, Host.FindPath("Sounds/GongSound").GetComponent<AudioSource>().volume);
+		// A slider held while the back key leaves and opens the pause page again stays where the finger is.
+		Play.Do("key Escape", "wait 0.3", "down MusicBarButton", "key Escape", "wait 0.6", "key Escape", "wait 0.3");
+		Assert.InRange(_Save.saveData.Music, 0f, 0.05f);
+		Play.Do("up MusicBarButton", "click ContinueButton", "wait 0.5");
 
 		Spawn(Person.GOBLIN, 200f);
 		Play.Do("click Gameplace", "wait 0.3", "click NewGameButton", "wait 0.3", "click GameButton");
@@ -343,6 +347,12 @@ public class BattleTests
 		Assert.True(Until(() => first.State == Person.DEATH, 3f));
 		Assert.True(Until(() => Wizard.ActualHP > 0f && Persons().Any(p => p.actualHP > 0f), 3f));
 		Assert.True(GamePlace.endTime < 0f);
+
+		// Another stage's training starts from the first enemy of its own list.
+		Battle(2, 1);
+		Play.Do("wait 0.3", "click TrainingButton", "wait 0.3", "click GameButton");
+		Assert.True(Until(() => Persons().Length == 1, 3f));
+		Assert.Equal(Stage.levelEnemies[1][0], Persons()[0].Type);
 		// The mode is static: the tests after this one count achievements again.
 		GamePlace.Mode = GameMode.NORMAL;
 	}
@@ -360,7 +370,7 @@ public class BattleTests
 		Cast(2);
 		Play.Do("wait 1.5");
 		Assert.Equal("3", Play.Text("TextGold"));
-		Assert.Equal("01", Play.Text("TextEXP"));
+		Assert.Equal("1", Play.Text("TextEXP"));
 		Assert.Equal("(51)", Play.Text("TextAllEXP"));
 		Assert.Equal(0.511f, Host.FindPath("LevelUp").transform.localScale.x, 3);
 		Assert.Equal("    sec", Play.Text("TextTime1").Substring(Play.Text("TextTime1").IndexOf('.') + 1));
@@ -378,7 +388,8 @@ public class BattleTests
 		Play.Do("wait 0.7");
 		foreach (Person p in Persons())
 			p.Atacked(0, 100f);
-		Play.Do("wait 1.5");
+		// The stage counts the seconds lived once a (real) second, so past 3 s the count has reached 2.
+		Play.Do("wait 2.4");
 		int[] saved = Saved().CurrentGameHistory.Achivements;
 		Assert.Equal(2, saved[GameHistory.ACHI_BEAT_GIMLI]);
 		Assert.Equal(8, saved[GameHistory.ACHI_COIN_COLLECTOR]);

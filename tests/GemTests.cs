@@ -138,7 +138,7 @@ public class GemTests
 		Assert.Equal(countdown ? "go" : null, shown?.name);
 		if (mode == GameMode.TUTORIAL)
 			Assert.Equal(Gem.FIRE, At(1, 8).Type);
-		// Training sends its first enemy at once (which one goes on from the last training battle).
+		// Training sends its first enemy at once.
 		if (mode == GameMode.TRAINING)
 			Assert.NotNull(GamePlace.enemies.GetComponentInChildren<Person>());
 		if (mode == GameMode.CHALLENGE)

@@ -226,6 +226,26 @@ public class SpellTests
 		Assert.Equal(at, orc.Position);
 	}
 
+	// Freeze's first star weakens the frozen enemy (its HP over 1.6) and the melting gives it back, even when
+	// hypnosis took the enemy to the wizard's side in between.
+	[Fact]
+	public void StarredFreezeGivesTheHPBackOnMelting()
+	{
+		Battle();
+		_Save.saveData.CurrentEvolution.upgrades[14] = 1;
+		Person orc = Enemy(Person.ORC, 150f);
+		float max = orc.ability.maxHP;
+		Tap("WA");
+		CastAt(orc.Position + 0.1f);
+		Play.Do("wait 0.8");
+		Assert.Equal(max / 1.6f, orc.ability.maxHP, 3);
+
+		Hypnosis.Hypno(orc, 30f);
+		for (int i = 0; i < 100 && orc.ability.maxHP < max; i++)
+			Play.Do("wait 0.1");
+		Assert.Equal(max, orc.ability.maxHP, 3);
+	}
+
 	#endregion
 
 	#region Failing casts
