@@ -211,25 +211,10 @@ public class SpellTests
 		Assert.True(Mud.slower < 0.9f, "slower " + Mud.slower);
 	}
 
+	// With freeze's first star the frozen enemy is weakened (its HP over 1.6), and the melting gives the HP back
+	// even when hypnosis took the enemy to the wizard's side in between.
 	[Fact]
 	public void FreezeStopsTheEnemyAtTheMarker()
-	{
-		Battle();
-		Person orc = Enemy(Person.ORC, 150f);
-		Tap("WA");
-		CastAt(orc.Position + 0.1f);
-		Play.Do("wait 0.8");
-
-		Assert.NotNull(orc.GetComponentInChildren<Ice>());
-		float at = orc.Position;
-		Play.Do("wait 0.5");
-		Assert.Equal(at, orc.Position);
-	}
-
-	// Freeze's first star weakens the frozen enemy (its HP over 1.6) and the melting gives it back, even when
-	// hypnosis took the enemy to the wizard's side in between.
-	[Fact]
-	public void StarredFreezeGivesTheHPBackOnMelting()
 	{
 		Battle();
 		_Save.saveData.CurrentEvolution.upgrades[14] = 1;
@@ -238,7 +223,12 @@ public class SpellTests
 		Tap("WA");
 		CastAt(orc.Position + 0.1f);
 		Play.Do("wait 0.8");
+
+		Assert.NotNull(orc.GetComponentInChildren<Ice>());
 		Assert.Equal(max / 1.6f, orc.ability.maxHP, 3);
+		float at = orc.Position;
+		Play.Do("wait 0.5");
+		Assert.Equal(at, orc.Position);
 
 		Hypnosis.Hypno(orc, 30f);
 		for (int i = 0; i < 100 && orc.ability.maxHP < max; i++)
