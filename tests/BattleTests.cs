@@ -99,9 +99,9 @@ public class BattleTests
 
 	#endregion
 
-	#region Jobs
+	#region Battles played through
 
-	// G7: the stage's timeline sends its enemies; they walk in, fight the wizard, and die for gold; casting gives experience.
+	// The stage's timeline sends its enemies; they walk in, fight the wizard, and die for gold; casting gives experience.
 	[Fact]
 	public void EnemiesComeOnTheTimelineFightAndDieForGold()
 	{
@@ -123,7 +123,7 @@ public class BattleTests
 		Assert.DoesNotContain("Exception", Play.Log.ToString());
 	}
 
-	// G7: archer and dark elf shoot, the dark elf heals itself, the blood shaman heals, the bomber explodes, the efreeti
+	// Archer and dark elf shoot, the dark elf heals itself, the blood shaman heals, the bomber explodes, the efreeti
 	// summons skeletons and turns its attacker into a chicken, the soul shaman turns bear, the viking chief holds his
 	// guard line, the faun steals gold, shadow monks pray, spider eggs hatch, the druid's ice magic freezes the wizard.
 	// (Captain Bill's volley, the druid's shot and the giant spider's laying come after 15 to 26 s: their clips' work
@@ -193,7 +193,7 @@ public class BattleTests
 		Assert.DoesNotContain("Exception", Play.Log.ToString());
 	}
 
-	// G8: a champion carries a star that flies to the bar when it dies; experience past a threshold is a new level,
+	// A champion carries a star that flies to the bar when it dies; experience past a threshold is a new level,
 	// and the next battle's wizard is stronger.
 	[Fact]
 	public void AChampionsStarAndALevelUp()
@@ -215,7 +215,7 @@ public class BattleTests
 		Assert.True(Wizard.Abilities.maxHP > maxHP);
 	}
 
-	// G10: tapping the field pauses (the clock stops), the back key resumes; the pause page's music volume is saved
+	// Tapping the field pauses (the clock stops), the back key resumes; the pause page's music volume is saved
 	// with Continue; a new game restarts; the menu button leaves.
 	[Fact]
 	public void PauseResumeVolumeNewGameAndMenu()
@@ -255,7 +255,7 @@ public class BattleTests
 		Assert.True(Until(() => Application.loadedLevelName == "MenuScene", 4f));
 	}
 
-	// G11: while the spells button is held, the spell list shows the unlocked spells and the battle waits; the button
+	// While the spells button is held, the spell list shows the unlocked spells and the battle waits; the button
 	// takes touches once stage 2 has a star (GamePlace.Start).
 	[Fact]
 	public void HoldingTheSpellsButtonShowsTheSpellList()
@@ -276,7 +276,7 @@ public class BattleTests
 		Assert.True(GamePlace.getTime().TotalSeconds >= resumed);
 	}
 
-	// G12: the wizard falls: medal, time and high score shown; stars, high score and the next stage saved; the new
+	// The wizard falls: medal, time and high score shown; stars, high score and the next stage saved; the new
 	// stage's button goes to the menu with that stage picked.
 	[Fact]
 	public void ALostBattleSavesTheMedalHighScoreAndUnlocksTheNextStage()
@@ -310,7 +310,7 @@ public class BattleTests
 		Assert.Equal(1, Saved().CurrentStages.selectedStage);
 	}
 
-	// G12: a tutorial is won by its champion's star, a challenge too (VICTORY, five stars); Try Again goes back to
+	// A tutorial is won by its champion's star, a challenge too (VICTORY, five stars); Try Again goes back to
 	// the challenge page.
 	[Fact]
 	public void TutorialAndChallengeAreWonByTheirStar()
@@ -332,7 +332,7 @@ public class BattleTests
 		Assert.Equal("ch1", Host.FindPath("ChallengePic").GetComponent<SpriteRenderer>().sprite.name);
 	}
 
-	// G14: training sends one enemy after another; when the wizard falls, he is healed, the enemies die and the next comes.
+	// Training sends one enemy after another; when the wizard falls, he is healed, the enemies die and the next comes.
 	[Fact]
 	public void InTrainingTheWizardDoesNotFall()
 	{
@@ -357,7 +357,7 @@ public class BattleTests
 		GamePlace.Mode = GameMode.NORMAL;
 	}
 
-	// G15: the score board shows the battle's time, the gold and experience earned in it, the total experience and
+	// The score board shows the battle's time, the gold and experience earned in it, the total experience and
 	// the level bar.
 	[Fact]
 	public void TheScoreBoardShowsTimeGoldExperienceAndLevel()
@@ -377,7 +377,7 @@ public class BattleTests
 		Assert.InRange(int.Parse(Play.Text("TextTime1").Split('.')[0]), (int)GamePlace.getTime().TotalSeconds - 1, (int)GamePlace.getTime().TotalSeconds);
 	}
 
-	// G16: kills, coins and seconds lived count toward the achievements, and are saved.
+	// Kills, coins and seconds lived count toward the achievements, and are saved.
 	[Fact]
 	public void AchievementsAreCountedInPlayAndSaved()
 	{

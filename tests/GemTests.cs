@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The battle scene's board, spell table, locks, modes and tutorials (jobs G1-G5, G9, G13), played through the start.
+// The battle scene's board, spell table, locks, modes and tutorials, played through the start.
 public class GemTests
 {
 	// Screen pixels of one slide step (two cells of a row) and of a column, on the 1280 x 800 screen.

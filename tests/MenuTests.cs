@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The menu jobs M1-M8, played through the start's menu scene.
+// The menu's start, slots, level cube, settings, credits and exit, played through the start's menu scene.
 public class MenuTests
 {
 	static SaveData Saved()
@@ -13,7 +13,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M1_ASaveLeftByAnEarlierRunIsLoadedWithItsThreeSlots()
+	public void ASaveLeftByAnEarlierRunIsLoadedWithItsThreeSlots()
 	{
 		Play.NewPlayer("MenuScene");
 		SaveData s = _Save.saveData;
@@ -40,7 +40,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_VeteranIsSavedAndItsEnemiesAreAFifthStronger()
+	public void VeteranIsSavedAndItsEnemiesAreAFifthStronger()
 	{
 		Play.NewPlayer("MenuScene");
 		Play.Do("wait 0.2", "click VeteranDifficulty", "click SelectDifficultyButton");
@@ -63,7 +63,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_TheLevelCubeTurnsAndShowsLocksMedalsAndStarsNeeded()
+	public void TheLevelCubeTurnsAndShowsLocksMedalsAndStarsNeeded()
 	{
 		Play.NewPlayer("MenuScene");
 		// Turned a little back from the first face, the cube still shows stage 1's picture.
@@ -97,7 +97,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_ALockedStageDoesNotStartAndADemoStageOpensTheStore()
+	public void ALockedStageDoesNotStartAndADemoStageOpensTheStore()
 	{
 		Play.NewPlayer("MenuScene");
 		for (int i = 0; i < 3; i++)
@@ -119,7 +119,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_SettingsSlidersSetTheVolumesAndTheCheckBoxesAreSaved()
+	public void SettingsSlidersSetTheVolumesAndTheCheckBoxesAreSaved()
 	{
 		Play.NewPlayer("MenuScene");
 		// A new player's save has vibrate off: the page opens without its tick.
@@ -151,7 +151,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_CreditsPageAndAfterTheBossTheCreditsScene()
+	public void CreditsPageAndAfterTheBossTheCreditsScene()
 	{
 		Play.NewPlayer("MenuScene");
 		Play.Do("wait 0.2", "click SettingsButton", "click CreditsButton");
@@ -164,7 +164,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M7_DeleteASlotAfterTheQuestionAndChangeToAnother()
+	public void DeleteASlotAfterTheQuestionAndChangeToAnother()
 	{
 		Play.NewPlayer("MenuScene");
 		_Save.saveData.CurrentGame = 2;
@@ -193,7 +193,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M8_ExitButtonCubeFaceAndEscapeSaveAndQuit()
+	public void ExitButtonCubeFaceAndEscapeSaveAndQuit()
 	{
 		Play.NewPlayer("MenuScene");
 		foreach (string exit in new[] { "click ExitButton", "click SettingsCube", "key Escape" })

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// G6: gems tapped onto the spell table, a tap on the table casts, and the spell works on the battle field.
+// Gems tapped onto the spell table, a tap on the table casts, and the spell works on the battle field.
 public class SpellTests
 {
 	// A battle on that stage (index; stage 2 has two gem places, stage 4 three) in normal mode, through

@@ -2,7 +2,7 @@ using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
-// The store page (M16) through the billing stand-in: the market answers unpaid unless the test makes it pay.
+// The store page through the billing stand-in: the market answers unpaid unless the test makes it pay.
 public class StoreTests
 {
 	[Fact]

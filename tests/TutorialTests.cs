@@ -4,7 +4,7 @@ using Xunit;
 
 public class TutorialTests
 {
-	// G1/G13 past the demo: once a test's own market call has sold the full game, each of stages 4-7,
+	// Past the demo: once a test's own market call has sold the full game, each of stages 4-7,
 	// picked on the cube with the stars it needs, starts its own tutorial by itself.
 	[Theory]
 	[InlineData(4)]

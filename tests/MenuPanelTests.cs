@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // The menu's left panels, shops, wizard sheet, bestiary, achievements and the developer-settings sequence, played through the start.
-public class MenuTests2
+public class MenuPanelTests
 {
 	static Evolution Evo { get { return _Save.saveData.CurrentEvolution; } }
 
