@@ -47,7 +47,7 @@ public class Gem : BELNODORObject {
 			// Only levels 1, 4, 7, … are accepted, and higher ones are clamped, so 28 becomes 25.
 			// Other values leave the level and sprite unchanged.
 			if((value-1)%3==0){
-				int val = Mathf.Min((int)25,value);
+				int val = Mathf.Min(25,value);
 				gemInfo.value = val;
 				ChangeSprite();
 			}
@@ -214,12 +214,12 @@ public class Gem : BELNODORObject {
 				
 				if(!float.IsNaN(alpha)){
 					if(alpha < 0){
-						alpha += (float)(Mathf.PI);
+						alpha += Mathf.PI;
 					}
 					
 					// dropping y and from up-left quadrant to positive
 					if(y < 0) {
-						alpha += (float)Mathf.PI;
+						alpha += Mathf.PI;
 					}
 					float r = Mathf.Sqrt(Mathf.Pow(x,2) + Mathf.Pow(y,2));
 					
