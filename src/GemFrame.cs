@@ -199,12 +199,12 @@ public class GemFrame : BELNODORObject
 		joinUpEffect.GetComponent<ParticleSystem>().Stop();
 		joinDownEffect.GetComponent<ParticleSystem>().Stop();
 		blackGemEffect.GetComponent<ParticleSystem>().Stop();
-		GamePlace component = GameObject.Find("Gameplace").GetComponent<GamePlace>();
-		Rect screenSpace = component.getScreenSpace();
-		Rect screenSpace2 = getScreenSpace();
+		GamePlace gamePlace = GameObject.Find("Gameplace").GetComponent<GamePlace>();
+		Rect gamePlaceSpace = gamePlace.getScreenSpace();
+		Rect frameSpace = getScreenSpace();
 		// The frame fills the screen below the game place; its width keeps the frame's own aspect
 		// ratio at the new height.
-		setScreenSpace(BELNODORObject.screenWidth / 2f, screenSpace.height - 2f, screenSpace2.width * (BELNODORObject.screenHeight - screenSpace.height + 2f) / screenSpace2.height, BELNODORObject.screenHeight - screenSpace.height + 2f);
+		setScreenSpace(BELNODORObject.screenWidth / 2f, gamePlaceSpace.height - 2f, frameSpace.width * (BELNODORObject.screenHeight - gamePlaceSpace.height + 2f) / frameSpace.height, BELNODORObject.screenHeight - gamePlaceSpace.height + 2f);
 		slideArray = new GemPosition[13];
 		temporarilyGems = new Gem[13];
 		positionArray = new Vector3[4][];
@@ -335,64 +335,64 @@ public class GemFrame : BELNODORObject
 	/// </summary>
 	public static float getHidden(float virtualX, float virtualY, bool orientationUp)
 	{
-		float num = 1f;
+		float visibility = 1f;
 		if (virtualY < positionArray[0][3].y)
 		{
-			num = 1f - (positionArray[0][3].y - virtualY) / normalGemWidth;
+			visibility = 1f - (positionArray[0][3].y - virtualY) / normalGemWidth;
 		}
 		else if (virtualY > positionArray[3][0].y)
 		{
-			num = 1f - (virtualY - positionArray[3][0].y) / normalGemWidth;
+			visibility = 1f - (virtualY - positionArray[3][0].y) / normalGemWidth;
 		}
 		// The slanted edges are tested only when the gem is almost fully inside vertically.
-		if ((double)num > 0.98)
+		if (visibility > 0.98)
 		{
-			float num2;
-			float num3;
-			float num4;
-			float num5;
-			float num6;
-			float num7;
-			float num8;
-			float num9;
+			float leftTopX;
+			float leftTopY;
+			float leftBottomX;
+			float leftBottomY;
+			float rightTopX;
+			float rightTopY;
+			float rightBottomX;
+			float rightBottomY;
 			if (orientationUp)
 			{
-				num2 = positionArray[0][3].x + distanceHorizontalPix;
-				num3 = positionArray[0][3].y + distanceVerticalPix;
-				num4 = positionArray[3][0].x;
-				num5 = positionArray[3][0].y;
-				num6 = positionArray[0][9].x - distanceHorizontalPix;
-				num7 = positionArray[0][9].y + distanceVerticalPix;
-				num8 = positionArray[3][12].x;
-				num9 = positionArray[3][12].y;
+				leftTopX = positionArray[0][3].x + distanceHorizontalPix;
+				leftTopY = positionArray[0][3].y + distanceVerticalPix;
+				leftBottomX = positionArray[3][0].x;
+				leftBottomY = positionArray[3][0].y;
+				rightTopX = positionArray[0][9].x - distanceHorizontalPix;
+				rightTopY = positionArray[0][9].y + distanceVerticalPix;
+				rightBottomX = positionArray[3][12].x;
+				rightBottomY = positionArray[3][12].y;
 			}
 			else
 			{
-				num2 = positionArray[0][4].x + 3f * distanceHorizontalPix;
-				num3 = positionArray[0][4].y + 3f * distanceVerticalPix;
-				num4 = positionArray[3][1].x - 2f * distanceHorizontalPix;
-				num5 = positionArray[3][1].y - 2f * distanceVerticalPix;
-				num6 = positionArray[0][8].x - distanceHorizontalPix;
-				num7 = positionArray[0][8].y + distanceVerticalPix;
-				num8 = positionArray[3][11].x + 2f * distanceHorizontalPix;
-				num9 = positionArray[3][11].y - 2f * distanceVerticalPix;
+				leftTopX = positionArray[0][4].x + 3f * distanceHorizontalPix;
+				leftTopY = positionArray[0][4].y + 3f * distanceVerticalPix;
+				leftBottomX = positionArray[3][1].x - 2f * distanceHorizontalPix;
+				leftBottomY = positionArray[3][1].y - 2f * distanceVerticalPix;
+				rightTopX = positionArray[0][8].x - distanceHorizontalPix;
+				rightTopY = positionArray[0][8].y + distanceVerticalPix;
+				rightBottomX = positionArray[3][11].x + 2f * distanceHorizontalPix;
+				rightBottomY = positionArray[3][11].y - 2f * distanceVerticalPix;
 			}
 			// The slopes of the left edge line and of the line from its top point to the gem are
 			// compared to decide whether the gem lies outside that edge.
-			if ((num2 - num4) / (num3 - num5) > (num2 - virtualX) / (num3 - virtualY))
+			if ((leftTopX - leftBottomX) / (leftTopY - leftBottomY) > (leftTopX - virtualX) / (leftTopY - virtualY))
 			{
-				num = 1f - (num2 - virtualX - (num2 - num4) * (num3 - virtualY) / (num3 - num5)) / (distanceHorizontalPix * 2f);
+				visibility = 1f - (leftTopX - virtualX - (leftTopX - leftBottomX) * (leftTopY - virtualY) / (leftTopY - leftBottomY)) / (distanceHorizontalPix * 2f);
 			}
-			else if ((num6 - num8) / (num7 - num9) < (num6 - virtualX) / (num7 - virtualY))
+			else if ((rightTopX - rightBottomX) / (rightTopY - rightBottomY) < (rightTopX - virtualX) / (rightTopY - virtualY))
 			{
-				num = 1f - (virtualX - num6 - (num8 - num6) * (virtualY - num7) / (num9 - num7)) / (distanceHorizontalPix * 2f);
+				visibility = 1f - (virtualX - rightTopX - (rightBottomX - rightTopX) * (virtualY - rightTopY) / (rightBottomY - rightTopY)) / (distanceHorizontalPix * 2f);
 			}
 		}
-		if (num > 1f)
+		if (visibility > 1f)
 		{
 			return 1f;
 		}
-		return num;
+		return visibility;
 	}
 
 	/// <summary>
