@@ -405,9 +405,9 @@ public class GemFrame : BELNODORObject
 		DragTime = DateTime.Now;
 		sliding = true;
 		int dragAxis = g.dragAxis;
-		int num = 0;
-		int num2 = 0;
-		// The break leaves only the inner loop. The last match still wins, and num/num2 stay 0 if
+		int gemColumn = 0;
+		int gemRow = 0;
+		// The break leaves only the inner loop. The last match still wins, and gemColumn/gemRow stay 0 if
 		// g is not on the board.
 		for (int i = 0; i < 4; i++)
 		{
@@ -415,23 +415,23 @@ public class GemFrame : BELNODORObject
 			{
 				if (g.Equals(gemArray[i][j]))
 				{
-					num = j;
-					num2 = i;
+					gemColumn = j;
+					gemRow = i;
 					break;
 				}
 			}
 		}
-		int num3 = 0;
+		int count = 0;
 		switch (dragAxis)
 		{
 		// Axis 1 is the horizontal row. All of its non-null cells are taken in column order.
 		case 1:
 			for (int l = 0; l < 13; l++)
 			{
-				if (gemArray[num2][l] != null)
+				if (gemArray[gemRow][l] != null)
 				{
-					slideArray[num3] = new GemPosition(num2, l);
-					num3++;
+					slideArray[count] = new GemPosition(gemRow, l);
+					count++;
 				}
 			}
 			break;
@@ -439,21 +439,21 @@ public class GemFrame : BELNODORObject
 		{
 			// Axis 2 diagonal: row + column stays constant in steps of two. Rounding up to an even
 			// sum starts at the up cell of row 0.
-			int num4 = num + num2;
-			num4 += num4 % 2;
-			for (int num6 = 0; num6 <= 3; num6++)
+			int column = gemColumn + gemRow;
+			column += column % 2;
+			for (int row = 0; row <= 3; row++)
 			{
 				// The < 10 test drops positions that fall outside the triangle on that diagonal.
-				if (num4 - num6 < 10)
+				if (column - row < 10)
 				{
-					slideArray[num3] = new GemPosition(num6, num4);
-					num3++;
+					slideArray[count] = new GemPosition(row, column);
+					count++;
 				}
-				num4--;
-				if (num4 - num6 < 10)
+				column--;
+				if (column - row < 10)
 				{
-					slideArray[num3] = new GemPosition(num6, num4);
-					num3++;
+					slideArray[count] = new GemPosition(row, column);
+					count++;
 				}
 			}
 			break;
@@ -462,20 +462,20 @@ public class GemFrame : BELNODORObject
 		{
 			// Axis 3 diagonal: column - row stays constant. Rounding down to even aligns it, and >
 			// 2 drops cells left of the triangle.
-			int num4 = num - num2;
-			num4 -= Mathf.Abs(num4 % 2);
-			for (int k = 0; k <= 3; k++)
+			int column = gemColumn - gemRow;
+			column -= Mathf.Abs(column % 2);
+			for (int row = 0; row <= 3; row++)
 			{
-				if (num4 + k > 2)
+				if (column + row > 2)
 				{
-					slideArray[num3] = new GemPosition(k, num4);
-					num3++;
+					slideArray[count] = new GemPosition(row, column);
+					count++;
 				}
-				num4++;
-				if (num4 + k > 2)
+				column++;
+				if (column + row > 2)
 				{
-					slideArray[num3] = new GemPosition(k, num4);
-					num3++;
+					slideArray[count] = new GemPosition(row, column);
+					count++;
 				}
 			}
 			break;
@@ -483,119 +483,119 @@ public class GemFrame : BELNODORObject
 		}
 		// length is the number of real cells in the line. The rest of the array is cleared to the
 		// (0, 0) end marker.
-		length = num3;
-		for (; num3 < 13; num3++)
+		length = count;
+		for (; count < 13; count++)
 		{
-			slideArray[num3] = new GemPosition(0, 0);
+			slideArray[count] = new GemPosition(0, 0);
 		}
-		for (int num5 = 0; num5 < 13; num5++)
+		for (int i = 0; i < 13; i++)
 		{
 			// Gems still mid-animation are reset to normal scale so the slide does not start from
 			// a shrunken sprite.
-			if (slideArray[num5].x + slideArray[num5].y != 0 && gemArray[slideArray[num5].x][slideArray[num5].y].GetComponentsInChildren<Animation>()[0].isPlaying)
+			if (slideArray[i].x + slideArray[i].y != 0 && gemArray[slideArray[i].x][slideArray[i].y].GetComponentsInChildren<Animation>()[0].isPlaying)
 			{
-				gemArray[slideArray[num5].x][slideArray[num5].y].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
+				gemArray[slideArray[i].x][slideArray[i].y].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
 			}
 		}
-		float num7 = 0f;
-		float num8 = 0f;
-		float num9 = 0f;
-		float num10 = 0f;
-		float num11 = 0f;
-		float num12 = 0f;
-		float num13 = 0f;
-		float num14 = 0f;
-		float num15 = 0f;
-		float num16 = 0f;
-		// num15/num16 give the screen step for one column along the axis. num7-num10 anchor the
-		// spares past one end of the line, and num11-num14 anchor them past the other end.
+		float endUpX = 0f;
+		float endUpY = 0f;
+		float endDownX = 0f;
+		float endDownY = 0f;
+		float startUpX = 0f;
+		float startUpY = 0f;
+		float startDownX = 0f;
+		float startDownY = 0f;
+		float stepX = 0f;
+		float stepY = 0f;
+		// stepX/stepY give the screen step for one column along the axis. endUpX-endDownY anchor the
+		// spares past the end of the line, and startUpX-startDownY anchor them past its start.
 		switch (dragAxis)
 		{
 		case 1:
-			num15 = (0f - distanceHorizontalPix) * 2f;
-			num16 = 0f;
-			num7 = positionArray[num2][9 + num2].x;
-			num8 = positionArray[num2][9 + num2].y;
-			num9 = positionArray[num2][8 + num2].x;
-			num10 = positionArray[num2][8 + num2].y;
-			num11 = positionArray[num2][3 - num2].x;
-			num12 = positionArray[num2][3 - num2].y;
-			num13 = positionArray[num2][4 - num2].x;
-			num14 = positionArray[num2][4 - num2].y;
+			stepX = (0f - distanceHorizontalPix) * 2f;
+			stepY = 0f;
+			endUpX = positionArray[gemRow][9 + gemRow].x;
+			endUpY = positionArray[gemRow][9 + gemRow].y;
+			endDownX = positionArray[gemRow][8 + gemRow].x;
+			endDownY = positionArray[gemRow][8 + gemRow].y;
+			startUpX = positionArray[gemRow][3 - gemRow].x;
+			startUpY = positionArray[gemRow][3 - gemRow].y;
+			startDownX = positionArray[gemRow][4 - gemRow].x;
+			startDownY = positionArray[gemRow][4 - gemRow].y;
 			break;
 		case 2:
 		{
-			num15 = distanceHorizontalPix;
-			num16 = distanceVerticalPix;
-			// num17 numbers the diagonal. Diagonal 7, like diagonal 1 on axis 3, touches only the
+			stepX = distanceHorizontalPix;
+			stepY = distanceVerticalPix;
+			// diagonal is the diagonal's number. Diagonal 7, like diagonal 1 on axis 3, touches only the
 			// corner cell, so both ends are built from that cell.
-			int num17 = (num + num2 - 1) / 2;
-			if (num17 == 7)
+			int diagonal = (gemColumn + gemRow - 1) / 2;
+			if (diagonal == 7)
 			{
-				num7 = positionArray[3][12].x;
-				num8 = positionArray[3][12].y;
-				num9 = positionArray[3][12].x + distanceHorizontalPix * 2f / 2f;
-				num10 = positionArray[3][12].y;
-				num11 = positionArray[3][12].x;
-				num12 = positionArray[3][12].y;
-				num13 = positionArray[3][12].x;
-				num14 = positionArray[3][12].y - distanceVerticalPix;
+				endUpX = positionArray[3][12].x;
+				endUpY = positionArray[3][12].y;
+				endDownX = positionArray[3][12].x + distanceHorizontalPix * 2f / 2f;
+				endDownY = positionArray[3][12].y;
+				startUpX = positionArray[3][12].x;
+				startUpY = positionArray[3][12].y;
+				startDownX = positionArray[3][12].x;
+				startDownY = positionArray[3][12].y - distanceVerticalPix;
 				break;
 			}
-			num7 = positionArray[3][(num17 - 1) * 2].x;
-			num8 = positionArray[3][(num17 - 1) * 2].y;
-			num9 = positionArray[3][(num17 - 1) * 2 + 1].x;
-			num10 = positionArray[3][(num17 - 1) * 2 + 1].y;
-			if (num17 <= 3)
+			endUpX = positionArray[3][(diagonal - 1) * 2].x;
+			endUpY = positionArray[3][(diagonal - 1) * 2].y;
+			endDownX = positionArray[3][(diagonal - 1) * 2 + 1].x;
+			endDownY = positionArray[3][(diagonal - 1) * 2 + 1].y;
+			if (diagonal <= 3)
 			{
-				num11 = positionArray[0][num17 * 2 + 1].x;
-				num12 = positionArray[0][num17 * 2 + 1].y;
-				num13 = positionArray[0][num17 * 2 + 2].x;
-				num14 = positionArray[0][num17 * 2 + 2].y;
+				startUpX = positionArray[0][diagonal * 2 + 1].x;
+				startUpY = positionArray[0][diagonal * 2 + 1].y;
+				startDownX = positionArray[0][diagonal * 2 + 2].x;
+				startDownY = positionArray[0][diagonal * 2 + 2].y;
 			}
 			else
 			{
-				num11 = positionArray[num17 - 4][num17 + 5].x;
-				num12 = positionArray[num17 - 4][num17 + 5].y;
-				num13 = positionArray[num17 - 3][num17 + 5].x;
-				num14 = positionArray[num17 - 3][num17 + 5].y;
+				startUpX = positionArray[diagonal - 4][diagonal + 5].x;
+				startUpY = positionArray[diagonal - 4][diagonal + 5].y;
+				startDownX = positionArray[diagonal - 3][diagonal + 5].x;
+				startDownY = positionArray[diagonal - 3][diagonal + 5].y;
 			}
 			break;
 		}
 		case 3:
 		{
-			num15 = 0f - distanceHorizontalPix;
-			num16 = distanceVerticalPix;
-			int num17 = (num - num2 + 6) / 2;
-			if (num17 == 1)
+			stepX = 0f - distanceHorizontalPix;
+			stepY = distanceVerticalPix;
+			int diagonal = (gemColumn - gemRow + 6) / 2;
+			if (diagonal == 1)
 			{
-				num7 = positionArray[3][0].x;
-				num8 = positionArray[3][0].y;
-				num9 = positionArray[3][0].x - distanceHorizontalPix * 2f / 2f;
-				num10 = positionArray[3][0].y;
-				num11 = positionArray[3][0].x;
-				num12 = positionArray[3][0].y;
-				num13 = positionArray[3][0].x;
-				num14 = positionArray[3][0].y - distanceVerticalPix;
+				endUpX = positionArray[3][0].x;
+				endUpY = positionArray[3][0].y;
+				endDownX = positionArray[3][0].x - distanceHorizontalPix * 2f / 2f;
+				endDownY = positionArray[3][0].y;
+				startUpX = positionArray[3][0].x;
+				startUpY = positionArray[3][0].y;
+				startDownX = positionArray[3][0].x;
+				startDownY = positionArray[3][0].y - distanceVerticalPix;
 				break;
 			}
-			num7 = positionArray[3][(num17 - 1) * 2].x;
-			num8 = positionArray[3][(num17 - 1) * 2].y;
-			num9 = positionArray[3][(num17 - 1) * 2 - 1].x;
-			num10 = positionArray[3][(num17 - 1) * 2 - 1].y;
-			if (num17 > 4)
+			endUpX = positionArray[3][(diagonal - 1) * 2].x;
+			endUpY = positionArray[3][(diagonal - 1) * 2].y;
+			endDownX = positionArray[3][(diagonal - 1) * 2 - 1].x;
+			endDownY = positionArray[3][(diagonal - 1) * 2 - 1].y;
+			if (diagonal > 4)
 			{
-				num11 = positionArray[0][num17 * 2 - 5].x;
-				num12 = positionArray[0][num17 * 2 - 5].y;
-				num13 = positionArray[0][num17 * 2 - 6].x;
-				num14 = positionArray[0][num17 * 2 - 6].y;
+				startUpX = positionArray[0][diagonal * 2 - 5].x;
+				startUpY = positionArray[0][diagonal * 2 - 5].y;
+				startDownX = positionArray[0][diagonal * 2 - 6].x;
+				startDownY = positionArray[0][diagonal * 2 - 6].y;
 			}
 			else
 			{
-				num11 = positionArray[4 - num17][num17 - 1].x;
-				num12 = positionArray[4 - num17][num17 - 1].y;
-				num13 = positionArray[5 - num17][num17 - 1].x;
-				num14 = positionArray[5 - num17][num17 - 1].y;
+				startUpX = positionArray[4 - diagonal][diagonal - 1].x;
+				startUpY = positionArray[4 - diagonal][diagonal - 1].y;
+				startDownX = positionArray[5 - diagonal][diagonal - 1].x;
+				startDownY = positionArray[5 - diagonal][diagonal - 1].y;
 			}
 			break;
 		}
@@ -604,64 +604,62 @@ public class GemFrame : BELNODORObject
 		// new gems slide in.
 		for (int m = 0; m < 10; m++)
 		{
-			int num18 = m;
-			auxUpGemArray[num18].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
-			auxUpGemArray[num18].virtualPos.x = num11 + (float)(m + 1) * num15;
-			auxUpGemArray[num18].virtualPos.y = num12 + (float)(m + 1) * num16;
-			auxUpGemArray[num18].GoToVirtualPos();
-			NewGem(auxUpGemArray[num18], up: true, firstFill: false, joinOrSelect: false);
-			auxDownGemArray[num18].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
-			auxDownGemArray[num18].virtualPos.x = num13 + (float)(m + 1) * num15;
-			auxDownGemArray[num18].virtualPos.y = num14 + (float)(m + 1) * num16;
-			auxDownGemArray[num18].GoToVirtualPos();
-			NewGem(auxDownGemArray[num18], up: false, firstFill: false, joinOrSelect: false);
+			auxUpGemArray[m].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
+			auxUpGemArray[m].virtualPos.x = startUpX + (m + 1) * stepX;
+			auxUpGemArray[m].virtualPos.y = startUpY + (m + 1) * stepY;
+			auxUpGemArray[m].GoToVirtualPos();
+			NewGem(auxUpGemArray[m], up: true, firstFill: false, joinOrSelect: false);
+			auxDownGemArray[m].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
+			auxDownGemArray[m].virtualPos.x = startDownX + (m + 1) * stepX;
+			auxDownGemArray[m].virtualPos.y = startDownY + (m + 1) * stepY;
+			auxDownGemArray[m].GoToVirtualPos();
+			NewGem(auxDownGemArray[m], up: false, firstFill: false, joinOrSelect: false);
 		}
 		// Spares 10-19 go past the other end. The n - 9 offset starts them one step away from the
 		// anchor.
 		for (int n = 10; n < 20; n++)
 		{
-			int num19 = n;
-			auxUpGemArray[num19].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
-			auxUpGemArray[num19].virtualPos.x = num7 - (float)(n - 9) * num15;
-			auxUpGemArray[num19].virtualPos.y = num8 - (float)(n - 9) * num16;
-			auxUpGemArray[num19].GoToVirtualPos();
-			NewGem(auxUpGemArray[num19], up: true, firstFill: false, joinOrSelect: false);
-			auxDownGemArray[num19].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
-			auxDownGemArray[num19].virtualPos.x = num9 - (float)(n - 9) * num15;
-			auxDownGemArray[num19].virtualPos.y = num10 - (float)(n - 9) * num16;
-			auxDownGemArray[num19].GoToVirtualPos();
-			NewGem(auxDownGemArray[num19], up: false, firstFill: false, joinOrSelect: false);
+			auxUpGemArray[n].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
+			auxUpGemArray[n].virtualPos.x = endUpX - (n - 9) * stepX;
+			auxUpGemArray[n].virtualPos.y = endUpY - (n - 9) * stepY;
+			auxUpGemArray[n].GoToVirtualPos();
+			NewGem(auxUpGemArray[n], up: true, firstFill: false, joinOrSelect: false);
+			auxDownGemArray[n].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
+			auxDownGemArray[n].virtualPos.x = endDownX - (n - 9) * stepX;
+			auxDownGemArray[n].virtualPos.y = endDownY - (n - 9) * stepY;
+			auxDownGemArray[n].GoToVirtualPos();
+			NewGem(auxDownGemArray[n], up: false, firstFill: false, joinOrSelect: false);
 		}
 		// The tutorial allows sliding only if the dragged line contains the gem the tutorial asks
 		// to move.
 		tutorialMoveGoodAxis = false;
-		for (int num20 = 0; num20 <= 12; num20++)
+		for (int i = 0; i <= 12; i++)
 		{
-			if (slideArray[num20].x != 0 || slideArray[num20].y != 0)
+			if (slideArray[i].x != 0 || slideArray[i].y != 0)
 			{
-				gemArray[slideArray[num20].x][slideArray[num20].y].SetBegin();
-				if (!tutorialMoveGoodAxis && gemArray[slideArray[num20].x][slideArray[num20].y].Equals(moovableGem))
+				gemArray[slideArray[i].x][slideArray[i].y].SetBegin();
+				if (!tutorialMoveGoodAxis && gemArray[slideArray[i].x][slideArray[i].y].Equals(moovableGem))
 				{
 					tutorialMoveGoodAxis = true;
 				}
 			}
 		}
-		for (int num21 = 0; num21 < 20; num21++)
+		for (int i = 0; i < 20; i++)
 		{
-			auxDownGemArray[num21].SetBegin();
-			auxUpGemArray[num21].SetBegin();
+			auxDownGemArray[i].SetBegin();
+			auxUpGemArray[i].SetBegin();
 		}
 		maxSlide = -1;
 		minSlide = -1;
 		// The first locked cell sets how far the line can move one way and the last locked cell
 		// sets the other way. Each pair of cells, one up and one down, is one step, hence the
 		// division by 2. For example, with length 9 and a lock at index 4, both limits are 2.
-		for (int num22 = 0; num22 < length; num22++)
+		for (int i = 0; i < length; i++)
 		{
-			if ((slideArray[num22].x != 0 || slideArray[num22].y != 0) && GemLock.IsLocked(slideArray[num22].x, slideArray[num22].y))
+			if ((slideArray[i].x != 0 || slideArray[i].y != 0) && GemLock.IsLocked(slideArray[i].x, slideArray[i].y))
 			{
-				maxSlide = ((maxSlide < 0) ? (num22 / 2) : maxSlide);
-				minSlide = (length - num22 - 1) / 2;
+				maxSlide = ((maxSlide < 0) ? (i / 2) : maxSlide);
+				minSlide = (length - i - 1) / 2;
 			}
 		}
 	}
