@@ -675,85 +675,85 @@ public class GemFrame : BELNODORObject
 			endShowingArrow = GamePlace.getTime();
 			helpSlideEnable = false;
 		}
-		bool flag = true;
+		bool canSlide = true;
 		if (tutorialSlideEnable)
 		{
 			if (tutorialMoveGoodAxis)
 			{
 				// Just under half a column step of leeway is allowed around the tutorial's target
 				// position.
-				float num = distanceHorizontalPix / 2f - 1f;
-				float x2 = positionArray[arrowMoveFrom.y][arrowMoveFrom.x].x;
-				float x3 = positionArray[arrowMoveTo.y][arrowMoveTo.x].x;
-				float num2;
-				float num3;
+				float leeway = distanceHorizontalPix / 2f - 1f;
+				float fromX = positionArray[arrowMoveFrom.y][arrowMoveFrom.x].x;
+				float toX = positionArray[arrowMoveTo.y][arrowMoveTo.x].x;
+				float minX;
+				float maxX;
 				if (arrowMoveAxis == axis)
 				{
 					if (axis == 1)
 					{
 						// On a horizontal row a step is two columns, so the leeway is doubled.
-						num2 = ((!(x2 < x3)) ? (x3 - x2 - 2f * num) : (-2f * num));
-						num3 = ((!(x2 > x3)) ? (x3 - x2 + 2f * num) : (2f * num));
+						minX = ((!(fromX < toX)) ? (toX - fromX - 2f * leeway) : (-2f * leeway));
+						maxX = ((!(fromX > toX)) ? (toX - fromX + 2f * leeway) : (2f * leeway));
 					}
 					else
 					{
-						num2 = ((!(x2 < x3)) ? (x3 - x2 - num) : (0f - num));
-						num3 = ((!(x2 > x3)) ? (x3 - x2 + num) : num);
+						minX = ((!(fromX < toX)) ? (toX - fromX - leeway) : (0f - leeway));
+						maxX = ((!(fromX > toX)) ? (toX - fromX + leeway) : leeway);
 					}
 				}
 				else if (axis == 1)
 				{
-					num2 = -2f * num;
-					num3 = 2f * num;
+					minX = -2f * leeway;
+					maxX = 2f * leeway;
 				}
 				else
 				{
-					num2 = 0f - num;
-					num3 = num;
+					minX = 0f - leeway;
+					maxX = leeway;
 				}
-				float num4 = 1f;
-				if (x < num2)
+				float scale = 1f;
+				if (x < minX)
 				{
 					// The offset is scaled rather than clipped, so the gems stay on the axis line.
-					num4 = num2 / x;
+					scale = minX / x;
 				}
-				else if (x > num3)
+				else if (x > maxX)
 				{
-					num4 = num3 / x;
+					scale = maxX / x;
 				}
-				x *= num4;
-				y *= num4;
+				x *= scale;
+				y *= scale;
 			}
 			else
 			{
-				flag = false;
+				canSlide = false;
 			}
 		}
 		else if (tutorialLock)
 		{
-			flag = false;
+			canSlide = false;
 		}
-		if (!flag)
+		if (!canSlide)
 		{
 			x = 0f;
 			y = 0f;
 		}
 		// Sign of the move: on axis 2 the screen x grows the other way than the slot index, so the
 		// sign of x is flipped.
-		bool flag2 = (x < 0f) ^ (axis == 2);
-		float num5 = Mathf.Sqrt(x * x + y * y);
-		float num6 = num5 / (distanceHorizontalPix * 2f);
-		distance = (int)Mathf.Round(num6) * ((!flag2) ? 1 : (-1));
+		bool negative = (x < 0f) ^ (axis == 2);
+		float slideLength = Mathf.Sqrt(x * x + y * y);
+		float steps = slideLength / (distanceHorizontalPix * 2f);
+		distance = (int)Mathf.Round(steps) * ((!negative) ? 1 : (-1));
 		if (maxSlide >= 0 || minSlide >= 0)
 		{
-			int num7 = (!flag2) ? ((minSlide >= 0) ? minSlide : 100) : ((maxSlide >= 0) ? maxSlide : 100);
+			int limit = (!negative) ? ((minSlide >= 0) ? minSlide : 100) : ((maxSlide >= 0) ? maxSlide : 100);
 			// A 0.15 step overshoot is let past the lock limit so the line still feels elastic at
 			// the stop.
-			if (num6 > (float)num7 + 0.15f)
+			if (steps > limit + 0.15f)
 			{
-				x *= ((float)num7 + 0.15f) / num6;
-				y *= ((float)num7 + 0.15f) / num6;
-				distance = num7 * ((!flag2) ? 1 : (-1));
+				x *= (limit + 0.15f) / steps;
+				y *= (limit + 0.15f) / steps;
+				distance = limit * ((!negative) ? 1 : (-1));
 			}
 		}
 		for (int i = 0; i <= 12; i++)
@@ -773,9 +773,9 @@ public class GemFrame : BELNODORObject
 			// A flick within 250 ms that travels more than a tenth of a column counts as one step
 			// even if it rounds to zero, unless a lock blocks that side.
 			quickSlide = (DateTime.Now - DragTime).TotalMilliseconds < 250.0;
-			if (quickSlide && distance == 0 && num5 > distanceHorizontalPix / 10f)
+			if (quickSlide && distance == 0 && slideLength > distanceHorizontalPix / 10f)
 			{
-				if (flag2)
+				if (negative)
 				{
 					if (maxSlide != 0)
 					{
