@@ -800,24 +800,24 @@ public class GemFrame : BELNODORObject
 		// and one each for column and row on the diagonals.
 		if (tutorialSlideEnable)
 		{
-			int num = 0;
-			int num2 = 0;
+			int columnChange = 0;
+			int rowChange = 0;
 			switch (axis)
 			{
 			case 1:
-				num = distance * 2;
+				columnChange = distance * 2;
 				break;
 			case 2:
-				num = -distance;
-				num2 = distance;
+				columnChange = -distance;
+				rowChange = distance;
 				break;
 			case 3:
-				num = distance;
-				num2 = distance;
+				columnChange = distance;
+				rowChange = distance;
 				break;
 			}
-			arrowMoveFrom.x += num;
-			arrowMoveFrom.y += num2;
+			arrowMoveFrom.x += columnChange;
+			arrowMoveFrom.y += rowChange;
 		}
 		// Moves the tutorial arrow even when no slide is active, and runs the board update only
 		// for a real drag.
@@ -828,7 +828,7 @@ public class GemFrame : BELNODORObject
 		// Blocks input until AutoSlide finishes and Update calls Enable.
 		Disable();
 		bool orientationUp = slideArray[0].x + slideArray[0].y % 2 == 0;
-		GemPosition[] array = new GemPosition[13];
+		GemPosition[] oldPositions = new GemPosition[13];
 		for (int i = 0; i < 13; i++)
 		{
 			if (i < length)
@@ -836,7 +836,7 @@ public class GemFrame : BELNODORObject
 				// The line is snapshotted first, because the writes below overwrite cells that are
 				// still needed.
 				temporarilyGems[i] = gemArray[slideArray[i].x][slideArray[i].y];
-				array[i] = new GemPosition(slideArray[i].x, slideArray[i].y);
+				oldPositions[i] = new GemPosition(slideArray[i].x, slideArray[i].y);
 			}
 			else
 			{
@@ -848,25 +848,25 @@ public class GemFrame : BELNODORObject
 			// On a positive move the iteration goes from the far end backwards so each gem lands
 			// in a cell already copied. For example, with length 9 and distance 1, index 6 goes to
 			// 8 first.
-			for (int num3 = length - Mathf.Abs(distance) * 2 - 1; num3 >= 0; num3--)
+			for (int i = length - Mathf.Abs(distance) * 2 - 1; i >= 0; i--)
 			{
-				int x = slideArray[num3 + distance * 2].x;
-				int y = slideArray[num3 + distance * 2].y;
-				gemArray[x][y] = temporarilyGems[num3];
-				temporarilyGems[num3] = null;
+				int x = slideArray[i + distance * 2].x;
+				int y = slideArray[i + distance * 2].y;
+				gemArray[x][y] = temporarilyGems[i];
+				temporarilyGems[i] = null;
 				// Locks move with their gem.
-				GemLock.ChangePos(array[num3].x, array[num3].y, new GemPosition(x, y));
+				GemLock.ChangePos(oldPositions[i].x, oldPositions[i].y, new GemPosition(x, y));
 			}
 		}
 		else
 		{
-			for (int num4 = 0; num4 < length - Mathf.Abs(distance) * 2; num4++)
+			for (int i = 0; i < length - Mathf.Abs(distance) * 2; i++)
 			{
-				int x2 = slideArray[num4].x;
-				int y2 = slideArray[num4].y;
-				gemArray[x2][y2] = temporarilyGems[num4 + -distance * 2];
-				temporarilyGems[num4 + -distance * 2] = null;
-				GemLock.ChangePos(array[num4 + -distance * 2].x, array[num4 + -distance * 2].y, new GemPosition(x2, y2));
+				int x = slideArray[i].x;
+				int y = slideArray[i].y;
+				gemArray[x][y] = temporarilyGems[i + -distance * 2];
+				temporarilyGems[i + -distance * 2] = null;
+				GemLock.ChangePos(oldPositions[i + -distance * 2].x, oldPositions[i + -distance * 2].y, new GemPosition(x, y));
 			}
 		}
 		// Spares fill the 2*|distance| emptied cells, alternating up and down to match the board's
@@ -907,10 +907,10 @@ public class GemFrame : BELNODORObject
 			{
 				continue;
 			}
-			bool orientationUp2 = temporarilyGems[k].OrientationUp;
+			bool gemUp = temporarilyGems[k].OrientationUp;
 			for (int l = 0; l < 20; l++)
 			{
-				if (orientationUp2)
+				if (gemUp)
 				{
 					if (auxUpGemArray[l] == null)
 					{
@@ -943,8 +943,8 @@ public class GemFrame : BELNODORObject
 		// line; the snap lasts 0.25 s per step.
 		autoSlideDistanceX = gemArray[slideArray[0].x][slideArray[0].y].virtualPos.x - positionArray[slideArray[0].x][slideArray[0].y].x;
 		autoSlideDistanceY = gemArray[slideArray[0].x][slideArray[0].y].virtualPos.y - positionArray[slideArray[0].x][slideArray[0].y].y;
-		float num = Mathf.Sqrt(autoSlideDistanceX * autoSlideDistanceX + autoSlideDistanceY * autoSlideDistanceY) / (2f * distanceHorizontalPix);
-		autoSlideTime = 0.25f * num;
+		float steps = Mathf.Sqrt(autoSlideDistanceX * autoSlideDistanceX + autoSlideDistanceY * autoSlideDistanceY) / (2f * distanceHorizontalPix);
+		autoSlideTime = 0.25f * steps;
 	}
 
 	/// <summary>
