@@ -966,10 +966,10 @@ public class GemFrame : BELNODORObject
 	public static void checkJoin(bool first)
 	{
 		int type = 0;
-		bool flag = false;
-		for (int i = 0; i < 4 && !flag; i++)
+		bool joined = false;
+		for (int i = 0; i < 4 && !joined; i++)
 		{
-			for (int j = 0; j < 13 && !flag; j++)
+			for (int j = 0; j < 13 && !joined; j++)
 			{
 				// Neighbour indices may go out of range or hit null cells. Those exceptions mean
 				// "no match here" and are swallowed on purpose.
@@ -984,26 +984,26 @@ public class GemFrame : BELNODORObject
 							type = 10;
 							// The center value grows by 3 and is capped at 13; 13 sets off the
 							// black wave in JoinCoroutin.
-							int num = Mathf.Min(13, gemArray[i][j - 1].Value + 3);
-							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, num, first));
-							flag = true;
+							int value = Mathf.Min(13, gemArray[i][j - 1].Value + 3);
+							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
+							joined = true;
 						}
 						if (gemArray[i][j - 1].Type == 11)
 						{
 							// The new value is 1 plus the three corner values, capped at 25. The
 							// type comes from the first corner that is not a wildcard.
-							int num = Mathf.Min(25, 1 + gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j].Value);
+							int value = Mathf.Min(25, 1 + gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j].Value);
 							type = ((!IsUniversal(gemArray[i][j].Type)) ? gemArray[i][j].Type : ((!IsUniversal(gemArray[i][j - 2].Type)) ? gemArray[i][j - 2].Type : gemArray[i - 1][j - 1].Type));
-							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, num, first));
-							flag = true;
+							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
+							joined = true;
 							Wolf.StartWolf();
 						}
 						if (gemArray[i][j - 1].Type == 12)
 						{
-							int num = Mathf.Min(25, 1 + gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j].Value);
+							int value = Mathf.Min(25, 1 + gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j].Value);
 							type = ((!IsUniversal(gemArray[i][j].Type)) ? gemArray[i][j].Type : ((!IsUniversal(gemArray[i][j - 2].Type)) ? gemArray[i][j - 2].Type : gemArray[i - 1][j - 1].Type));
-							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, num, first));
-							flag = true;
+							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
+							joined = true;
 							GamePlace.dummy.StartCoroutine(Transformation.Transform(3, 0.5f));
 						}
 					}
@@ -1016,15 +1016,15 @@ public class GemFrame : BELNODORObject
 				}
 				// The general case is three in a row plus the cell above (up triangle) or below
 				// (down triangle), which completes a four-cell triangle.
-				int num2 = is3InRow(i, j);
-				if (num2 != 0)
+				int rowType = is3InRow(i, j);
+				if (rowType != 0)
 				{
 					if (gemArray[i][j].OrientationUp && i != 0 && gemArray[i][j - 1].Type != 10)
 					{
-						if ((gemArray[i - 1][j - 1].Type == num2 || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(num2)) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i - 1, j - 1) && !GemLock.IsLocked(i, j))
+						if ((gemArray[i - 1][j - 1].Type == rowType || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(rowType)) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i - 1, j - 1) && !GemLock.IsLocked(i, j))
 						{
-							int num = gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j - 1].Value + gemArray[i][j].Value;
-							num = Mathf.Min(25, num);
+							int value = gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j - 1].Value + gemArray[i][j].Value;
+							value = Mathf.Min(25, value);
 							type = gemArray[i - 1][j - 1].Type;
 							if (IsUniversal(type))
 							{
@@ -1039,9 +1039,9 @@ public class GemFrame : BELNODORObject
 										{
 											// If all four are wildcards, the result is a random
 											// simple gem at the maximum value.
-											num = 25;
+											value = 25;
 											type = SimpleGem;
-											flag = true;
+											joined = true;
 										}
 									}
 								}
@@ -1049,15 +1049,15 @@ public class GemFrame : BELNODORObject
 							// Types 10 and 6 never form through an ordinary merge.
 							if (type != 10 && type != 6)
 							{
-								dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, num, first));
-								flag = true;
+								dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
+								joined = true;
 							}
 						}
 					}
-					else if (!gemArray[i][j].OrientationUp && i != 3 && (gemArray[i + 1][j - 1].Type == num2 || IsUniversal(gemArray[i + 1][j - 1].Type) || IsUniversal(num2)) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i + 1, j - 1) && !GemLock.IsLocked(i, j))
+					else if (!gemArray[i][j].OrientationUp && i != 3 && (gemArray[i + 1][j - 1].Type == rowType || IsUniversal(gemArray[i + 1][j - 1].Type) || IsUniversal(rowType)) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i + 1, j - 1) && !GemLock.IsLocked(i, j))
 					{
-						int num = gemArray[i + 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j - 1].Value + gemArray[i][j].Value;
-						num = Mathf.Min(25, num);
+						int value = gemArray[i + 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j - 1].Value + gemArray[i][j].Value;
+						value = Mathf.Min(25, value);
 						type = gemArray[i + 1][j - 1].Type;
 						if (IsUniversal(type))
 						{
@@ -1070,41 +1070,41 @@ public class GemFrame : BELNODORObject
 									type = gemArray[i][j].Type;
 									if (IsUniversal(type))
 									{
-										num = 25;
+										value = 25;
 										type = SimpleGem;
-										flag = true;
+										joined = true;
 									}
 								}
 							}
 						}
 						if (type != 10 && type != 6)
 						{
-							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, num, first));
-							flag = true;
+							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
+							joined = true;
 						}
 					}
 				}
 			}
 		}
-		GemInfo[,] array = new GemInfo[4, 13];
+		GemInfo[,] board = new GemInfo[4, 13];
 		for (int k = 0; k < 4; k++)
 		{
 			for (int l = 0; l < 13; l++)
 			{
 				if (gemArray[k][l] != null)
 				{
-					array[k, l] = gemArray[k][l].gemInfo;
+					board[k, l] = gemArray[k][l].gemInfo;
 				}
 				else
 				{
-					array[k, l] = new GemInfo(0, 0);
+					board[k, l] = new GemInfo(0, 0);
 				}
 			}
 		}
 		// Hints are recomputed only when no merge or slide other than the current one is blocking.
 		if (disable <= 1)
 		{
-			HelpSystem.NewGemOrder(array);
+			HelpSystem.NewGemOrder(board);
 		}
 		helpSlideEnable = false;
 	}
@@ -1127,19 +1127,19 @@ public class GemFrame : BELNODORObject
 					}
 					return 0;
 				}
-				int num = gemArray[i][j].Type;
-				if (IsUniversal(num))
+				int type = gemArray[i][j].Type;
+				if (IsUniversal(type))
 				{
-					num = gemArray[i][j - 1].Type;
-					if (IsUniversal(num))
+					type = gemArray[i][j - 1].Type;
+					if (IsUniversal(type))
 					{
-						num = gemArray[i][j - 2].Type;
-						return num;
+						type = gemArray[i][j - 2].Type;
+						return type;
 					}
 				}
-				if ((gemArray[i][j - 1].Type == num || IsUniversal(gemArray[i][j - 1].Type)) && (gemArray[i][j - 2].Type == num || IsUniversal(gemArray[i][j - 2].Type)))
+				if ((gemArray[i][j - 1].Type == type || IsUniversal(gemArray[i][j - 1].Type)) && (gemArray[i][j - 2].Type == type || IsUniversal(gemArray[i][j - 2].Type)))
 				{
-					return num;
+					return type;
 				}
 			}
 		}
