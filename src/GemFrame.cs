@@ -1191,42 +1191,42 @@ public class GemFrame : BELNODORObject
 		}
 		if (ngd == null)
 		{
-			float num = Evolution.SpecilGemProbability(7);
-			float num2 = Evolution.SpecilGemProbability(8);
-			float num3 = Evolution.SpecilGemProbability(9);
-			float num4 = Evolution.SpecilGemProbability(6);
-			float num5 = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(10) * 2f) : 0f;
-			float num6 = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(11) * 2f) : 0f;
-			float num7 = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(12) * 2f) : 0f;
+			float amberChance = Evolution.SpecilGemProbability(7);
+			float amethystChance = Evolution.SpecilGemProbability(8);
+			float diamondChance = Evolution.SpecilGemProbability(9);
+			float stoneChance = Evolution.SpecilGemProbability(6);
+			float coalChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(10) * 2f) : 0f;
+			float silverChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(11) * 2f) : 0f;
+			float goldChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(12) * 2f) : 0f;
 			GemInfo gemInfo;
 			// Range is 0-100, so the chances are in percent, and a total above 100 starves the
 			// later types.
-			float num8 = Random.Range(0f, 100f);
-			if (num8 < num)
+			float roll = Random.Range(0f, 100f);
+			if (roll < amberChance)
 			{
 				gemInfo = new GemInfo(7, 1);
 			}
-			else if (num8 < num + num2)
+			else if (roll < amberChance + amethystChance)
 			{
 				gemInfo = new GemInfo(8, 4);
 			}
-			else if (num8 < num + num2 + num3)
+			else if (roll < amberChance + amethystChance + diamondChance)
 			{
 				gemInfo = new GemInfo(9, 7);
 			}
-			else if (num8 < num + num2 + num3 + num4)
+			else if (roll < amberChance + amethystChance + diamondChance + stoneChance)
 			{
 				gemInfo = new GemInfo(6, 1);
 			}
-			else if (num8 < num + num2 + num3 + num4 + num5)
+			else if (roll < amberChance + amethystChance + diamondChance + stoneChance + coalChance)
 			{
 				gemInfo = new GemInfo(10, 1);
 			}
-			else if (num8 < num + num2 + num3 + num4 + num5 + num6)
+			else if (roll < amberChance + amethystChance + diamondChance + stoneChance + coalChance + silverChance)
 			{
 				gemInfo = new GemInfo(11, 1);
 			}
-			else if (num8 < num + num2 + num3 + num4 + num5 + num6 + num7)
+			else if (roll < amberChance + amethystChance + diamondChance + stoneChance + coalChance + silverChance + goldChance)
 			{
 				gemInfo = new GemInfo(12, 1);
 			}
@@ -1238,8 +1238,8 @@ public class GemFrame : BELNODORObject
 		}
 		else
 		{
-			GemInfo gemInfo2 = ngd(up, firstFill, joinOrSelect);
-			g.setParams(gemInfo2.type, gemInfo2.value, up);
+			GemInfo gemInfo = ngd(up, firstFill, joinOrSelect);
+			g.setParams(gemInfo.type, gemInfo.value, up);
 		}
 	}
 
@@ -1249,8 +1249,8 @@ public class GemFrame : BELNODORObject
 		{
 			// Stage 0 draws types 1-4 and other stages 1-5, since the upper bound of the int
 			// Random.Range is exclusive.
-			int num = ((_Save.saveData.CurrentStages.currentStage != 0) ? 6 : 5);
-			int num2 = Random.Range(1, num);
+			int typeLimit = ((_Save.saveData.CurrentStages.currentStage != 0) ? 6 : 5);
+			int type = Random.Range(1, typeLimit);
 			if (GamePlace.Mode == GameMode.CHALLENGE)
 			{
 				switch (_Save.saveData.CurrentStages.currentStage)
@@ -1258,20 +1258,20 @@ public class GemFrame : BELNODORObject
 				// In challenge stages 3 and 6 one type is rerolled by recursion, so that type
 				// never appears.
 				case 3:
-					if (num2 == 2)
+					if (type == 2)
 					{
-						num2 = SimpleGem;
+						type = SimpleGem;
 					}
 					break;
 				case 6:
-					if (num2 == 5)
+					if (type == 5)
 					{
-						num2 = SimpleGem;
+						type = SimpleGem;
 					}
 					break;
 				}
 			}
-			return num2;
+			return type;
 		}
 	}
 
