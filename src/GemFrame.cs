@@ -1589,15 +1589,14 @@ public class GemFrame : BELNODORObject
 				for (int j = 0; j < gemArray[i].Length; j++)
 				{
 					Gem gem = gemArray[i][j];
-					bool flag = false;
+					bool inSlide = false;
 					try
 					{
-						GemPosition[] array = slideArray;
-						foreach (GemPosition gemPosition in array)
+						foreach (GemPosition gemPosition in slideArray)
 						{
 							if (gemPosition.Equals(i, j))
 							{
-								flag = true;
+								inSlide = true;
 								break;
 							}
 						}
@@ -1605,7 +1604,7 @@ public class GemFrame : BELNODORObject
 					catch (Exception)
 					{
 					}
-					if (!flag && !GemLock.IsLocked(i, j) && gem != null && gem.Value == 1 && gem.Type >= 1 && gem.Type <= 5)
+					if (!inSlide && !GemLock.IsLocked(i, j) && gem != null && gem.Value == 1 && gem.Type >= 1 && gem.Type <= 5)
 					{
 						list.Add(new GemPosition(i, j));
 					}
@@ -1615,8 +1614,8 @@ public class GemFrame : BELNODORObject
 			{
 				int index = Random.Range(0, list.Count);
 				GemPosition position = list[index];
-				Gem gem2 = gemArray[position.x][position.y];
-				GemLock.NewLock(gem2, position, timer);
+				Gem gem = gemArray[position.x][position.y];
+				GemLock.NewLock(gem, position, timer);
 			}
 		}
 		catch (Exception ex)
@@ -1634,45 +1633,45 @@ public class GemFrame : BELNODORObject
 		{
 			// Alpha peaks at 0.5 and falls to 0 at 0 and 1, with a plateau: 0.25 gives 1 and 0.1
 			// gives 0.4.
-			float num = 2f - Mathf.Abs(gemFrameShadowA - 0.5f) * 4f;
-			if (num > 1f)
+			float shadowAlpha = 2f - Mathf.Abs(gemFrameShadowA - 0.5f) * 4f;
+			if (shadowAlpha > 1f)
 			{
-				num = 1f;
+				shadowAlpha = 1f;
 			}
-			gemFrameShadow.color = new Color(1f, 1f, 1f, num);
-			gemFrameShadow.enabled = num > 0.1f;
+			gemFrameShadow.color = new Color(1f, 1f, 1f, shadowAlpha);
+			gemFrameShadow.enabled = shadowAlpha > 0.1f;
 			gemFrameShadowChanged = false;
 		}
 		if (autoSlide)
 		{
 			// The snap eases linearly from the dropped offset to 0.
-			float num2 = (float)(DateTime.Now - autoSlideStart).TotalSeconds / autoSlideTime;
-			num2 = ((!(num2 > 1f)) ? num2 : 1f);
+			float progress = (float)(DateTime.Now - autoSlideStart).TotalSeconds / autoSlideTime;
+			progress = ((!(progress > 1f)) ? progress : 1f);
 			for (int i = 0; i < 13; i++)
 			{
 				if (slideArray[i].x + slideArray[i].y != 0)
 				{
 					int y = slideArray[i].y;
 					int x = slideArray[i].x;
-					gemArray[x][y].virtualPos = new Vector2(positionArray[x][y].x + autoSlideDistanceX * (1f - num2), positionArray[x][y].y + autoSlideDistanceY * (1f - num2));
+					gemArray[x][y].virtualPos = new Vector2(positionArray[x][y].x + autoSlideDistanceX * (1f - progress), positionArray[x][y].y + autoSlideDistanceY * (1f - progress));
 					gemArray[x][y].autoScale(getHidden(gemArray[x][y].virtualPos.x, gemArray[x][y].virtualPos.y, gemArray[x][y].OrientationUp), autoSlideAxis);
 					continue;
 				}
 				// The loop ends at the first (0, 0) end marker.
 				break;
 			}
-			// The exact comparison works because num2 is clamped to 1.
-			if ((double)num2 == 1.0)
+			// The exact comparison works because progress is clamped to 1.
+			if (progress == 1.0)
 			{
 				Enable();
 				autoSlide = false;
 				for (int j = 0; j < 13; j++)
 				{
-					int y2 = slideArray[j].y;
-					int x2 = slideArray[j].x;
+					int y = slideArray[j].y;
+					int x = slideArray[j].x;
 					try
 					{
-						gemArray[x2][y2].pCollider.enabled = true;
+						gemArray[x][y].pCollider.enabled = true;
 					}
 					catch (NullReferenceException)
 					{
@@ -1754,16 +1753,16 @@ public class GemFrame : BELNODORObject
 	private void updateArrow()
 	{
 		// The arrow keeps fading for half a second after help ends.
-		bool flag = tutorialSlideEnable || helpSlideEnable || (GamePlace.getTime() - endShowingArrow).TotalSeconds < 0.5;
-		TutorialArrowFor.enabled = flag;
-		TutorialArrowMiddle.enabled = flag;
-		TutorialArrowEnd.enabled = flag;
+		bool showArrow = tutorialSlideEnable || helpSlideEnable || (GamePlace.getTime() - endShowingArrow).TotalSeconds < 0.5;
+		TutorialArrowFor.enabled = showArrow;
+		TutorialArrowMiddle.enabled = showArrow;
+		TutorialArrowEnd.enabled = showArrow;
 		TutorialHandSprite.enabled = tutorialSlideEnable || tutorialClickEnable;
 		if (tutorialClickEnable)
 		{
 			TutorialHandSprite.color = new Color(1f, 1f, 1f, (float)(GamePlace.getTime() - startTutorialHand).TotalSeconds * 1.5f);
 		}
-		if (!flag)
+		if (!showArrow)
 		{
 			return;
 		}
@@ -1772,38 +1771,38 @@ public class GemFrame : BELNODORObject
 			arrowFromX = moovableGem.transform.localPosition.x + distanceHorizontal / 2f;
 			arrowFromY = moovableGem.transform.localPosition.y + distanceVertical / 4f + ((!moovableGem.OrientationUp) ? 0.1f : (-0.1f));
 		}
-		float num = 2f * Mathf.Sqrt(Mathf.Pow(Mathf.Abs(arrowFromX - arrowToX), 2f) + Mathf.Pow(Mathf.Abs(arrowFromY - arrowToY), 2f));
+		float arrowLength = 2f * Mathf.Sqrt(Mathf.Pow(Mathf.Abs(arrowFromX - arrowToX), 2f) + Mathf.Pow(Mathf.Abs(arrowFromY - arrowToY), 2f));
 		// Alpha is the lowest of the fade-out, the length term and the time since the arrow
 		// appeared, so the arrow fades in over one second.
-		float num2 = Mathf.Min(helpSlideEnable || tutorialSlideEnable ? 10f : (1f - 2f * (float)(GamePlace.getTime() - endShowingArrow).TotalSeconds), Mathf.Min(num * 1.5f - 0.6f), (float)(GamePlace.getTime() - startShowingArrow).TotalSeconds);
-		TutorialArrowFor.color = new Color(1f, 1f, 1f, num2);
-		TutorialArrowMiddle.color = new Color(1f, 1f, 1f, num2);
-		TutorialArrowEnd.color = new Color(1f, 1f, 1f, num2);
-		TutorialHandSprite.color = new Color(1f, 1f, 1f, num2);
-		float num3 = (3f + (0f - Mathf.Cos((float)GamePlace.getTime().TotalSeconds * 6f))) / 2f;
+		float alpha = Mathf.Min(helpSlideEnable || tutorialSlideEnable ? 10f : (1f - 2f * (float)(GamePlace.getTime() - endShowingArrow).TotalSeconds), Mathf.Min(arrowLength * 1.5f - 0.6f), (float)(GamePlace.getTime() - startShowingArrow).TotalSeconds);
+		TutorialArrowFor.color = new Color(1f, 1f, 1f, alpha);
+		TutorialArrowMiddle.color = new Color(1f, 1f, 1f, alpha);
+		TutorialArrowEnd.color = new Color(1f, 1f, 1f, alpha);
+		TutorialHandSprite.color = new Color(1f, 1f, 1f, alpha);
+		float pulse = (3f + (0f - Mathf.Cos((float)GamePlace.getTime().TotalSeconds * 6f))) / 2f;
 		TutorialArrow.transform.localPosition = new Vector3(arrowToX, arrowToY, TutorialArrow.transform.localPosition.z);
-		TutorialArrowFor.transform.localScale = new Vector3(num3, num3, 1f);
-		TutorialArrowMiddle.transform.localScale = new Vector3(num * 10f - 5.2f, num3, 1f);
-		TutorialArrowEnd.transform.localScale = new Vector3(num3, num3, 1f);
-		TutorialArrowEnd.transform.localPosition = new Vector3(num, 0f, 0f);
+		TutorialArrowFor.transform.localScale = new Vector3(pulse, pulse, 1f);
+		TutorialArrowMiddle.transform.localScale = new Vector3(arrowLength * 10f - 5.2f, pulse, 1f);
+		TutorialArrowEnd.transform.localScale = new Vector3(pulse, pulse, 1f);
+		TutorialArrowEnd.transform.localPosition = new Vector3(arrowLength, 0f, 0f);
 		float z = 0f;
-		float num4 = arrowFromX - arrowToX;
-		float num5 = arrowFromY - arrowToY;
+		float dx = arrowFromX - arrowToX;
+		float dy = arrowFromY - arrowToY;
 		// The angle is in degrees; Atan gives radians, and the factor of 180/pi converts them.
-		z = ((!(num4 != 0f)) ? ((!(arrowFromY > arrowToY)) ? (-90) : 90) : (((arrowFromX > arrowToX) ? 0 : 180) + Mathf.Atan(num5 / num4) * 180f / (float)Math.PI));
+		z = ((!(dx != 0f)) ? ((!(arrowFromY > arrowToY)) ? (-90) : 90) : (((arrowFromX > arrowToX) ? 0 : 180) + Mathf.Atan(dy / dx) * 180f / (float)Math.PI));
 		TutorialArrow.transform.localRotation = default(Quaternion);
 		TutorialArrow.transform.Rotate(new Vector3(0f, 0f, 1f), z);
 		// The hand travels from the source to the target every 2 seconds with cosine easing, and
 		// lifts and tilts during the return half.
-		float num6 = 0.5f * (float)(GamePlace.getTime() - startShowingArrow).TotalSeconds % 1f;
-		float num7 = (0f - Mathf.Cos(num6 * ((float)Math.PI * 2f))) / 2f + 0.5f;
-		float x = num7 * arrowToX + (1f - num7) * arrowFromX;
-		float num8 = num7 * arrowToY + (1f - num7) * arrowFromY;
-		float num9 = Mathf.Max(0f, Mathf.Min(0.6f, (0f - Mathf.Sin(num6 * ((float)Math.PI * 2f))) / 3f));
+		float phase = 0.5f * (float)(GamePlace.getTime() - startShowingArrow).TotalSeconds % 1f;
+		float ease = (0f - Mathf.Cos(phase * ((float)Math.PI * 2f))) / 2f + 0.5f;
+		float x = ease * arrowToX + (1f - ease) * arrowFromX;
+		float y = ease * arrowToY + (1f - ease) * arrowFromY;
+		float lift = Mathf.Max(0f, Mathf.Min(0.6f, (0f - Mathf.Sin(phase * ((float)Math.PI * 2f))) / 3f));
 		TutorialHand.transform.localRotation = default(Quaternion);
-		TutorialHand.transform.Rotate(new Vector3(0f, 0f, 1f), num9 * -75f);
-		num8 += num9 * 2f;
-		TutorialHand.transform.localPosition = new Vector3(x, num8, TutorialHand.transform.localPosition.z);
+		TutorialHand.transform.Rotate(new Vector3(0f, 0f, 1f), lift * -75f);
+		y += lift * 2f;
+		TutorialHand.transform.localPosition = new Vector3(x, y, TutorialHand.transform.localPosition.z);
 	}
 
 	public static void setHelpArrow(Move plane)
@@ -1813,13 +1812,13 @@ public class GemFrame : BELNODORObject
 		arrowMoveFrom = plane.from;
 		arrowMoveAxis = ((plane.from.y != plane.to.y) ? ((plane.from.x >= plane.to.x == plane.from.y >= plane.to.y) ? 3 : 2) : 1);
 		moovableGem = gemArray[plane.from.y][plane.from.x];
-		bool flag = (plane.from.x + plane.from.y) % 2 == 1;
+		bool up = (plane.from.x + plane.from.y) % 2 == 1;
 		// Small per-axis offsets keep the hint arrow clear of the gem's shape.
-		Vector3 vector = ((arrowMoveAxis != 2) ? ((arrowMoveAxis != 3) ? (flag ? new Vector3(0f, 0.1f, 0f) : new Vector3(0f, -0.1f, 0f)) : (flag ? new Vector3(-0.1f, -0.1f, 0f) : new Vector3(0.15f, 0f, 0f))) : (flag ? new Vector3(0.015f, -0.15f, 0f) : new Vector3(-0.15f, 0f, 0f)));
-		arrowFromX = gemArray[plane.from.y][plane.from.x].transform.localPosition.x + distanceHorizontal / 2f + vector.x;
-		arrowFromY = gemArray[plane.from.y][plane.from.x].transform.localPosition.y + distanceVertical / 4f + ((!gemArray[plane.from.y][plane.from.x].OrientationUp) ? 0.1f : (-0.1f)) + vector.y;
-		arrowToX = gemArray[plane.to.y][plane.to.x].transform.localPosition.x + distanceHorizontal / 2f + vector.x;
-		arrowToY = gemArray[plane.to.y][plane.to.x].transform.localPosition.y + distanceVertical / 4f + ((!gemArray[plane.to.y][plane.to.x].OrientationUp) ? 0.1f : (-0.1f)) + vector.y;
+		Vector3 offset = ((arrowMoveAxis != 2) ? ((arrowMoveAxis != 3) ? (up ? new Vector3(0f, 0.1f, 0f) : new Vector3(0f, -0.1f, 0f)) : (up ? new Vector3(-0.1f, -0.1f, 0f) : new Vector3(0.15f, 0f, 0f))) : (up ? new Vector3(0.015f, -0.15f, 0f) : new Vector3(-0.15f, 0f, 0f)));
+		arrowFromX = gemArray[plane.from.y][plane.from.x].transform.localPosition.x + distanceHorizontal / 2f + offset.x;
+		arrowFromY = gemArray[plane.from.y][plane.from.x].transform.localPosition.y + distanceVertical / 4f + ((!gemArray[plane.from.y][plane.from.x].OrientationUp) ? 0.1f : (-0.1f)) + offset.y;
+		arrowToX = gemArray[plane.to.y][plane.to.x].transform.localPosition.x + distanceHorizontal / 2f + offset.x;
+		arrowToY = gemArray[plane.to.y][plane.to.x].transform.localPosition.y + distanceVertical / 4f + ((!gemArray[plane.to.y][plane.to.x].OrientationUp) ? 0.1f : (-0.1f)) + offset.y;
 		startShowingArrow = GamePlace.getTime();
 	}
 }
