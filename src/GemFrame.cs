@@ -952,9 +952,9 @@ public class GemFrame : BELNODORObject
 	/// </summary>
 	private static bool IsUniversal(int n)
 	{
-		if (n != 7 && n != 8)
+		if (n != Gem.AMBER && n != Gem.AMETYST)
 		{
-			return n == 9;
+			return n == Gem.DIAMOND;
 		}
 		return true;
 	}
@@ -977,18 +977,18 @@ public class GemFrame : BELNODORObject
 				{
 					// Three corners of a down triangle with a special center (10, 11 or 12) must
 					// match, wildcards allowed, and none may be locked.
-					if (i != 0 && (gemArray[i - 1][j - 1].Type == gemArray[i][j - 2].Type || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(gemArray[i][j - 2].Type)) && (gemArray[i][j - 2].Type == gemArray[i][j].Type || IsUniversal(gemArray[i][j].Type) || IsUniversal(gemArray[i][j - 2].Type)) && (gemArray[i][j].Type == gemArray[i - 1][j - 1].Type || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(gemArray[i][j].Type)) && !GemLock.IsLocked(i - 1, j - 1) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i, j) && gemArray[i][j].Type != 6)
+					if (i != 0 && (gemArray[i - 1][j - 1].Type == gemArray[i][j - 2].Type || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(gemArray[i][j - 2].Type)) && (gemArray[i][j - 2].Type == gemArray[i][j].Type || IsUniversal(gemArray[i][j].Type) || IsUniversal(gemArray[i][j - 2].Type)) && (gemArray[i][j].Type == gemArray[i - 1][j - 1].Type || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(gemArray[i][j].Type)) && !GemLock.IsLocked(i - 1, j - 1) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i, j) && gemArray[i][j].Type != Gem.STONE)
 					{
-						if (gemArray[i][j - 1].Type == 10)
+						if (gemArray[i][j - 1].Type == Gem.COAL)
 						{
-							type = 10;
+							type = Gem.COAL;
 							// The center value grows by 3 and is capped at 13; 13 sets off the
 							// black wave in JoinCoroutin.
 							int value = Mathf.Min(13, gemArray[i][j - 1].Value + 3);
 							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
 							joined = true;
 						}
-						if (gemArray[i][j - 1].Type == 11)
+						if (gemArray[i][j - 1].Type == Gem.SILVER)
 						{
 							// The new value is 1 plus the three corner values, capped at 25. The
 							// type comes from the first corner that is not a wildcard.
@@ -998,7 +998,7 @@ public class GemFrame : BELNODORObject
 							joined = true;
 							Wolf.StartWolf();
 						}
-						if (gemArray[i][j - 1].Type == 12)
+						if (gemArray[i][j - 1].Type == Gem.GOLD)
 						{
 							int value = Mathf.Min(25, 1 + gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j].Value);
 							type = ((!IsUniversal(gemArray[i][j].Type)) ? gemArray[i][j].Type : ((!IsUniversal(gemArray[i][j - 2].Type)) ? gemArray[i][j - 2].Type : gemArray[i - 1][j - 1].Type));
@@ -1019,7 +1019,7 @@ public class GemFrame : BELNODORObject
 				int rowType = is3InRow(i, j);
 				if (rowType != 0)
 				{
-					if (gemArray[i][j].OrientationUp && i != 0 && gemArray[i][j - 1].Type != 10)
+					if (gemArray[i][j].OrientationUp && i != 0 && gemArray[i][j - 1].Type != Gem.COAL)
 					{
 						if ((gemArray[i - 1][j - 1].Type == rowType || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(rowType)) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i - 1, j - 1) && !GemLock.IsLocked(i, j))
 						{
@@ -1047,7 +1047,7 @@ public class GemFrame : BELNODORObject
 								}
 							}
 							// Types 10 and 6 never form through an ordinary merge.
-							if (type != 10 && type != 6)
+							if (type != Gem.COAL && type != Gem.STONE)
 							{
 								dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
 								joined = true;
@@ -1077,7 +1077,7 @@ public class GemFrame : BELNODORObject
 								}
 							}
 						}
-						if (type != 10 && type != 6)
+						if (type != Gem.COAL && type != Gem.STONE)
 						{
 							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
 							joined = true;
@@ -1119,11 +1119,11 @@ public class GemFrame : BELNODORObject
 		{
 			if (j - 2 >= 0 && gemArray[i][j - 2] != null)
 			{
-				if (gemArray[i][j - 1].Type == 10)
+				if (gemArray[i][j - 1].Type == Gem.COAL)
 				{
 					if (gemArray[i][j - 2].Type == gemArray[i][j].Type)
 					{
-						return 10;
+						return Gem.COAL;
 					}
 					return 0;
 				}
@@ -1191,44 +1191,44 @@ public class GemFrame : BELNODORObject
 		}
 		if (ngd == null)
 		{
-			float amberChance = Evolution.SpecilGemProbability(7);
-			float amethystChance = Evolution.SpecilGemProbability(8);
-			float diamondChance = Evolution.SpecilGemProbability(9);
-			float stoneChance = Evolution.SpecilGemProbability(6);
-			float coalChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(10) * 2f) : 0f;
-			float silverChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(11) * 2f) : 0f;
-			float goldChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(12) * 2f) : 0f;
+			float amberChance = Evolution.SpecilGemProbability(Gem.AMBER);
+			float amethystChance = Evolution.SpecilGemProbability(Gem.AMETYST);
+			float diamondChance = Evolution.SpecilGemProbability(Gem.DIAMOND);
+			float stoneChance = Evolution.SpecilGemProbability(Gem.STONE);
+			float coalChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(Gem.COAL) * 2f) : 0f;
+			float silverChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(Gem.SILVER) * 2f) : 0f;
+			float goldChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(Gem.GOLD) * 2f) : 0f;
 			GemInfo gemInfo;
 			// Range is 0-100, so the chances are in percent, and a total above 100 starves the
 			// later types.
 			float roll = Random.Range(0f, 100f);
 			if (roll < amberChance)
 			{
-				gemInfo = new GemInfo(7, 1);
+				gemInfo = new GemInfo(Gem.AMBER, 1);
 			}
 			else if (roll < amberChance + amethystChance)
 			{
-				gemInfo = new GemInfo(8, 4);
+				gemInfo = new GemInfo(Gem.AMETYST, 4);
 			}
 			else if (roll < amberChance + amethystChance + diamondChance)
 			{
-				gemInfo = new GemInfo(9, 7);
+				gemInfo = new GemInfo(Gem.DIAMOND, 7);
 			}
 			else if (roll < amberChance + amethystChance + diamondChance + stoneChance)
 			{
-				gemInfo = new GemInfo(6, 1);
+				gemInfo = new GemInfo(Gem.STONE, 1);
 			}
 			else if (roll < amberChance + amethystChance + diamondChance + stoneChance + coalChance)
 			{
-				gemInfo = new GemInfo(10, 1);
+				gemInfo = new GemInfo(Gem.COAL, 1);
 			}
 			else if (roll < amberChance + amethystChance + diamondChance + stoneChance + coalChance + silverChance)
 			{
-				gemInfo = new GemInfo(11, 1);
+				gemInfo = new GemInfo(Gem.SILVER, 1);
 			}
 			else if (roll < amberChance + amethystChance + diamondChance + stoneChance + coalChance + silverChance + goldChance)
 			{
-				gemInfo = new GemInfo(12, 1);
+				gemInfo = new GemInfo(Gem.GOLD, 1);
 			}
 			else
 			{
@@ -1258,13 +1258,13 @@ public class GemFrame : BELNODORObject
 				// In challenge stages 3 and 6 one type is rerolled by recursion, so that type
 				// never appears.
 				case 3:
-					if (type == 2)
+					if (type == Gem.FIRE)
 					{
 						type = SimpleGem;
 					}
 					break;
 				case 6:
-					if (type == 5)
+					if (type == Gem.SOUL)
 					{
 						type = SimpleGem;
 					}
@@ -1356,7 +1356,7 @@ public class GemFrame : BELNODORObject
 		}
 		// A type-10 gem at its value cap of 13 sends out a wave instead of checking again; Wave
 		// then calls checkJoin and Enable.
-		if (type == 10 && value == 13)
+		if (type == Gem.COAL && value == 13)
 		{
 			blackGemEffect.transform.position = gemArray[line][column].transform.position;
 			blackGemEffect.GetComponent<ParticleSystem>().Play();
@@ -1405,7 +1405,7 @@ public class GemFrame : BELNODORObject
 							valueUp = (int)Random.Range(1.5f, 4f) * 3;
 						}
 						// Only simple types 1-5 are changed.
-						if (!transform || gemArray[k][j].Type > 5)
+						if (!transform || gemArray[k][j].Type > Gem.BaseGemMaxNum)
 						{
 							continue;
 						}
@@ -1604,7 +1604,7 @@ public class GemFrame : BELNODORObject
 					catch (Exception)
 					{
 					}
-					if (!inSlide && !GemLock.IsLocked(i, j) && gem != null && gem.Value == 1 && gem.Type >= 1 && gem.Type <= 5)
+					if (!inSlide && !GemLock.IsLocked(i, j) && gem != null && gem.Value == 1 && gem.Type >= 1 && gem.Type <= Gem.BaseGemMaxNum)
 					{
 						list.Add(new GemPosition(i, j));
 					}
