@@ -199,12 +199,12 @@ public class GemFrame : BELNODORObject
 		joinUpEffect.GetComponent<ParticleSystem>().Stop();
 		joinDownEffect.GetComponent<ParticleSystem>().Stop();
 		blackGemEffect.GetComponent<ParticleSystem>().Stop();
-		GamePlace component = GameObject.Find("Gameplace").GetComponent<GamePlace>();
-		Rect screenSpace = component.getScreenSpace();
-		Rect screenSpace2 = getScreenSpace();
+		GamePlace gamePlace = GameObject.Find("Gameplace").GetComponent<GamePlace>();
+		Rect gamePlaceSpace = gamePlace.getScreenSpace();
+		Rect frameSpace = getScreenSpace();
 		// The frame fills the screen below the game place; its width keeps the frame's own aspect
 		// ratio at the new height.
-		setScreenSpace(BELNODORObject.screenWidth / 2f, screenSpace.height - 2f, screenSpace2.width * (BELNODORObject.screenHeight - screenSpace.height + 2f) / screenSpace2.height, BELNODORObject.screenHeight - screenSpace.height + 2f);
+		setScreenSpace(BELNODORObject.screenWidth / 2f, gamePlaceSpace.height - 2f, frameSpace.width * (BELNODORObject.screenHeight - gamePlaceSpace.height + 2f) / frameSpace.height, BELNODORObject.screenHeight - gamePlaceSpace.height + 2f);
 		slideArray = new GemPosition[13];
 		temporarilyGems = new Gem[13];
 		positionArray = new Vector3[4][];
@@ -335,64 +335,64 @@ public class GemFrame : BELNODORObject
 	/// </summary>
 	public static float getHidden(float virtualX, float virtualY, bool orientationUp)
 	{
-		float num = 1f;
+		float visibility = 1f;
 		if (virtualY < positionArray[0][3].y)
 		{
-			num = 1f - (positionArray[0][3].y - virtualY) / normalGemWidth;
+			visibility = 1f - (positionArray[0][3].y - virtualY) / normalGemWidth;
 		}
 		else if (virtualY > positionArray[3][0].y)
 		{
-			num = 1f - (virtualY - positionArray[3][0].y) / normalGemWidth;
+			visibility = 1f - (virtualY - positionArray[3][0].y) / normalGemWidth;
 		}
 		// The slanted edges are tested only when the gem is almost fully inside vertically.
-		if ((double)num > 0.98)
+		if (visibility > 0.98)
 		{
-			float num2;
-			float num3;
-			float num4;
-			float num5;
-			float num6;
-			float num7;
-			float num8;
-			float num9;
+			float leftTopX;
+			float leftTopY;
+			float leftBottomX;
+			float leftBottomY;
+			float rightTopX;
+			float rightTopY;
+			float rightBottomX;
+			float rightBottomY;
 			if (orientationUp)
 			{
-				num2 = positionArray[0][3].x + distanceHorizontalPix;
-				num3 = positionArray[0][3].y + distanceVerticalPix;
-				num4 = positionArray[3][0].x;
-				num5 = positionArray[3][0].y;
-				num6 = positionArray[0][9].x - distanceHorizontalPix;
-				num7 = positionArray[0][9].y + distanceVerticalPix;
-				num8 = positionArray[3][12].x;
-				num9 = positionArray[3][12].y;
+				leftTopX = positionArray[0][3].x + distanceHorizontalPix;
+				leftTopY = positionArray[0][3].y + distanceVerticalPix;
+				leftBottomX = positionArray[3][0].x;
+				leftBottomY = positionArray[3][0].y;
+				rightTopX = positionArray[0][9].x - distanceHorizontalPix;
+				rightTopY = positionArray[0][9].y + distanceVerticalPix;
+				rightBottomX = positionArray[3][12].x;
+				rightBottomY = positionArray[3][12].y;
 			}
 			else
 			{
-				num2 = positionArray[0][4].x + 3f * distanceHorizontalPix;
-				num3 = positionArray[0][4].y + 3f * distanceVerticalPix;
-				num4 = positionArray[3][1].x - 2f * distanceHorizontalPix;
-				num5 = positionArray[3][1].y - 2f * distanceVerticalPix;
-				num6 = positionArray[0][8].x - distanceHorizontalPix;
-				num7 = positionArray[0][8].y + distanceVerticalPix;
-				num8 = positionArray[3][11].x + 2f * distanceHorizontalPix;
-				num9 = positionArray[3][11].y - 2f * distanceVerticalPix;
+				leftTopX = positionArray[0][4].x + 3f * distanceHorizontalPix;
+				leftTopY = positionArray[0][4].y + 3f * distanceVerticalPix;
+				leftBottomX = positionArray[3][1].x - 2f * distanceHorizontalPix;
+				leftBottomY = positionArray[3][1].y - 2f * distanceVerticalPix;
+				rightTopX = positionArray[0][8].x - distanceHorizontalPix;
+				rightTopY = positionArray[0][8].y + distanceVerticalPix;
+				rightBottomX = positionArray[3][11].x + 2f * distanceHorizontalPix;
+				rightBottomY = positionArray[3][11].y - 2f * distanceVerticalPix;
 			}
 			// The slopes of the left edge line and of the line from its top point to the gem are
 			// compared to decide whether the gem lies outside that edge.
-			if ((num2 - num4) / (num3 - num5) > (num2 - virtualX) / (num3 - virtualY))
+			if ((leftTopX - leftBottomX) / (leftTopY - leftBottomY) > (leftTopX - virtualX) / (leftTopY - virtualY))
 			{
-				num = 1f - (num2 - virtualX - (num2 - num4) * (num3 - virtualY) / (num3 - num5)) / (distanceHorizontalPix * 2f);
+				visibility = 1f - (leftTopX - virtualX - (leftTopX - leftBottomX) * (leftTopY - virtualY) / (leftTopY - leftBottomY)) / (distanceHorizontalPix * 2f);
 			}
-			else if ((num6 - num8) / (num7 - num9) < (num6 - virtualX) / (num7 - virtualY))
+			else if ((rightTopX - rightBottomX) / (rightTopY - rightBottomY) < (rightTopX - virtualX) / (rightTopY - virtualY))
 			{
-				num = 1f - (virtualX - num6 - (num8 - num6) * (virtualY - num7) / (num9 - num7)) / (distanceHorizontalPix * 2f);
+				visibility = 1f - (virtualX - rightTopX - (rightBottomX - rightTopX) * (virtualY - rightTopY) / (rightBottomY - rightTopY)) / (distanceHorizontalPix * 2f);
 			}
 		}
-		if (num > 1f)
+		if (visibility > 1f)
 		{
 			return 1f;
 		}
-		return num;
+		return visibility;
 	}
 
 	/// <summary>
@@ -405,9 +405,9 @@ public class GemFrame : BELNODORObject
 		DragTime = DateTime.Now;
 		sliding = true;
 		int dragAxis = g.dragAxis;
-		int num = 0;
-		int num2 = 0;
-		// The break leaves only the inner loop. The last match still wins, and num/num2 stay 0 if
+		int gemColumn = 0;
+		int gemRow = 0;
+		// The break leaves only the inner loop. The last match still wins, and gemColumn/gemRow stay 0 if
 		// g is not on the board.
 		for (int i = 0; i < 4; i++)
 		{
@@ -415,23 +415,23 @@ public class GemFrame : BELNODORObject
 			{
 				if (g.Equals(gemArray[i][j]))
 				{
-					num = j;
-					num2 = i;
+					gemColumn = j;
+					gemRow = i;
 					break;
 				}
 			}
 		}
-		int num3 = 0;
+		int count = 0;
 		switch (dragAxis)
 		{
 		// Axis 1 is the horizontal row. All of its non-null cells are taken in column order.
 		case 1:
 			for (int l = 0; l < 13; l++)
 			{
-				if (gemArray[num2][l] != null)
+				if (gemArray[gemRow][l] != null)
 				{
-					slideArray[num3] = new GemPosition(num2, l);
-					num3++;
+					slideArray[count] = new GemPosition(gemRow, l);
+					count++;
 				}
 			}
 			break;
@@ -439,21 +439,21 @@ public class GemFrame : BELNODORObject
 		{
 			// Axis 2 diagonal: row + column stays constant in steps of two. Rounding up to an even
 			// sum starts at the up cell of row 0.
-			int num4 = num + num2;
-			num4 += num4 % 2;
-			for (int num6 = 0; num6 <= 3; num6++)
+			int column = gemColumn + gemRow;
+			column += column % 2;
+			for (int row = 0; row <= 3; row++)
 			{
 				// The < 10 test drops positions that fall outside the triangle on that diagonal.
-				if (num4 - num6 < 10)
+				if (column - row < 10)
 				{
-					slideArray[num3] = new GemPosition(num6, num4);
-					num3++;
+					slideArray[count] = new GemPosition(row, column);
+					count++;
 				}
-				num4--;
-				if (num4 - num6 < 10)
+				column--;
+				if (column - row < 10)
 				{
-					slideArray[num3] = new GemPosition(num6, num4);
-					num3++;
+					slideArray[count] = new GemPosition(row, column);
+					count++;
 				}
 			}
 			break;
@@ -462,20 +462,20 @@ public class GemFrame : BELNODORObject
 		{
 			// Axis 3 diagonal: column - row stays constant. Rounding down to even aligns it, and >
 			// 2 drops cells left of the triangle.
-			int num4 = num - num2;
-			num4 -= Mathf.Abs(num4 % 2);
-			for (int k = 0; k <= 3; k++)
+			int column = gemColumn - gemRow;
+			column -= Mathf.Abs(column % 2);
+			for (int row = 0; row <= 3; row++)
 			{
-				if (num4 + k > 2)
+				if (column + row > 2)
 				{
-					slideArray[num3] = new GemPosition(k, num4);
-					num3++;
+					slideArray[count] = new GemPosition(row, column);
+					count++;
 				}
-				num4++;
-				if (num4 + k > 2)
+				column++;
+				if (column + row > 2)
 				{
-					slideArray[num3] = new GemPosition(k, num4);
-					num3++;
+					slideArray[count] = new GemPosition(row, column);
+					count++;
 				}
 			}
 			break;
@@ -483,119 +483,119 @@ public class GemFrame : BELNODORObject
 		}
 		// length is the number of real cells in the line. The rest of the array is cleared to the
 		// (0, 0) end marker.
-		length = num3;
-		for (; num3 < 13; num3++)
+		length = count;
+		for (; count < 13; count++)
 		{
-			slideArray[num3] = new GemPosition(0, 0);
+			slideArray[count] = new GemPosition(0, 0);
 		}
-		for (int num5 = 0; num5 < 13; num5++)
+		for (int i = 0; i < 13; i++)
 		{
 			// Gems still mid-animation are reset to normal scale so the slide does not start from
 			// a shrunken sprite.
-			if (slideArray[num5].x + slideArray[num5].y != 0 && gemArray[slideArray[num5].x][slideArray[num5].y].GetComponentsInChildren<Animation>()[0].isPlaying)
+			if (slideArray[i].x + slideArray[i].y != 0 && gemArray[slideArray[i].x][slideArray[i].y].GetComponentsInChildren<Animation>()[0].isPlaying)
 			{
-				gemArray[slideArray[num5].x][slideArray[num5].y].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
+				gemArray[slideArray[i].x][slideArray[i].y].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
 			}
 		}
-		float num7 = 0f;
-		float num8 = 0f;
-		float num9 = 0f;
-		float num10 = 0f;
-		float num11 = 0f;
-		float num12 = 0f;
-		float num13 = 0f;
-		float num14 = 0f;
-		float num15 = 0f;
-		float num16 = 0f;
-		// num15/num16 give the screen step for one column along the axis. num7-num10 anchor the
-		// spares past one end of the line, and num11-num14 anchor them past the other end.
+		float endUpX = 0f;
+		float endUpY = 0f;
+		float endDownX = 0f;
+		float endDownY = 0f;
+		float startUpX = 0f;
+		float startUpY = 0f;
+		float startDownX = 0f;
+		float startDownY = 0f;
+		float stepX = 0f;
+		float stepY = 0f;
+		// stepX/stepY give the screen step for one column along the axis. endUpX-endDownY anchor the
+		// spares past the end of the line, and startUpX-startDownY anchor them past its start.
 		switch (dragAxis)
 		{
 		case 1:
-			num15 = (0f - distanceHorizontalPix) * 2f;
-			num16 = 0f;
-			num7 = positionArray[num2][9 + num2].x;
-			num8 = positionArray[num2][9 + num2].y;
-			num9 = positionArray[num2][8 + num2].x;
-			num10 = positionArray[num2][8 + num2].y;
-			num11 = positionArray[num2][3 - num2].x;
-			num12 = positionArray[num2][3 - num2].y;
-			num13 = positionArray[num2][4 - num2].x;
-			num14 = positionArray[num2][4 - num2].y;
+			stepX = (0f - distanceHorizontalPix) * 2f;
+			stepY = 0f;
+			endUpX = positionArray[gemRow][9 + gemRow].x;
+			endUpY = positionArray[gemRow][9 + gemRow].y;
+			endDownX = positionArray[gemRow][8 + gemRow].x;
+			endDownY = positionArray[gemRow][8 + gemRow].y;
+			startUpX = positionArray[gemRow][3 - gemRow].x;
+			startUpY = positionArray[gemRow][3 - gemRow].y;
+			startDownX = positionArray[gemRow][4 - gemRow].x;
+			startDownY = positionArray[gemRow][4 - gemRow].y;
 			break;
 		case 2:
 		{
-			num15 = distanceHorizontalPix;
-			num16 = distanceVerticalPix;
-			// num17 numbers the diagonal. Diagonal 7, like diagonal 1 on axis 3, touches only the
+			stepX = distanceHorizontalPix;
+			stepY = distanceVerticalPix;
+			// diagonal is the diagonal's number. Diagonal 7, like diagonal 1 on axis 3, touches only the
 			// corner cell, so both ends are built from that cell.
-			int num17 = (num + num2 - 1) / 2;
-			if (num17 == 7)
+			int diagonal = (gemColumn + gemRow - 1) / 2;
+			if (diagonal == 7)
 			{
-				num7 = positionArray[3][12].x;
-				num8 = positionArray[3][12].y;
-				num9 = positionArray[3][12].x + distanceHorizontalPix * 2f / 2f;
-				num10 = positionArray[3][12].y;
-				num11 = positionArray[3][12].x;
-				num12 = positionArray[3][12].y;
-				num13 = positionArray[3][12].x;
-				num14 = positionArray[3][12].y - distanceVerticalPix;
+				endUpX = positionArray[3][12].x;
+				endUpY = positionArray[3][12].y;
+				endDownX = positionArray[3][12].x + distanceHorizontalPix * 2f / 2f;
+				endDownY = positionArray[3][12].y;
+				startUpX = positionArray[3][12].x;
+				startUpY = positionArray[3][12].y;
+				startDownX = positionArray[3][12].x;
+				startDownY = positionArray[3][12].y - distanceVerticalPix;
 				break;
 			}
-			num7 = positionArray[3][(num17 - 1) * 2].x;
-			num8 = positionArray[3][(num17 - 1) * 2].y;
-			num9 = positionArray[3][(num17 - 1) * 2 + 1].x;
-			num10 = positionArray[3][(num17 - 1) * 2 + 1].y;
-			if (num17 <= 3)
+			endUpX = positionArray[3][(diagonal - 1) * 2].x;
+			endUpY = positionArray[3][(diagonal - 1) * 2].y;
+			endDownX = positionArray[3][(diagonal - 1) * 2 + 1].x;
+			endDownY = positionArray[3][(diagonal - 1) * 2 + 1].y;
+			if (diagonal <= 3)
 			{
-				num11 = positionArray[0][num17 * 2 + 1].x;
-				num12 = positionArray[0][num17 * 2 + 1].y;
-				num13 = positionArray[0][num17 * 2 + 2].x;
-				num14 = positionArray[0][num17 * 2 + 2].y;
+				startUpX = positionArray[0][diagonal * 2 + 1].x;
+				startUpY = positionArray[0][diagonal * 2 + 1].y;
+				startDownX = positionArray[0][diagonal * 2 + 2].x;
+				startDownY = positionArray[0][diagonal * 2 + 2].y;
 			}
 			else
 			{
-				num11 = positionArray[num17 - 4][num17 + 5].x;
-				num12 = positionArray[num17 - 4][num17 + 5].y;
-				num13 = positionArray[num17 - 3][num17 + 5].x;
-				num14 = positionArray[num17 - 3][num17 + 5].y;
+				startUpX = positionArray[diagonal - 4][diagonal + 5].x;
+				startUpY = positionArray[diagonal - 4][diagonal + 5].y;
+				startDownX = positionArray[diagonal - 3][diagonal + 5].x;
+				startDownY = positionArray[diagonal - 3][diagonal + 5].y;
 			}
 			break;
 		}
 		case 3:
 		{
-			num15 = 0f - distanceHorizontalPix;
-			num16 = distanceVerticalPix;
-			int num17 = (num - num2 + 6) / 2;
-			if (num17 == 1)
+			stepX = 0f - distanceHorizontalPix;
+			stepY = distanceVerticalPix;
+			int diagonal = (gemColumn - gemRow + 6) / 2;
+			if (diagonal == 1)
 			{
-				num7 = positionArray[3][0].x;
-				num8 = positionArray[3][0].y;
-				num9 = positionArray[3][0].x - distanceHorizontalPix * 2f / 2f;
-				num10 = positionArray[3][0].y;
-				num11 = positionArray[3][0].x;
-				num12 = positionArray[3][0].y;
-				num13 = positionArray[3][0].x;
-				num14 = positionArray[3][0].y - distanceVerticalPix;
+				endUpX = positionArray[3][0].x;
+				endUpY = positionArray[3][0].y;
+				endDownX = positionArray[3][0].x - distanceHorizontalPix * 2f / 2f;
+				endDownY = positionArray[3][0].y;
+				startUpX = positionArray[3][0].x;
+				startUpY = positionArray[3][0].y;
+				startDownX = positionArray[3][0].x;
+				startDownY = positionArray[3][0].y - distanceVerticalPix;
 				break;
 			}
-			num7 = positionArray[3][(num17 - 1) * 2].x;
-			num8 = positionArray[3][(num17 - 1) * 2].y;
-			num9 = positionArray[3][(num17 - 1) * 2 - 1].x;
-			num10 = positionArray[3][(num17 - 1) * 2 - 1].y;
-			if (num17 > 4)
+			endUpX = positionArray[3][(diagonal - 1) * 2].x;
+			endUpY = positionArray[3][(diagonal - 1) * 2].y;
+			endDownX = positionArray[3][(diagonal - 1) * 2 - 1].x;
+			endDownY = positionArray[3][(diagonal - 1) * 2 - 1].y;
+			if (diagonal > 4)
 			{
-				num11 = positionArray[0][num17 * 2 - 5].x;
-				num12 = positionArray[0][num17 * 2 - 5].y;
-				num13 = positionArray[0][num17 * 2 - 6].x;
-				num14 = positionArray[0][num17 * 2 - 6].y;
+				startUpX = positionArray[0][diagonal * 2 - 5].x;
+				startUpY = positionArray[0][diagonal * 2 - 5].y;
+				startDownX = positionArray[0][diagonal * 2 - 6].x;
+				startDownY = positionArray[0][diagonal * 2 - 6].y;
 			}
 			else
 			{
-				num11 = positionArray[4 - num17][num17 - 1].x;
-				num12 = positionArray[4 - num17][num17 - 1].y;
-				num13 = positionArray[5 - num17][num17 - 1].x;
-				num14 = positionArray[5 - num17][num17 - 1].y;
+				startUpX = positionArray[4 - diagonal][diagonal - 1].x;
+				startUpY = positionArray[4 - diagonal][diagonal - 1].y;
+				startDownX = positionArray[5 - diagonal][diagonal - 1].x;
+				startDownY = positionArray[5 - diagonal][diagonal - 1].y;
 			}
 			break;
 		}
@@ -604,64 +604,62 @@ public class GemFrame : BELNODORObject
 		// new gems slide in.
 		for (int m = 0; m < 10; m++)
 		{
-			int num18 = m;
-			auxUpGemArray[num18].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
-			auxUpGemArray[num18].virtualPos.x = num11 + (float)(m + 1) * num15;
-			auxUpGemArray[num18].virtualPos.y = num12 + (float)(m + 1) * num16;
-			auxUpGemArray[num18].GoToVirtualPos();
-			NewGem(auxUpGemArray[num18], up: true, firstFill: false, joinOrSelect: false);
-			auxDownGemArray[num18].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
-			auxDownGemArray[num18].virtualPos.x = num13 + (float)(m + 1) * num15;
-			auxDownGemArray[num18].virtualPos.y = num14 + (float)(m + 1) * num16;
-			auxDownGemArray[num18].GoToVirtualPos();
-			NewGem(auxDownGemArray[num18], up: false, firstFill: false, joinOrSelect: false);
+			auxUpGemArray[m].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
+			auxUpGemArray[m].virtualPos.x = startUpX + (m + 1) * stepX;
+			auxUpGemArray[m].virtualPos.y = startUpY + (m + 1) * stepY;
+			auxUpGemArray[m].GoToVirtualPos();
+			NewGem(auxUpGemArray[m], up: true, firstFill: false, joinOrSelect: false);
+			auxDownGemArray[m].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
+			auxDownGemArray[m].virtualPos.x = startDownX + (m + 1) * stepX;
+			auxDownGemArray[m].virtualPos.y = startDownY + (m + 1) * stepY;
+			auxDownGemArray[m].GoToVirtualPos();
+			NewGem(auxDownGemArray[m], up: false, firstFill: false, joinOrSelect: false);
 		}
 		// Spares 10-19 go past the other end. The n - 9 offset starts them one step away from the
 		// anchor.
 		for (int n = 10; n < 20; n++)
 		{
-			int num19 = n;
-			auxUpGemArray[num19].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
-			auxUpGemArray[num19].virtualPos.x = num7 - (float)(n - 9) * num15;
-			auxUpGemArray[num19].virtualPos.y = num8 - (float)(n - 9) * num16;
-			auxUpGemArray[num19].GoToVirtualPos();
-			NewGem(auxUpGemArray[num19], up: true, firstFill: false, joinOrSelect: false);
-			auxDownGemArray[num19].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
-			auxDownGemArray[num19].virtualPos.x = num9 - (float)(n - 9) * num15;
-			auxDownGemArray[num19].virtualPos.y = num10 - (float)(n - 9) * num16;
-			auxDownGemArray[num19].GoToVirtualPos();
-			NewGem(auxDownGemArray[num19], up: false, firstFill: false, joinOrSelect: false);
+			auxUpGemArray[n].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
+			auxUpGemArray[n].virtualPos.x = endUpX - (n - 9) * stepX;
+			auxUpGemArray[n].virtualPos.y = endUpY - (n - 9) * stepY;
+			auxUpGemArray[n].GoToVirtualPos();
+			NewGem(auxUpGemArray[n], up: true, firstFill: false, joinOrSelect: false);
+			auxDownGemArray[n].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f, 1f, 1f);
+			auxDownGemArray[n].virtualPos.x = endDownX - (n - 9) * stepX;
+			auxDownGemArray[n].virtualPos.y = endDownY - (n - 9) * stepY;
+			auxDownGemArray[n].GoToVirtualPos();
+			NewGem(auxDownGemArray[n], up: false, firstFill: false, joinOrSelect: false);
 		}
 		// The tutorial allows sliding only if the dragged line contains the gem the tutorial asks
 		// to move.
 		tutorialMoveGoodAxis = false;
-		for (int num20 = 0; num20 <= 12; num20++)
+		for (int i = 0; i <= 12; i++)
 		{
-			if (slideArray[num20].x != 0 || slideArray[num20].y != 0)
+			if (slideArray[i].x != 0 || slideArray[i].y != 0)
 			{
-				gemArray[slideArray[num20].x][slideArray[num20].y].SetBegin();
-				if (!tutorialMoveGoodAxis && gemArray[slideArray[num20].x][slideArray[num20].y].Equals(moovableGem))
+				gemArray[slideArray[i].x][slideArray[i].y].SetBegin();
+				if (!tutorialMoveGoodAxis && gemArray[slideArray[i].x][slideArray[i].y].Equals(moovableGem))
 				{
 					tutorialMoveGoodAxis = true;
 				}
 			}
 		}
-		for (int num21 = 0; num21 < 20; num21++)
+		for (int i = 0; i < 20; i++)
 		{
-			auxDownGemArray[num21].SetBegin();
-			auxUpGemArray[num21].SetBegin();
+			auxDownGemArray[i].SetBegin();
+			auxUpGemArray[i].SetBegin();
 		}
 		maxSlide = -1;
 		minSlide = -1;
 		// The first locked cell sets how far the line can move one way and the last locked cell
 		// sets the other way. Each pair of cells, one up and one down, is one step, hence the
 		// division by 2. For example, with length 9 and a lock at index 4, both limits are 2.
-		for (int num22 = 0; num22 < length; num22++)
+		for (int i = 0; i < length; i++)
 		{
-			if ((slideArray[num22].x != 0 || slideArray[num22].y != 0) && GemLock.IsLocked(slideArray[num22].x, slideArray[num22].y))
+			if ((slideArray[i].x != 0 || slideArray[i].y != 0) && GemLock.IsLocked(slideArray[i].x, slideArray[i].y))
 			{
-				maxSlide = ((maxSlide < 0) ? (num22 / 2) : maxSlide);
-				minSlide = (length - num22 - 1) / 2;
+				maxSlide = ((maxSlide < 0) ? (i / 2) : maxSlide);
+				minSlide = (length - i - 1) / 2;
 			}
 		}
 	}
@@ -677,85 +675,85 @@ public class GemFrame : BELNODORObject
 			endShowingArrow = GamePlace.getTime();
 			helpSlideEnable = false;
 		}
-		bool flag = true;
+		bool canSlide = true;
 		if (tutorialSlideEnable)
 		{
 			if (tutorialMoveGoodAxis)
 			{
 				// Just under half a column step of leeway is allowed around the tutorial's target
 				// position.
-				float num = distanceHorizontalPix / 2f - 1f;
-				float x2 = positionArray[arrowMoveFrom.y][arrowMoveFrom.x].x;
-				float x3 = positionArray[arrowMoveTo.y][arrowMoveTo.x].x;
-				float num2;
-				float num3;
+				float leeway = distanceHorizontalPix / 2f - 1f;
+				float fromX = positionArray[arrowMoveFrom.y][arrowMoveFrom.x].x;
+				float toX = positionArray[arrowMoveTo.y][arrowMoveTo.x].x;
+				float minX;
+				float maxX;
 				if (arrowMoveAxis == axis)
 				{
 					if (axis == 1)
 					{
 						// On a horizontal row a step is two columns, so the leeway is doubled.
-						num2 = ((!(x2 < x3)) ? (x3 - x2 - 2f * num) : (-2f * num));
-						num3 = ((!(x2 > x3)) ? (x3 - x2 + 2f * num) : (2f * num));
+						minX = ((!(fromX < toX)) ? (toX - fromX - 2f * leeway) : (-2f * leeway));
+						maxX = ((!(fromX > toX)) ? (toX - fromX + 2f * leeway) : (2f * leeway));
 					}
 					else
 					{
-						num2 = ((!(x2 < x3)) ? (x3 - x2 - num) : (0f - num));
-						num3 = ((!(x2 > x3)) ? (x3 - x2 + num) : num);
+						minX = ((!(fromX < toX)) ? (toX - fromX - leeway) : (0f - leeway));
+						maxX = ((!(fromX > toX)) ? (toX - fromX + leeway) : leeway);
 					}
 				}
 				else if (axis == 1)
 				{
-					num2 = -2f * num;
-					num3 = 2f * num;
+					minX = -2f * leeway;
+					maxX = 2f * leeway;
 				}
 				else
 				{
-					num2 = 0f - num;
-					num3 = num;
+					minX = 0f - leeway;
+					maxX = leeway;
 				}
-				float num4 = 1f;
-				if (x < num2)
+				float scale = 1f;
+				if (x < minX)
 				{
 					// The offset is scaled rather than clipped, so the gems stay on the axis line.
-					num4 = num2 / x;
+					scale = minX / x;
 				}
-				else if (x > num3)
+				else if (x > maxX)
 				{
-					num4 = num3 / x;
+					scale = maxX / x;
 				}
-				x *= num4;
-				y *= num4;
+				x *= scale;
+				y *= scale;
 			}
 			else
 			{
-				flag = false;
+				canSlide = false;
 			}
 		}
 		else if (tutorialLock)
 		{
-			flag = false;
+			canSlide = false;
 		}
-		if (!flag)
+		if (!canSlide)
 		{
 			x = 0f;
 			y = 0f;
 		}
 		// Sign of the move: on axis 2 the screen x grows the other way than the slot index, so the
 		// sign of x is flipped.
-		bool flag2 = (x < 0f) ^ (axis == 2);
-		float num5 = Mathf.Sqrt(x * x + y * y);
-		float num6 = num5 / (distanceHorizontalPix * 2f);
-		distance = (int)Mathf.Round(num6) * ((!flag2) ? 1 : (-1));
+		bool negative = (x < 0f) ^ (axis == 2);
+		float slideLength = Mathf.Sqrt(x * x + y * y);
+		float steps = slideLength / (distanceHorizontalPix * 2f);
+		distance = (int)Mathf.Round(steps) * ((!negative) ? 1 : (-1));
 		if (maxSlide >= 0 || minSlide >= 0)
 		{
-			int num7 = (!flag2) ? ((minSlide >= 0) ? minSlide : 100) : ((maxSlide >= 0) ? maxSlide : 100);
+			int limit = (!negative) ? ((minSlide >= 0) ? minSlide : 100) : ((maxSlide >= 0) ? maxSlide : 100);
 			// A 0.15 step overshoot is let past the lock limit so the line still feels elastic at
 			// the stop.
-			if (num6 > (float)num7 + 0.15f)
+			if (steps > limit + 0.15f)
 			{
-				x *= ((float)num7 + 0.15f) / num6;
-				y *= ((float)num7 + 0.15f) / num6;
-				distance = num7 * ((!flag2) ? 1 : (-1));
+				x *= (limit + 0.15f) / steps;
+				y *= (limit + 0.15f) / steps;
+				distance = limit * ((!negative) ? 1 : (-1));
 			}
 		}
 		for (int i = 0; i <= 12; i++)
@@ -775,9 +773,9 @@ public class GemFrame : BELNODORObject
 			// A flick within 250 ms that travels more than a tenth of a column counts as one step
 			// even if it rounds to zero, unless a lock blocks that side.
 			quickSlide = (DateTime.Now - DragTime).TotalMilliseconds < 250.0;
-			if (quickSlide && distance == 0 && num5 > distanceHorizontalPix / 10f)
+			if (quickSlide && distance == 0 && slideLength > distanceHorizontalPix / 10f)
 			{
-				if (flag2)
+				if (negative)
 				{
 					if (maxSlide != 0)
 					{
@@ -802,24 +800,24 @@ public class GemFrame : BELNODORObject
 		// and one each for column and row on the diagonals.
 		if (tutorialSlideEnable)
 		{
-			int num = 0;
-			int num2 = 0;
+			int columnChange = 0;
+			int rowChange = 0;
 			switch (axis)
 			{
 			case 1:
-				num = distance * 2;
+				columnChange = distance * 2;
 				break;
 			case 2:
-				num = -distance;
-				num2 = distance;
+				columnChange = -distance;
+				rowChange = distance;
 				break;
 			case 3:
-				num = distance;
-				num2 = distance;
+				columnChange = distance;
+				rowChange = distance;
 				break;
 			}
-			arrowMoveFrom.x += num;
-			arrowMoveFrom.y += num2;
+			arrowMoveFrom.x += columnChange;
+			arrowMoveFrom.y += rowChange;
 		}
 		// Moves the tutorial arrow even when no slide is active, and runs the board update only
 		// for a real drag.
@@ -830,7 +828,7 @@ public class GemFrame : BELNODORObject
 		// Blocks input until AutoSlide finishes and Update calls Enable.
 		Disable();
 		bool orientationUp = slideArray[0].x + slideArray[0].y % 2 == 0;
-		GemPosition[] array = new GemPosition[13];
+		GemPosition[] oldPositions = new GemPosition[13];
 		for (int i = 0; i < 13; i++)
 		{
 			if (i < length)
@@ -838,7 +836,7 @@ public class GemFrame : BELNODORObject
 				// The line is snapshotted first, because the writes below overwrite cells that are
 				// still needed.
 				temporarilyGems[i] = gemArray[slideArray[i].x][slideArray[i].y];
-				array[i] = new GemPosition(slideArray[i].x, slideArray[i].y);
+				oldPositions[i] = new GemPosition(slideArray[i].x, slideArray[i].y);
 			}
 			else
 			{
@@ -850,25 +848,25 @@ public class GemFrame : BELNODORObject
 			// On a positive move the iteration goes from the far end backwards so each gem lands
 			// in a cell already copied. For example, with length 9 and distance 1, index 6 goes to
 			// 8 first.
-			for (int num3 = length - Mathf.Abs(distance) * 2 - 1; num3 >= 0; num3--)
+			for (int i = length - Mathf.Abs(distance) * 2 - 1; i >= 0; i--)
 			{
-				int x = slideArray[num3 + distance * 2].x;
-				int y = slideArray[num3 + distance * 2].y;
-				gemArray[x][y] = temporarilyGems[num3];
-				temporarilyGems[num3] = null;
+				int x = slideArray[i + distance * 2].x;
+				int y = slideArray[i + distance * 2].y;
+				gemArray[x][y] = temporarilyGems[i];
+				temporarilyGems[i] = null;
 				// Locks move with their gem.
-				GemLock.ChangePos(array[num3].x, array[num3].y, new GemPosition(x, y));
+				GemLock.ChangePos(oldPositions[i].x, oldPositions[i].y, new GemPosition(x, y));
 			}
 		}
 		else
 		{
-			for (int num4 = 0; num4 < length - Mathf.Abs(distance) * 2; num4++)
+			for (int i = 0; i < length - Mathf.Abs(distance) * 2; i++)
 			{
-				int x2 = slideArray[num4].x;
-				int y2 = slideArray[num4].y;
-				gemArray[x2][y2] = temporarilyGems[num4 + -distance * 2];
-				temporarilyGems[num4 + -distance * 2] = null;
-				GemLock.ChangePos(array[num4 + -distance * 2].x, array[num4 + -distance * 2].y, new GemPosition(x2, y2));
+				int x = slideArray[i].x;
+				int y = slideArray[i].y;
+				gemArray[x][y] = temporarilyGems[i + -distance * 2];
+				temporarilyGems[i + -distance * 2] = null;
+				GemLock.ChangePos(oldPositions[i + -distance * 2].x, oldPositions[i + -distance * 2].y, new GemPosition(x, y));
 			}
 		}
 		// Spares fill the 2*|distance| emptied cells, alternating up and down to match the board's
@@ -909,10 +907,10 @@ public class GemFrame : BELNODORObject
 			{
 				continue;
 			}
-			bool orientationUp2 = temporarilyGems[k].OrientationUp;
+			bool gemUp = temporarilyGems[k].OrientationUp;
 			for (int l = 0; l < 20; l++)
 			{
-				if (orientationUp2)
+				if (gemUp)
 				{
 					if (auxUpGemArray[l] == null)
 					{
@@ -945,8 +943,8 @@ public class GemFrame : BELNODORObject
 		// line; the snap lasts 0.25 s per step.
 		autoSlideDistanceX = gemArray[slideArray[0].x][slideArray[0].y].virtualPos.x - positionArray[slideArray[0].x][slideArray[0].y].x;
 		autoSlideDistanceY = gemArray[slideArray[0].x][slideArray[0].y].virtualPos.y - positionArray[slideArray[0].x][slideArray[0].y].y;
-		float num = Mathf.Sqrt(autoSlideDistanceX * autoSlideDistanceX + autoSlideDistanceY * autoSlideDistanceY) / (2f * distanceHorizontalPix);
-		autoSlideTime = 0.25f * num;
+		float steps = Mathf.Sqrt(autoSlideDistanceX * autoSlideDistanceX + autoSlideDistanceY * autoSlideDistanceY) / (2f * distanceHorizontalPix);
+		autoSlideTime = 0.25f * steps;
 	}
 
 	/// <summary>
@@ -954,9 +952,9 @@ public class GemFrame : BELNODORObject
 	/// </summary>
 	private static bool IsUniversal(int n)
 	{
-		if (n != 7 && n != 8)
+		if (n != Gem.AMBER && n != Gem.AMETYST)
 		{
-			return n == 9;
+			return n == Gem.DIAMOND;
 		}
 		return true;
 	}
@@ -968,10 +966,10 @@ public class GemFrame : BELNODORObject
 	public static void checkJoin(bool first)
 	{
 		int type = 0;
-		bool flag = false;
-		for (int i = 0; i < 4 && !flag; i++)
+		bool joined = false;
+		for (int i = 0; i < 4 && !joined; i++)
 		{
-			for (int j = 0; j < 13 && !flag; j++)
+			for (int j = 0; j < 13 && !joined; j++)
 			{
 				// Neighbour indices may go out of range or hit null cells. Those exceptions mean
 				// "no match here" and are swallowed on purpose.
@@ -979,33 +977,33 @@ public class GemFrame : BELNODORObject
 				{
 					// Three corners of a down triangle with a special center (10, 11 or 12) must
 					// match, wildcards allowed, and none may be locked.
-					if (i != 0 && (gemArray[i - 1][j - 1].Type == gemArray[i][j - 2].Type || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(gemArray[i][j - 2].Type)) && (gemArray[i][j - 2].Type == gemArray[i][j].Type || IsUniversal(gemArray[i][j].Type) || IsUniversal(gemArray[i][j - 2].Type)) && (gemArray[i][j].Type == gemArray[i - 1][j - 1].Type || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(gemArray[i][j].Type)) && !GemLock.IsLocked(i - 1, j - 1) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i, j) && gemArray[i][j].Type != 6)
+					if (i != 0 && (gemArray[i - 1][j - 1].Type == gemArray[i][j - 2].Type || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(gemArray[i][j - 2].Type)) && (gemArray[i][j - 2].Type == gemArray[i][j].Type || IsUniversal(gemArray[i][j].Type) || IsUniversal(gemArray[i][j - 2].Type)) && (gemArray[i][j].Type == gemArray[i - 1][j - 1].Type || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(gemArray[i][j].Type)) && !GemLock.IsLocked(i - 1, j - 1) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i, j) && gemArray[i][j].Type != Gem.STONE)
 					{
-						if (gemArray[i][j - 1].Type == 10)
+						if (gemArray[i][j - 1].Type == Gem.COAL)
 						{
-							type = 10;
+							type = Gem.COAL;
 							// The center value grows by 3 and is capped at 13; 13 sets off the
 							// black wave in JoinCoroutin.
-							int num = Mathf.Min(13, gemArray[i][j - 1].Value + 3);
-							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, num, first));
-							flag = true;
+							int value = Mathf.Min(13, gemArray[i][j - 1].Value + 3);
+							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
+							joined = true;
 						}
-						if (gemArray[i][j - 1].Type == 11)
+						if (gemArray[i][j - 1].Type == Gem.SILVER)
 						{
 							// The new value is 1 plus the three corner values, capped at 25. The
 							// type comes from the first corner that is not a wildcard.
-							int num = Mathf.Min(25, 1 + gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j].Value);
+							int value = Mathf.Min(25, 1 + gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j].Value);
 							type = ((!IsUniversal(gemArray[i][j].Type)) ? gemArray[i][j].Type : ((!IsUniversal(gemArray[i][j - 2].Type)) ? gemArray[i][j - 2].Type : gemArray[i - 1][j - 1].Type));
-							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, num, first));
-							flag = true;
+							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
+							joined = true;
 							Wolf.StartWolf();
 						}
-						if (gemArray[i][j - 1].Type == 12)
+						if (gemArray[i][j - 1].Type == Gem.GOLD)
 						{
-							int num = Mathf.Min(25, 1 + gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j].Value);
+							int value = Mathf.Min(25, 1 + gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j].Value);
 							type = ((!IsUniversal(gemArray[i][j].Type)) ? gemArray[i][j].Type : ((!IsUniversal(gemArray[i][j - 2].Type)) ? gemArray[i][j - 2].Type : gemArray[i - 1][j - 1].Type));
-							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, num, first));
-							flag = true;
+							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
+							joined = true;
 							GamePlace.dummy.StartCoroutine(Transformation.Transform(3, 0.5f));
 						}
 					}
@@ -1018,15 +1016,15 @@ public class GemFrame : BELNODORObject
 				}
 				// The general case is three in a row plus the cell above (up triangle) or below
 				// (down triangle), which completes a four-cell triangle.
-				int num2 = is3InRow(i, j);
-				if (num2 != 0)
+				int rowType = is3InRow(i, j);
+				if (rowType != 0)
 				{
-					if (gemArray[i][j].OrientationUp && i != 0 && gemArray[i][j - 1].Type != 10)
+					if (gemArray[i][j].OrientationUp && i != 0 && gemArray[i][j - 1].Type != Gem.COAL)
 					{
-						if ((gemArray[i - 1][j - 1].Type == num2 || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(num2)) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i - 1, j - 1) && !GemLock.IsLocked(i, j))
+						if ((gemArray[i - 1][j - 1].Type == rowType || IsUniversal(gemArray[i - 1][j - 1].Type) || IsUniversal(rowType)) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i - 1, j - 1) && !GemLock.IsLocked(i, j))
 						{
-							int num = gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j - 1].Value + gemArray[i][j].Value;
-							num = Mathf.Min(25, num);
+							int value = gemArray[i - 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j - 1].Value + gemArray[i][j].Value;
+							value = Mathf.Min(25, value);
 							type = gemArray[i - 1][j - 1].Type;
 							if (IsUniversal(type))
 							{
@@ -1041,25 +1039,25 @@ public class GemFrame : BELNODORObject
 										{
 											// If all four are wildcards, the result is a random
 											// simple gem at the maximum value.
-											num = 25;
+											value = 25;
 											type = SimpleGem;
-											flag = true;
+											joined = true;
 										}
 									}
 								}
 							}
 							// Types 10 and 6 never form through an ordinary merge.
-							if (type != 10 && type != 6)
+							if (type != Gem.COAL && type != Gem.STONE)
 							{
-								dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, num, first));
-								flag = true;
+								dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
+								joined = true;
 							}
 						}
 					}
-					else if (!gemArray[i][j].OrientationUp && i != 3 && (gemArray[i + 1][j - 1].Type == num2 || IsUniversal(gemArray[i + 1][j - 1].Type) || IsUniversal(num2)) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i + 1, j - 1) && !GemLock.IsLocked(i, j))
+					else if (!gemArray[i][j].OrientationUp && i != 3 && (gemArray[i + 1][j - 1].Type == rowType || IsUniversal(gemArray[i + 1][j - 1].Type) || IsUniversal(rowType)) && !GemLock.IsLocked(i, j - 2) && !GemLock.IsLocked(i + 1, j - 1) && !GemLock.IsLocked(i, j))
 					{
-						int num = gemArray[i + 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j - 1].Value + gemArray[i][j].Value;
-						num = Mathf.Min(25, num);
+						int value = gemArray[i + 1][j - 1].Value + gemArray[i][j - 2].Value + gemArray[i][j - 1].Value + gemArray[i][j].Value;
+						value = Mathf.Min(25, value);
 						type = gemArray[i + 1][j - 1].Type;
 						if (IsUniversal(type))
 						{
@@ -1072,41 +1070,41 @@ public class GemFrame : BELNODORObject
 									type = gemArray[i][j].Type;
 									if (IsUniversal(type))
 									{
-										num = 25;
+										value = 25;
 										type = SimpleGem;
-										flag = true;
+										joined = true;
 									}
 								}
 							}
 						}
-						if (type != 10 && type != 6)
+						if (type != Gem.COAL && type != Gem.STONE)
 						{
-							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, num, first));
-							flag = true;
+							dialogShadow.GetComponent<MonoBehaviour>().StartCoroutine(JoinCoroutin(type, i, j - 1, value, first));
+							joined = true;
 						}
 					}
 				}
 			}
 		}
-		GemInfo[,] array = new GemInfo[4, 13];
+		GemInfo[,] board = new GemInfo[4, 13];
 		for (int k = 0; k < 4; k++)
 		{
 			for (int l = 0; l < 13; l++)
 			{
 				if (gemArray[k][l] != null)
 				{
-					array[k, l] = gemArray[k][l].gemInfo;
+					board[k, l] = gemArray[k][l].gemInfo;
 				}
 				else
 				{
-					array[k, l] = new GemInfo(0, 0);
+					board[k, l] = new GemInfo(0, 0);
 				}
 			}
 		}
 		// Hints are recomputed only when no merge or slide other than the current one is blocking.
 		if (disable <= 1)
 		{
-			HelpSystem.NewGemOrder(array);
+			HelpSystem.NewGemOrder(board);
 		}
 		helpSlideEnable = false;
 	}
@@ -1121,27 +1119,27 @@ public class GemFrame : BELNODORObject
 		{
 			if (j - 2 >= 0 && gemArray[i][j - 2] != null)
 			{
-				if (gemArray[i][j - 1].Type == 10)
+				if (gemArray[i][j - 1].Type == Gem.COAL)
 				{
 					if (gemArray[i][j - 2].Type == gemArray[i][j].Type)
 					{
-						return 10;
+						return Gem.COAL;
 					}
 					return 0;
 				}
-				int num = gemArray[i][j].Type;
-				if (IsUniversal(num))
+				int type = gemArray[i][j].Type;
+				if (IsUniversal(type))
 				{
-					num = gemArray[i][j - 1].Type;
-					if (IsUniversal(num))
+					type = gemArray[i][j - 1].Type;
+					if (IsUniversal(type))
 					{
-						num = gemArray[i][j - 2].Type;
-						return num;
+						type = gemArray[i][j - 2].Type;
+						return type;
 					}
 				}
-				if ((gemArray[i][j - 1].Type == num || IsUniversal(gemArray[i][j - 1].Type)) && (gemArray[i][j - 2].Type == num || IsUniversal(gemArray[i][j - 2].Type)))
+				if ((gemArray[i][j - 1].Type == type || IsUniversal(gemArray[i][j - 1].Type)) && (gemArray[i][j - 2].Type == type || IsUniversal(gemArray[i][j - 2].Type)))
 				{
-					return num;
+					return type;
 				}
 			}
 		}
@@ -1193,44 +1191,44 @@ public class GemFrame : BELNODORObject
 		}
 		if (ngd == null)
 		{
-			float num = Evolution.SpecilGemProbability(7);
-			float num2 = Evolution.SpecilGemProbability(8);
-			float num3 = Evolution.SpecilGemProbability(9);
-			float num4 = Evolution.SpecilGemProbability(6);
-			float num5 = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(10) * 2f) : 0f;
-			float num6 = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(11) * 2f) : 0f;
-			float num7 = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(12) * 2f) : 0f;
+			float amberChance = Evolution.SpecilGemProbability(Gem.AMBER);
+			float amethystChance = Evolution.SpecilGemProbability(Gem.AMETYST);
+			float diamondChance = Evolution.SpecilGemProbability(Gem.DIAMOND);
+			float stoneChance = Evolution.SpecilGemProbability(Gem.STONE);
+			float coalChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(Gem.COAL) * 2f) : 0f;
+			float silverChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(Gem.SILVER) * 2f) : 0f;
+			float goldChance = (joinOrSelect && !up) ? (Evolution.SpecilGemProbability(Gem.GOLD) * 2f) : 0f;
 			GemInfo gemInfo;
 			// Range is 0-100, so the chances are in percent, and a total above 100 starves the
 			// later types.
-			float num8 = Random.Range(0f, 100f);
-			if (num8 < num)
+			float roll = Random.Range(0f, 100f);
+			if (roll < amberChance)
 			{
-				gemInfo = new GemInfo(7, 1);
+				gemInfo = new GemInfo(Gem.AMBER, 1);
 			}
-			else if (num8 < num + num2)
+			else if (roll < amberChance + amethystChance)
 			{
-				gemInfo = new GemInfo(8, 4);
+				gemInfo = new GemInfo(Gem.AMETYST, 4);
 			}
-			else if (num8 < num + num2 + num3)
+			else if (roll < amberChance + amethystChance + diamondChance)
 			{
-				gemInfo = new GemInfo(9, 7);
+				gemInfo = new GemInfo(Gem.DIAMOND, 7);
 			}
-			else if (num8 < num + num2 + num3 + num4)
+			else if (roll < amberChance + amethystChance + diamondChance + stoneChance)
 			{
-				gemInfo = new GemInfo(6, 1);
+				gemInfo = new GemInfo(Gem.STONE, 1);
 			}
-			else if (num8 < num + num2 + num3 + num4 + num5)
+			else if (roll < amberChance + amethystChance + diamondChance + stoneChance + coalChance)
 			{
-				gemInfo = new GemInfo(10, 1);
+				gemInfo = new GemInfo(Gem.COAL, 1);
 			}
-			else if (num8 < num + num2 + num3 + num4 + num5 + num6)
+			else if (roll < amberChance + amethystChance + diamondChance + stoneChance + coalChance + silverChance)
 			{
-				gemInfo = new GemInfo(11, 1);
+				gemInfo = new GemInfo(Gem.SILVER, 1);
 			}
-			else if (num8 < num + num2 + num3 + num4 + num5 + num6 + num7)
+			else if (roll < amberChance + amethystChance + diamondChance + stoneChance + coalChance + silverChance + goldChance)
 			{
-				gemInfo = new GemInfo(12, 1);
+				gemInfo = new GemInfo(Gem.GOLD, 1);
 			}
 			else
 			{
@@ -1240,8 +1238,8 @@ public class GemFrame : BELNODORObject
 		}
 		else
 		{
-			GemInfo gemInfo2 = ngd(up, firstFill, joinOrSelect);
-			g.setParams(gemInfo2.type, gemInfo2.value, up);
+			GemInfo gemInfo = ngd(up, firstFill, joinOrSelect);
+			g.setParams(gemInfo.type, gemInfo.value, up);
 		}
 	}
 
@@ -1251,8 +1249,8 @@ public class GemFrame : BELNODORObject
 		{
 			// Stage 0 draws types 1-4 and other stages 1-5, since the upper bound of the int
 			// Random.Range is exclusive.
-			int num = ((_Save.saveData.CurrentStages.currentStage != 0) ? 6 : 5);
-			int num2 = Random.Range(1, num);
+			int typeLimit = ((_Save.saveData.CurrentStages.currentStage != 0) ? 6 : 5);
+			int type = Random.Range(1, typeLimit);
 			if (GamePlace.Mode == GameMode.CHALLENGE)
 			{
 				switch (_Save.saveData.CurrentStages.currentStage)
@@ -1260,20 +1258,20 @@ public class GemFrame : BELNODORObject
 				// In challenge stages 3 and 6 one type is rerolled by recursion, so that type
 				// never appears.
 				case 3:
-					if (num2 == 2)
+					if (type == Gem.FIRE)
 					{
-						num2 = SimpleGem;
+						type = SimpleGem;
 					}
 					break;
 				case 6:
-					if (num2 == 5)
+					if (type == Gem.SOUL)
 					{
-						num2 = SimpleGem;
+						type = SimpleGem;
 					}
 					break;
 				}
 			}
-			return num2;
+			return type;
 		}
 	}
 
@@ -1358,7 +1356,7 @@ public class GemFrame : BELNODORObject
 		}
 		// A type-10 gem at its value cap of 13 sends out a wave instead of checking again; Wave
 		// then calls checkJoin and Enable.
-		if (type == 10 && value == 13)
+		if (type == Gem.COAL && value == 13)
 		{
 			blackGemEffect.transform.position = gemArray[line][column].transform.position;
 			blackGemEffect.GetComponent<ParticleSystem>().Play();
@@ -1407,7 +1405,7 @@ public class GemFrame : BELNODORObject
 							valueUp = (int)Random.Range(1.5f, 4f) * 3;
 						}
 						// Only simple types 1-5 are changed.
-						if (!transform || gemArray[k][j].Type > 5)
+						if (!transform || gemArray[k][j].Type > Gem.BaseGemMaxNum)
 						{
 							continue;
 						}
@@ -1591,15 +1589,14 @@ public class GemFrame : BELNODORObject
 				for (int j = 0; j < gemArray[i].Length; j++)
 				{
 					Gem gem = gemArray[i][j];
-					bool flag = false;
+					bool inSlide = false;
 					try
 					{
-						GemPosition[] array = slideArray;
-						foreach (GemPosition gemPosition in array)
+						foreach (GemPosition gemPosition in slideArray)
 						{
 							if (gemPosition.Equals(i, j))
 							{
-								flag = true;
+								inSlide = true;
 								break;
 							}
 						}
@@ -1607,7 +1604,7 @@ public class GemFrame : BELNODORObject
 					catch (Exception)
 					{
 					}
-					if (!flag && !GemLock.IsLocked(i, j) && gem != null && gem.Value == 1 && gem.Type >= 1 && gem.Type <= 5)
+					if (!inSlide && !GemLock.IsLocked(i, j) && gem != null && gem.Value == 1 && gem.Type >= 1 && gem.Type <= Gem.BaseGemMaxNum)
 					{
 						list.Add(new GemPosition(i, j));
 					}
@@ -1617,8 +1614,8 @@ public class GemFrame : BELNODORObject
 			{
 				int index = Random.Range(0, list.Count);
 				GemPosition position = list[index];
-				Gem gem2 = gemArray[position.x][position.y];
-				GemLock.NewLock(gem2, position, timer);
+				Gem gem = gemArray[position.x][position.y];
+				GemLock.NewLock(gem, position, timer);
 			}
 		}
 		catch (Exception ex)
@@ -1636,45 +1633,45 @@ public class GemFrame : BELNODORObject
 		{
 			// Alpha peaks at 0.5 and falls to 0 at 0 and 1, with a plateau: 0.25 gives 1 and 0.1
 			// gives 0.4.
-			float num = 2f - Mathf.Abs(gemFrameShadowA - 0.5f) * 4f;
-			if (num > 1f)
+			float shadowAlpha = 2f - Mathf.Abs(gemFrameShadowA - 0.5f) * 4f;
+			if (shadowAlpha > 1f)
 			{
-				num = 1f;
+				shadowAlpha = 1f;
 			}
-			gemFrameShadow.color = new Color(1f, 1f, 1f, num);
-			gemFrameShadow.enabled = num > 0.1f;
+			gemFrameShadow.color = new Color(1f, 1f, 1f, shadowAlpha);
+			gemFrameShadow.enabled = shadowAlpha > 0.1f;
 			gemFrameShadowChanged = false;
 		}
 		if (autoSlide)
 		{
 			// The snap eases linearly from the dropped offset to 0.
-			float num2 = (float)(DateTime.Now - autoSlideStart).TotalSeconds / autoSlideTime;
-			num2 = ((!(num2 > 1f)) ? num2 : 1f);
+			float progress = (float)(DateTime.Now - autoSlideStart).TotalSeconds / autoSlideTime;
+			progress = ((!(progress > 1f)) ? progress : 1f);
 			for (int i = 0; i < 13; i++)
 			{
 				if (slideArray[i].x + slideArray[i].y != 0)
 				{
 					int y = slideArray[i].y;
 					int x = slideArray[i].x;
-					gemArray[x][y].virtualPos = new Vector2(positionArray[x][y].x + autoSlideDistanceX * (1f - num2), positionArray[x][y].y + autoSlideDistanceY * (1f - num2));
+					gemArray[x][y].virtualPos = new Vector2(positionArray[x][y].x + autoSlideDistanceX * (1f - progress), positionArray[x][y].y + autoSlideDistanceY * (1f - progress));
 					gemArray[x][y].autoScale(getHidden(gemArray[x][y].virtualPos.x, gemArray[x][y].virtualPos.y, gemArray[x][y].OrientationUp), autoSlideAxis);
 					continue;
 				}
 				// The loop ends at the first (0, 0) end marker.
 				break;
 			}
-			// The exact comparison works because num2 is clamped to 1.
-			if ((double)num2 == 1.0)
+			// The exact comparison works because progress is clamped to 1.
+			if (progress == 1.0)
 			{
 				Enable();
 				autoSlide = false;
 				for (int j = 0; j < 13; j++)
 				{
-					int y2 = slideArray[j].y;
-					int x2 = slideArray[j].x;
+					int y = slideArray[j].y;
+					int x = slideArray[j].x;
 					try
 					{
-						gemArray[x2][y2].pCollider.enabled = true;
+						gemArray[x][y].pCollider.enabled = true;
 					}
 					catch (NullReferenceException)
 					{
@@ -1756,16 +1753,16 @@ public class GemFrame : BELNODORObject
 	private void updateArrow()
 	{
 		// The arrow keeps fading for half a second after help ends.
-		bool flag = tutorialSlideEnable || helpSlideEnable || (GamePlace.getTime() - endShowingArrow).TotalSeconds < 0.5;
-		TutorialArrowFor.enabled = flag;
-		TutorialArrowMiddle.enabled = flag;
-		TutorialArrowEnd.enabled = flag;
+		bool showArrow = tutorialSlideEnable || helpSlideEnable || (GamePlace.getTime() - endShowingArrow).TotalSeconds < 0.5;
+		TutorialArrowFor.enabled = showArrow;
+		TutorialArrowMiddle.enabled = showArrow;
+		TutorialArrowEnd.enabled = showArrow;
 		TutorialHandSprite.enabled = tutorialSlideEnable || tutorialClickEnable;
 		if (tutorialClickEnable)
 		{
 			TutorialHandSprite.color = new Color(1f, 1f, 1f, (float)(GamePlace.getTime() - startTutorialHand).TotalSeconds * 1.5f);
 		}
-		if (!flag)
+		if (!showArrow)
 		{
 			return;
 		}
@@ -1774,38 +1771,38 @@ public class GemFrame : BELNODORObject
 			arrowFromX = moovableGem.transform.localPosition.x + distanceHorizontal / 2f;
 			arrowFromY = moovableGem.transform.localPosition.y + distanceVertical / 4f + ((!moovableGem.OrientationUp) ? 0.1f : (-0.1f));
 		}
-		float num = 2f * Mathf.Sqrt(Mathf.Pow(Mathf.Abs(arrowFromX - arrowToX), 2f) + Mathf.Pow(Mathf.Abs(arrowFromY - arrowToY), 2f));
+		float arrowLength = 2f * Mathf.Sqrt(Mathf.Pow(Mathf.Abs(arrowFromX - arrowToX), 2f) + Mathf.Pow(Mathf.Abs(arrowFromY - arrowToY), 2f));
 		// Alpha is the lowest of the fade-out, the length term and the time since the arrow
 		// appeared, so the arrow fades in over one second.
-		float num2 = Mathf.Min(helpSlideEnable || tutorialSlideEnable ? 10f : (1f - 2f * (float)(GamePlace.getTime() - endShowingArrow).TotalSeconds), Mathf.Min(num * 1.5f - 0.6f), (float)(GamePlace.getTime() - startShowingArrow).TotalSeconds);
-		TutorialArrowFor.color = new Color(1f, 1f, 1f, num2);
-		TutorialArrowMiddle.color = new Color(1f, 1f, 1f, num2);
-		TutorialArrowEnd.color = new Color(1f, 1f, 1f, num2);
-		TutorialHandSprite.color = new Color(1f, 1f, 1f, num2);
-		float num3 = (3f + (0f - Mathf.Cos((float)GamePlace.getTime().TotalSeconds * 6f))) / 2f;
+		float alpha = Mathf.Min(helpSlideEnable || tutorialSlideEnable ? 10f : (1f - 2f * (float)(GamePlace.getTime() - endShowingArrow).TotalSeconds), Mathf.Min(arrowLength * 1.5f - 0.6f), (float)(GamePlace.getTime() - startShowingArrow).TotalSeconds);
+		TutorialArrowFor.color = new Color(1f, 1f, 1f, alpha);
+		TutorialArrowMiddle.color = new Color(1f, 1f, 1f, alpha);
+		TutorialArrowEnd.color = new Color(1f, 1f, 1f, alpha);
+		TutorialHandSprite.color = new Color(1f, 1f, 1f, alpha);
+		float pulse = (3f + (0f - Mathf.Cos((float)GamePlace.getTime().TotalSeconds * 6f))) / 2f;
 		TutorialArrow.transform.localPosition = new Vector3(arrowToX, arrowToY, TutorialArrow.transform.localPosition.z);
-		TutorialArrowFor.transform.localScale = new Vector3(num3, num3, 1f);
-		TutorialArrowMiddle.transform.localScale = new Vector3(num * 10f - 5.2f, num3, 1f);
-		TutorialArrowEnd.transform.localScale = new Vector3(num3, num3, 1f);
-		TutorialArrowEnd.transform.localPosition = new Vector3(num, 0f, 0f);
+		TutorialArrowFor.transform.localScale = new Vector3(pulse, pulse, 1f);
+		TutorialArrowMiddle.transform.localScale = new Vector3(arrowLength * 10f - 5.2f, pulse, 1f);
+		TutorialArrowEnd.transform.localScale = new Vector3(pulse, pulse, 1f);
+		TutorialArrowEnd.transform.localPosition = new Vector3(arrowLength, 0f, 0f);
 		float z = 0f;
-		float num4 = arrowFromX - arrowToX;
-		float num5 = arrowFromY - arrowToY;
+		float dx = arrowFromX - arrowToX;
+		float dy = arrowFromY - arrowToY;
 		// The angle is in degrees; Atan gives radians, and the factor of 180/pi converts them.
-		z = ((!(num4 != 0f)) ? ((!(arrowFromY > arrowToY)) ? (-90) : 90) : (((arrowFromX > arrowToX) ? 0 : 180) + Mathf.Atan(num5 / num4) * 180f / (float)Math.PI));
+		z = ((!(dx != 0f)) ? ((!(arrowFromY > arrowToY)) ? (-90) : 90) : (((arrowFromX > arrowToX) ? 0 : 180) + Mathf.Atan(dy / dx) * 180f / (float)Math.PI));
 		TutorialArrow.transform.localRotation = default(Quaternion);
 		TutorialArrow.transform.Rotate(new Vector3(0f, 0f, 1f), z);
 		// The hand travels from the source to the target every 2 seconds with cosine easing, and
 		// lifts and tilts during the return half.
-		float num6 = 0.5f * (float)(GamePlace.getTime() - startShowingArrow).TotalSeconds % 1f;
-		float num7 = (0f - Mathf.Cos(num6 * ((float)Math.PI * 2f))) / 2f + 0.5f;
-		float x = num7 * arrowToX + (1f - num7) * arrowFromX;
-		float num8 = num7 * arrowToY + (1f - num7) * arrowFromY;
-		float num9 = Mathf.Max(0f, Mathf.Min(0.6f, (0f - Mathf.Sin(num6 * ((float)Math.PI * 2f))) / 3f));
+		float phase = 0.5f * (float)(GamePlace.getTime() - startShowingArrow).TotalSeconds % 1f;
+		float ease = (0f - Mathf.Cos(phase * ((float)Math.PI * 2f))) / 2f + 0.5f;
+		float x = ease * arrowToX + (1f - ease) * arrowFromX;
+		float y = ease * arrowToY + (1f - ease) * arrowFromY;
+		float lift = Mathf.Max(0f, Mathf.Min(0.6f, (0f - Mathf.Sin(phase * ((float)Math.PI * 2f))) / 3f));
 		TutorialHand.transform.localRotation = default(Quaternion);
-		TutorialHand.transform.Rotate(new Vector3(0f, 0f, 1f), num9 * -75f);
-		num8 += num9 * 2f;
-		TutorialHand.transform.localPosition = new Vector3(x, num8, TutorialHand.transform.localPosition.z);
+		TutorialHand.transform.Rotate(new Vector3(0f, 0f, 1f), lift * -75f);
+		y += lift * 2f;
+		TutorialHand.transform.localPosition = new Vector3(x, y, TutorialHand.transform.localPosition.z);
 	}
 
 	public static void setHelpArrow(Move plane)
@@ -1815,13 +1812,13 @@ public class GemFrame : BELNODORObject
 		arrowMoveFrom = plane.from;
 		arrowMoveAxis = ((plane.from.y != plane.to.y) ? ((plane.from.x >= plane.to.x == plane.from.y >= plane.to.y) ? 3 : 2) : 1);
 		moovableGem = gemArray[plane.from.y][plane.from.x];
-		bool flag = (plane.from.x + plane.from.y) % 2 == 1;
+		bool up = (plane.from.x + plane.from.y) % 2 == 1;
 		// Small per-axis offsets keep the hint arrow clear of the gem's shape.
-		Vector3 vector = ((arrowMoveAxis != 2) ? ((arrowMoveAxis != 3) ? (flag ? new Vector3(0f, 0.1f, 0f) : new Vector3(0f, -0.1f, 0f)) : (flag ? new Vector3(-0.1f, -0.1f, 0f) : new Vector3(0.15f, 0f, 0f))) : (flag ? new Vector3(0.015f, -0.15f, 0f) : new Vector3(-0.15f, 0f, 0f)));
-		arrowFromX = gemArray[plane.from.y][plane.from.x].transform.localPosition.x + distanceHorizontal / 2f + vector.x;
-		arrowFromY = gemArray[plane.from.y][plane.from.x].transform.localPosition.y + distanceVertical / 4f + ((!gemArray[plane.from.y][plane.from.x].OrientationUp) ? 0.1f : (-0.1f)) + vector.y;
-		arrowToX = gemArray[plane.to.y][plane.to.x].transform.localPosition.x + distanceHorizontal / 2f + vector.x;
-		arrowToY = gemArray[plane.to.y][plane.to.x].transform.localPosition.y + distanceVertical / 4f + ((!gemArray[plane.to.y][plane.to.x].OrientationUp) ? 0.1f : (-0.1f)) + vector.y;
+		Vector3 offset = ((arrowMoveAxis != 2) ? ((arrowMoveAxis != 3) ? (up ? new Vector3(0f, 0.1f, 0f) : new Vector3(0f, -0.1f, 0f)) : (up ? new Vector3(-0.1f, -0.1f, 0f) : new Vector3(0.15f, 0f, 0f))) : (up ? new Vector3(0.015f, -0.15f, 0f) : new Vector3(-0.15f, 0f, 0f)));
+		arrowFromX = gemArray[plane.from.y][plane.from.x].transform.localPosition.x + distanceHorizontal / 2f + offset.x;
+		arrowFromY = gemArray[plane.from.y][plane.from.x].transform.localPosition.y + distanceVertical / 4f + ((!gemArray[plane.from.y][plane.from.x].OrientationUp) ? 0.1f : (-0.1f)) + offset.y;
+		arrowToX = gemArray[plane.to.y][plane.to.x].transform.localPosition.x + distanceHorizontal / 2f + offset.x;
+		arrowToY = gemArray[plane.to.y][plane.to.x].transform.localPosition.y + distanceVertical / 4f + ((!gemArray[plane.to.y][plane.to.x].OrientationUp) ? 0.1f : (-0.1f)) + offset.y;
 		startShowingArrow = GamePlace.getTime();
 	}
 }
