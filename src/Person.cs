@@ -275,8 +275,7 @@ public class Person: BELNODORObject {
 		}
 		else
 		{
-			PersonAbility pa = PersonAbility.GetPersonAbility(type);
-			person.ability = pa;
+			person.ability = PersonAbility.GetPersonAbility(type);
 		}
 
 		// A negative HP or strength in the ability is turned positive before any scaling.
@@ -291,9 +290,9 @@ public class Person: BELNODORObject {
 			person.ability.strength *= -1;
 		}
 
-		// When save flag 2 is set, enemies outside the tutorial get 20% more strength and HP, e.g.
+		// When the veteran flag is set, enemies outside the tutorial get 20% more strength and HP, e.g.
 		// 100 HP becomes 120. The stage multiplier is then applied on top of that.
-		if (_Save.saveData.CurrentGameHistory.otherDatas[2] && enemy && GamePlace.Mode!=GameMode.TUTORIAL)
+		if (_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] && enemy && GamePlace.Mode!=GameMode.TUTORIAL)
 		{
 			person.ability.strength *= 1.2f;
 			person.ability.maxHP *= 1.2f;
@@ -419,40 +418,40 @@ public class Person: BELNODORObject {
 		float oldHP = actualHP;
 		if (actualHP > 0)
 		{
-			float tmp = enemy ? 1 : 1 / Wizard.Stamina;
+			float staminaFactor = enemy ? 1 : 1 / Wizard.Stamina;
 
 			switch (type)
 			{
 			    case PHYSICAL_DAMAGE:
-					actualHP -= value * tmp * (1 - ability.armor);
+					actualHP -= value * staminaFactor * (1 - ability.armor);
 			        break;
 			    case FIRE_DAMAGE:
-					actualHP -= value * tmp * (1 - ability.fireImmunity);
+					actualHP -= value * staminaFactor * (1 - ability.fireImmunity);
 					if( Type == ICE_SPIDER_EGG || Type == WASP_SPIDER_EGG)
 					{
 						if (actualHP <= 0)
 						{
-							_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(5, 1);
+							_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_RIPLEY, 1);
 						}
 					}
 			        break;
 			    case WATER_DAMAGE:
-					actualHP -= value * tmp * (1 - ability.waterImmunity);
+					actualHP -= value * staminaFactor * (1 - ability.waterImmunity);
 			        break;
 			    case POISON_DAMAGE:
-					actualHP -= value * tmp * (1 - ability.poisonImmunity);
+					actualHP -= value * staminaFactor * (1 - ability.poisonImmunity);
 					if (actualHP <= 0)
 					{
-						_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(SHADOW_MONK, 1);
+						_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_GOOD_BORGIA, 1);
 					}
 					break;
 			default:
-					actualHP -= value*tmp;
+					actualHP -= value*staminaFactor;
 			        break;
 			}
             if (atacker != null && atacker.GetComponentInChildren<Hypnosis>() != null && actualHP <= 0)
 			{
-				_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(9, 1);
+				_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_PUPPPET_MASTER, 1);
 			}
 		}
 		float damage = oldHP - actualHP;
@@ -464,22 +463,22 @@ public class Person: BELNODORObject {
         float damage = 0;
 		// The base hit is physical only when a special damage type is set; otherwise it uses type
 		// 0, which is handled by the default case.
-		int type = ability.specialDamageType==0?0:PHYSICAL_DAMAGE;
+		int type = ability.specialDamageType==Spell.NO_TYPE?Spell.NO_TYPE:PHYSICAL_DAMAGE;
         if (oponent != null)
         {
-            float tmp = enemy ? 1 : Wizard.Stamina;
+            float staminaFactor = enemy ? 1 : Wizard.Stamina;
             // Strength is spread over atackInSeconds, so each call deals strength divided by that
             // value, scaled by Stamina for friendly units.
-            damage += oponent.Atacked(type, tmp * ability.strength / ability.atackInSeconds, this);
+            damage += oponent.Atacked(type, staminaFactor * ability.strength / ability.atackInSeconds, this);
             if (ability.specialDamageType != POISON_DAMAGE)
             {
-                damage += oponent.Atacked(ability.specialDamageType, tmp * ability.specialDamageStrength / ability.atackInSeconds, this);
+                damage += oponent.Atacked(ability.specialDamageType, staminaFactor * ability.specialDamageStrength / ability.atackInSeconds, this);
             }
 			else
 			{
 				// Poison is applied as a timed effect instead of an immediate hit, so it adds
 				// nothing to the returned damage.
-				Poison.PoisonEnemy(oponent, tmp*ability.specialDamageStrength, 18, false);
+				Poison.PoisonEnemy(oponent, staminaFactor*ability.specialDamageStrength, 18, false);
 			}
         }
         else if (wizardIsOponent)
@@ -567,18 +566,18 @@ public class Person: BELNODORObject {
 			Vector3 pos = new Vector3(lifeBar.transform.position.x-1.6f, Mathf.Min(3.9f, lifeBar.transform.position.y), lifeBar.transform.position.z-1);
 			coinsObject.transform.position = pos;
 			coinsObject.transform.localScale = new Vector3(1f, 1f, 1f);
-			SpriteRenderer[] prefabs = coinsObject.GetComponentsInChildren<SpriteRenderer>();
+			SpriteRenderer[] coinSprites = coinsObject.GetComponentsInChildren<SpriteRenderer>();
 			// Fewer gold means more coin sprites are hidden: 100 or more hides none, 25-99 hides
 			// 1, 10-24 hides 2, and below 10 hides 3. This assumes the coins object has at least 3
 			// SpriteRenderers.
-			int diff = tmpGold>=10?tmpGold>=25?tmpGold>=100?0:1:2:3;
-			for (int i=0; i<diff; i++)
-				prefabs[i].enabled = false;
+			int hiddenCoins = tmpGold>=10?tmpGold>=25?tmpGold>=100?0:1:2:3;
+			for (int i=0; i<hiddenCoins; i++)
+				coinSprites[i].enabled = false;
 			coinsObject.GetComponent<Animator>().SetBool("started", true);
 			Wizard.AddGold(tmpGold,Type);
 		}
 
-		if (ability.resurrectable && _Save.saveData.CurrentEvolution.upgrades[9] == 3)
+		if (ability.resurrectable && _Save.saveData.CurrentEvolution.upgrades[Evolution.POISON] == 3)
 		{
 			Smoke s = gameObject.GetComponentInChildren<Smoke>();
 			if (s != null)
@@ -594,9 +593,9 @@ public class Person: BELNODORObject {
 			}
 		}
 
-		if (Type == 0 || Type == 1)
+		if (Type == GOBLIN || Type == ORC)
 		{
-			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(0, 1);
+			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_BEAT_GIMLI, 1);
 		}
 
 		Stage.Tutorial(TutorialEvent.ENEMY_KILLED, ID);
@@ -629,7 +628,7 @@ public class Person: BELNODORObject {
 
 		StartNewPerson(ability.armor>0.1F?SKELETON_KNIGHT:SKELETON, false, GamePlace.LengthToPixel(position), personAbility);
 		Debug.Log("ccc");
-		_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(SKELETON_KNIGHT, 1);
+		_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_ITS_ALIVE, 1);
 		Debug.Log("ddd");
 	}
 
