@@ -140,7 +140,7 @@ public class Wizard : MonoBehaviour {
 						GamePlace.EndGame();
 					}
 					else{
-						Spell.NewSpell(4 , 0 , 0);
+						Spell.NewSpell(Evolution.HEAL , 0 , 0);
 						Person[] enemies = GamePlace.enemies.GetComponentsInChildren<Person>();
 						foreach(Person e in enemies)
 							e.actualHP = 0;
@@ -292,8 +292,8 @@ public class Wizard : MonoBehaviour {
 
 		invulnerable = false;
 
-		// Shield capacity is twice maxHP, or three times once upgrade 10 reaches level 2.
-		shieldMaxPoint = ability.maxHP * (_Save.saveData.CurrentEvolution.upgrades [10] >= 2 ? 3 : 2);
+		// Shield capacity is twice maxHP, or three times once the shield upgrade reaches level 2.
+		shieldMaxPoint = ability.maxHP * (_Save.saveData.CurrentEvolution.upgrades [Evolution.SHIELD] >= 2 ? 3 : 2);
 		// If a shield is still up from the previous round, it is emptied and its animators are put
 		// in quick mode so it drops at once instead of playing the slow exit.
 		if(isShieldOn())
@@ -338,10 +338,10 @@ public class Wizard : MonoBehaviour {
 
 	public static void ShieldUp (float value)
 	{
-		// Incoming shield value is scaled by magic, at 0.03 per magic point or 0.04 with upgrade
-		// 10 at level 2. For example, a value of 100 with magic 50 gives 150 points at 0.03, and
+		// Incoming shield value is scaled by magic, at 0.03 per magic point or 0.04 with the shield
+		// upgrade at level 2. For example, a value of 100 with magic 50 gives 150 points at 0.03, and
 		// the total is then capped at shieldMaxPoint.
-		value *= (ability.magic * (_Save.saveData.CurrentEvolution.upgrades [10] >= 2 ? 0.04f : 0.03f));
+		value *= (ability.magic * (_Save.saveData.CurrentEvolution.upgrades [Evolution.SHIELD] >= 2 ? 0.04f : 0.03f));
 
 		shieldPoint = Mathf.Min(value + shieldPoint, shieldMaxPoint);
 		// Resetting both timestamps restarts the slide-out in PositionInPixel and keeps isShieldOn
@@ -426,9 +426,9 @@ public class Wizard : MonoBehaviour {
 				shieldPoint -= value;
 				shieldPoint = Mathf.Max(shieldPoint, 0);
 				FreshShield();
-				// With upgrade 10 at level 1 or higher, a live attacker is hit back for a quarter
+				// With the shield upgrade at level 1 or higher, a live attacker is hit back for a quarter
 				// of the blocked damage.
-				if(_Save.saveData.CurrentEvolution.upgrades[10] >= 1 && p != null && p.State != Person.DEATH)
+				if(_Save.saveData.CurrentEvolution.upgrades[Evolution.SHIELD] >= 1 && p != null && p.State != Person.DEATH)
 				{
 					p.Atacked(type , value/4f , p);
 				}
@@ -447,7 +447,7 @@ public class Wizard : MonoBehaviour {
 
 	private static void AtackWithoutShield(int type, float value)
 	{
-		Sounds.PlaySound(19);
+		Sounds.PlaySound(Sounds.HMMM);
 		// In the tutorial, a hit that would take HP below 5 leaves exactly 5, so the player cannot
 		// die.
 		if (GamePlace.Mode == GameMode.TUTORIAL && ActualHP < value + 5)
@@ -455,8 +455,8 @@ public class Wizard : MonoBehaviour {
 		else
 		{
 			switch(type){
-			case 1:
-				// Type 1 damage is reduced by sqrt(armor)%. For example, armor 400 gives sqrt 20,
+			case Spell.MECHANIC_DAMAGE:
+				// Mechanic damage is reduced by sqrt(armor)%. For example, armor 400 gives sqrt 20,
 				// a factor of 0.8, so 50 damage becomes 40. Armor of 10000 or more would make the
 				// factor 0 or negative.
 				float check = 1 - (Mathf.Sqrt(ability.armor)/100f);
@@ -465,7 +465,7 @@ public class Wizard : MonoBehaviour {
 				float x =  (value) * check;
 				ActualHP -= x;
 				break;
-			case 4:
+			case Spell.POISON_DAMAGE:
 				ActualHP -= (value);
 				break;
 			default:
@@ -475,22 +475,22 @@ public class Wizard : MonoBehaviour {
 		}
 	}
 
-	public static void AddGold(int num , int type)
+	public static void AddGold(int gold , int type)
 	{
 		if (lifePoint > 0 && GamePlace.Mode != GameMode.TUTORIAL && GamePlace.Mode != GameMode.TRAINING) {
 			// Challenge mode on stage 0 pays 15% of normal gold.
 			float staminaPrice = (GamePlace.Mode == GameMode.CHALLENGE && _Save.saveData.CurrentStages.currentStage == 0 ? 0.15f : 1f);
 			// Gold is divided by the game's time multiplier, so faster play earns less per coin.
-			float goldPrice = num / GamePlace.timeMultiplier () * staminaPrice;
+			float goldPrice = gold / GamePlace.timeMultiplier () * staminaPrice;
 			_Save.saveData.CurrentEvolution.Gold += goldPrice;
 			// Gold taken from the pirates (types 17-20)
-			if (type == 20 || type == 18 || type == 17 || type == 19) {
+			if (type == Person.CAPTAIN_BILL || type == Person.JIM || type == Person.JACK || type == Person.JOHN) {
 				_Save.saveData.CurrentGameHistory.IncreaseAchivementValue (
 					GameHistory.ACHI_TAKE_WHAT_YA_CAN, (int)goldPrice);
 			}
-			// Type 22 gold still counts toward the total but not toward the gold-earned
+			// The faun's gold still counts toward the total but not toward the gold-earned
 			// achievement.
-			if(type != 22)
+			if(type != Person.FAUN)
 				_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_HEAR_ME_ROAR, (int)goldPrice);
 		}
 	}
@@ -535,52 +535,52 @@ public class Wizard : MonoBehaviour {
 			);
 
 		switch(type){
-		case 2:
+		case Evolution.EARTH_SPIKES:
 			staticObject.StartCoroutine(SwordMove2(1,2));
 			break;
-		case 7:
+		case Evolution.LIGHTNING:
 			staticObject.StartCoroutine(StaveMove2(1.5f,0));
 			break;
-		case 1:
+		case Evolution.FIRE_BALL:
 			staticObject.StartCoroutine(StaveMove2(0.5f,0));
 			break;
-		case 4:
+		case Evolution.HEAL:
 			StaveMove1();
 			break;
-		case 3:
+		case Evolution.WIND:
 			StaveMove1();
 			break;
-		case 0:
+		case Evolution.WATER_CANNON:
 			// The animation hold grows slowly with value. Value 27 gives sqrt(sqrt 81)=3, times
 			// 1.8 is 5.4, plus 0.75 is 6.15 s.
-			float num = Mathf.Sqrt(Mathf.Sqrt(value*3))*1.8f;
-			staticObject.StartCoroutine(StaveMove2(num + 0.75f,0));
+			float holdTime = Mathf.Sqrt(Mathf.Sqrt(value*3))*1.8f;
+			staticObject.StartCoroutine(StaveMove2(holdTime + 0.75f,0));
 			break;
-		case 6:
+		case Evolution.WATER_DRAGON:
 			staticObject.StartCoroutine(SwordMove2(3,1));
 			break;
-		case 5:
+		case Evolution.WEAPON:
 			UseWeapon();
 			break;
-		case 10:
+		case Evolution.SHIELD:
 			StaveMove1();
 			break;
-		case 13:
+		case Evolution.MUD:
 			StaveMove1();
 			break;
-		case 14:
+		case Evolution.FREEZE:
 			staticObject.StartCoroutine(StaveMove2(0.7f,1));
 			break;
-		case 8:
+		case Evolution.HYPNOSIS:
 			staticObject.StartCoroutine(StaveMove2(1.5f,0));
 			break;
-		case 9:
+		case Evolution.POISON:
 			StaveMove1();
 			break;
-		case 11:
+		case Evolution.GOLEM_SPELL:
 			staticObject.StartCoroutine(SwordMove2(2,2));
 			break;
-		case 15: // for achivement
+		case Evolution.SERENITY: // for achivement
 			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_AVATAR_STATE, value);
 			break;
 		}
@@ -699,7 +699,7 @@ public class Wizard : MonoBehaviour {
 
 		}
 		lastUpdate = DateTime.Now;
-		if (_Save.saveData.CurrentEvolution.upgrades [10] >= 1) {
+		if (_Save.saveData.CurrentEvolution.upgrades [Evolution.SHIELD] >= 1) {
 			float sl;
 			// The strike-back flash fades from full to clear over half a second after a qualifying
 			// hit.
