@@ -42,7 +42,7 @@ public class Wolf : Person {
 
     public bool IsFenrirUpgraded (FenrirUpgrades fu) {
         // Upgrades are ordered: a level of n unlocks the first n entries of the enum.
-        return (int)fu < _Save.saveData.CurrentEvolution.upgrades[16];
+        return (int)fu < _Save.saveData.CurrentEvolution.upgrades[Evolution.FENRIR];
     }
 
     #endregion FenrirUpgrades
@@ -50,7 +50,7 @@ public class Wolf : Person {
     #region StartWolf
 
     public static void StartWolf() {
-        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(16, 1);
+        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_HUMAN_OR_WOLF, 1);
 
         GameObject wolf = null;
         float position = 75f;
@@ -63,7 +63,7 @@ public class Wolf : Person {
         catch (NullReferenceException) {
             wolf = GamePlace.NewPrefabInstance(GameObject.Find("Wolf"));
         }
-        Person.StartNewPerson(36, false, position, null,  wolf, false);
+        Person.StartNewPerson(Person.WOLF, false, position, null,  wolf, false);
         Wolf.wolfGemEnable = false;
         Wolf.lastLongStrike = DateTime.Now;
         Wolf.ExrtaStrike = DateTime.Now;
@@ -84,12 +84,12 @@ public class Wolf : Person {
     public override int State {
         get { return state; }
         set {
-            // Once dead, the state is frozen unless the revive flag lets it move to 1.
-            if (this.state != Person.DEATH || (value == 1 && wolfGemEnable)) {
+            // Once dead, the state is frozen unless the revive flag lets it move to INSTANTINATED.
+            if (this.state != Person.DEATH || (value == Person.INSTANTINATED && wolfGemEnable)) {
                 this.state = value;
                 animator.SetInteger("life", state);
             }
-            if (value == 1) {
+            if (value == Person.INSTANTINATED) {
                 this.Direction = this.enemy;
             }
             this.StateChanged();
@@ -324,9 +324,9 @@ public class Wolf : Person {
         // Blocking stays on from the strike until EndAtack.
         defending = true;
         if (this.oponent != null && this.oponent.actualHP > 0) {
-            float lastHP = this.oponent.Atacked(1, Wizard.Stamina * multiplier * ability.strength / ability.atackInSeconds, this);
+            float lastHP = this.oponent.Atacked(Spell.MECHANIC_DAMAGE, Wizard.Stamina * multiplier * ability.strength / ability.atackInSeconds, this);
             if (this.oponent.actualHP <= 0) {
-                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(2, 1);
+                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_GOOD_COMPANION, 1);
             }
             return lastHP;
         }
@@ -374,12 +374,12 @@ public class Wolf : Person {
             if (p.State != Person.DEATH) {
                 // Hits every enemy between the leap start and a little past the current position,
                 // in either direction.
-                bool what = Wolf.jumpBase < p.Position && p.Position < Position + 0.15;
-                bool what2 = Position - 0.15 < p.Position && p.Position < Wolf.jumpBase;
-                if (what || what2)  {
-                    p.Atacked(1, Wizard.Stamina * 2 * this.ability.strength / this.ability.atackInSeconds, this);
+                bool hitLeapingRight = Wolf.jumpBase < p.Position && p.Position < Position + 0.15;
+                bool hitLeapingLeft = Position - 0.15 < p.Position && p.Position < Wolf.jumpBase;
+                if (hitLeapingRight || hitLeapingLeft)  {
+                    p.Atacked(Spell.MECHANIC_DAMAGE, Wizard.Stamina * 2 * this.ability.strength / this.ability.atackInSeconds, this);
                     if (p.actualHP <= 0) {
-                        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(2, 1);
+                        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_GOOD_COMPANION, 1);
                     }
                 }
                 Wolf.defending = true;
