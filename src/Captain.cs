@@ -27,7 +27,7 @@ public class Captain : Person {
 	public override void EnemyChangeState() {
 		
 		Person p=FindFriendInRange(true,false);
-		oponent=(p!=null && p.State!=4) ? p : null;
+		oponent=(p!=null && p.State!=DEATH) ? p : null;
 		if(oponent==null) wizardIsOponent=isWisardInRange(true);
 		State=((wizardIsOponent || oponent!=null) && Position<3.35f) ? ATACK : LIVE;
 		if(State==LIVE) {

@@ -6,17 +6,17 @@ public class Dementor : Person {
 
 	public override float AtackOponent() {
 		float v=base.AtackOponent();
-		// Drains 3× the damage it deals, capped at maxHP, unless the foe is type 33.
-		if(oponent==null || oponent.Type!=33) {
+		// Drains 3× the damage it deals, capped at maxHP, unless the foe is a DEMENTOR.
+		if(oponent==null || oponent.Type!=DEMENTOR) {
 			actualHP=Mathf.Min(ability.maxHP,actualHP+3*v);
 		}
 		return v;
 	}
 
 	public override float Atacked(int type, float value,Person p) {
-		bool elf=p!=null && p.Type==33;
-		// Takes 1/30 of the damage, except from type 33.
-		value/=elf ? 1 : 30;
+		bool dementor=p!=null && p.Type==DEMENTOR;
+		// Takes 1/30 of the damage, except from a DEMENTOR.
+		value/=dementor ? 1 : 30;
 		return base.Atacked(type, value,p);
 	}
 

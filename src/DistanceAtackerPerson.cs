@@ -3,11 +3,11 @@ using UnityEngine;
 public class DistanceAtackerPerson : Person {
 
 	/// <summary>
-	/// As an enemy it skips targets in state 4 and only attacks while Position &lt; 3.35.
+	/// As an enemy it skips targets in state DEATH and only attacks while Position &lt; 3.35.
 	/// </summary>
 	public override void EnemyChangeState() {
 		Person p=FindFriendInRange(true,false);
-		oponent=(p!=null && p.State!=4) ? p : null;
+		oponent=(p!=null && p.State!=DEATH) ? p : null;
 		if(oponent==null) wizardIsOponent=isWisardInRange(true);
 		State=((wizardIsOponent || oponent!=null) && Position<3.35f) ? ATACK : LIVE;
 	}

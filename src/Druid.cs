@@ -12,7 +12,7 @@ public class Druid : Person {
 
 	public override void ChangeState() {
 		base.ChangeState();
-		if(state!=4) {
+		if(state!=DEATH) {
 			// Uses the wall clock, which keeps running during a pause. It forces a special shot
 			// every 15+ s.
 			if((System.DateTime.Now-lastShot).TotalSeconds>15) {
@@ -27,10 +27,10 @@ public class Druid : Person {
 		float v=base.AtackOponent();
 		if(shot) {
 			if(oponent==null) {
-				// With no opponent it summons type -3 40 px ahead; otherwise it freezes the
+				// With no opponent it summons ICE_MAGIC 40 px ahead; otherwise it freezes the
 				// opponent for 5.
 				float pos=GamePlace.LengthToPixel(Position)-(Enemy ? 1 : -1)*40;
-				Person.StartNewPerson(-3,enemy,pos,null);
+				Person.StartNewPerson(ICE_MAGIC,enemy,pos,null);
 			} else {
 				Freeze.FreesePerson(oponent,5);
 			}

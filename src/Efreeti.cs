@@ -20,11 +20,11 @@ public class Efreeti : Person {
 		// The integer Random.Range excludes its max, so each roll is 1 or 2 at 50%.
 		bool b1=Random.Range(1,3)==1;
 		bool b2=Random.Range(1,3)==1;
-		Person.StartNewPerson(b1 ? 14 : 13,
+		Person.StartNewPerson(b1 ? SKELETON_KNIGHT : SKELETON,
 		                          Enemy,
 		                          GamePlace.LengthToPixel(Position-0.3f),
 		                          null);
-		Person.StartNewPerson(b2 ? 14 : 13,
+		Person.StartNewPerson(b2 ? SKELETON_KNIGHT : SKELETON,
 		                          Enemy,
 		                          GamePlace.LengthToPixel(Position+0.3f),
 		                          null);
@@ -56,8 +56,8 @@ public class Efreeti : Person {
 	public override float Atacked(int type, float value,Person atacker) {
 		float v=base.Atacked(type, value,atacker);
 
-		// Ignores attackers in state 4 or of type 38.
-		if(atacker!=null && atacker.State!=4 && atacker.Type!=38) {
+		// Ignores attackers in state DEATH or of type CHICKEN.
+		if(atacker!=null && atacker.State!=DEATH && atacker.Type!=CHICKEN) {
 			State=ATACK;
 			this.atacker=atacker;
 		}
@@ -65,7 +65,7 @@ public class Efreeti : Person {
 	}
 
 	public void Transform() {
-		if(atacker!=null && atacker.State!=4 && atacker.Type!=38) {
+		if(atacker!=null && atacker.State!=DEATH && atacker.Type!=CHICKEN) {
 			Transformation.TransformPerson(atacker,0.3f);
 		}
 	}

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class Eggs : Person {
 
-	public int SpiderType=5;
+	public int SpiderType=LITTLE_WASP_SPIDER;
 
 	protected override void StartSettings() {
 		// The fixed z sets its depth against other units.
@@ -15,7 +15,7 @@ public class Eggs : Person {
 	}
 
 	/// <summary>
-	/// Spawns four spiders 0.3 s apart, then sets state 4.
+	/// Spawns four spiders 0.3 s apart, then sets state DEATH.
 	/// </summary>
 	private IEnumerator HatchSpiders() {
 		Person.StartNewPerson(SpiderType,GamePlace.LengthToPixel(Position));
@@ -32,6 +32,6 @@ public class Eggs : Person {
 		
 		Person.StartNewPerson(SpiderType,GamePlace.LengthToPixel(Position));
 		
-		State=4;
+		State=DEATH;
 	}
 }

@@ -9,10 +9,10 @@ public class Faun : Person {
 	}
 
 	/// <summary>
-	/// Moves only in state 2.
+	/// Moves only in state LIVE.
 	/// </summary>
 	protected override void Time (double seconds) {
-		if(State==2) Move(seconds);
+		if(State==LIVE) Move(seconds);
 	}
 	
 	protected override void Move (double seconds) {
@@ -24,7 +24,7 @@ public class Faun : Person {
 			if(haveGold==false) {
 				int g=Wizard.GetGold()/3;
 				ability.gold=g;
-				Wizard.AddGold(-g,22);
+				Wizard.AddGold(-g,FAUN);
 			}
 			haveGold=true;
 			Direction=false;

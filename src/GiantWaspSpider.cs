@@ -26,7 +26,7 @@ public class GiantWaspSpider : Person {
 
 	public void Oviposit() {
 		// The egg is placed 0.34 ahead of it.
-		Person.StartNewPerson(-1,GamePlace.LengthToPixel(Position+0.34f));
+		Person.StartNewPerson(WASP_SPIDER_EGG,GamePlace.LengthToPixel(Position+0.34f));
 	}
 
 	public void EndOviposit() {

@@ -29,9 +29,9 @@ public class ShadowMonk : Person {
 		{
 			startEffect(this);
 			startEffect(wizardIsOponent?null:oponent);
-			GameObject gameObject = Enemy?GamePlace.enemies:GamePlace.friends;
+			GameObject group = Enemy?GamePlace.enemies:GamePlace.friends;
 			int count = 0;
-			foreach(Person p in gameObject.GetComponentsInChildren<Person>())
+			foreach(Person p in group.GetComponentsInChildren<Person>())
 			{
                 count += p.Type == SHADOW_MONK ? 1 : 0;
 			}

@@ -90,8 +90,8 @@ public class SoulShaman : Person {
 
     public override void EnemyChangeState() {
         Person f = this.FindFriendInRange(false, true);
-        // A friend that is in state 4 is ignored as an opponent.
-        this.oponent = f != null && f.State != 4 ? f : null;
+        // A friend that is in state DEATH is ignored as an opponent.
+        this.oponent = f != null && f.State != Person.DEATH ? f : null;
         if (this.oponent == null) { this.wizardIsOponent = this.isWisardInRange(true); }
         // The shaman only attacks once its position is below 3.35; otherwise it keeps walking.
         this.State = (this.wizardIsOponent || this.oponent != null) && this.Position < 3.35f ? Person.ATACK : Person.LIVE;
@@ -186,12 +186,12 @@ public class SoulShaman : Person {
             if (r >= Mathf.Abs(dist)) {
                 // Damage grows as distance shrinks: strength 10 at distance 0 gives 140, at 0.5
                 // gives 70.
-                person.Atacked(2, this.ability.strength * 7 / (dist + 0.5f), this);
+                person.Atacked(Spell.FIRE_DAMAGE, this.ability.strength * 7 / (dist + 0.5f), this);
             }
         }
         float wizardDist = this.Position - Wizard.Position;
         if (wizardDist < r) {
-            Wizard.Atacked(2, this.ability.strength * 5 / (wizardDist + 0.5f), this);
+            Wizard.Atacked(Spell.FIRE_DAMAGE, this.ability.strength * 5 / (wizardDist + 0.5f), this);
         }
     }
 
