@@ -67,7 +67,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			foreach (int upgrade in upgrades) {
 				upgrades[upgrade]=0;
 			}
-			for (int i=1;i<SHIELD;i++) {
+			for (int i=1;i<10;i++) {
 				clothes[i]=0;
 				weapons[i]=0;
 				staves[i]=0;
@@ -96,7 +96,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 		for (int i=0;i<upgrades.Length;i++) {
 			upgrades[i]=(int)info.GetValue("upgrade_"+i,typeof(int));
 		}
-		for (int i=0;i<SHIELD;i++) {
+		for (int i=0;i<10;i++) {
 			clothes[i]=(int)info.GetValue("clothe_"+i,typeof(int));
 			weapons[i]=(int)info.GetValue("weapon_"+i,typeof(int));
 			staves[i]=(int)info.GetValue("staves_"+i,typeof(int));
@@ -156,9 +156,9 @@ using System.Runtime.Serialization.Formatters.Binary;
 				isInTutorialModeOrTutorial=false;
 			// The three universal gem kinds share one total, gemValue, in the ratio 1 : 0.35 :
 			// 0.25 over those unlocked. The three shares always add up to gemValue.
-			if(sg==7 || sg==8 || sg==9) {
+			if(sg==Gem.AMBER || sg==Gem.AMETYST || sg==Gem.DIAMOND) {
 				int universalLevel=_Save.saveData.CurrentEvolution.upgrades[UNIVERSAL];
-				// Level 0 gives 2.0 (but case 7 still returns 0), levels 1 and 2 give 3.5, and
+				// Level 0 gives 2.0 (but the amber case still returns 0), levels 1 and 2 give 3.5, and
 				// level 3 or more gives 5.0.
 				float gemValue=universalLevel>=1 ? (universalLevel>=3 ? 5.0f : 3.5f) : 2.0f;
 				bool amethystUnlocked=universalLevel>=2;
@@ -168,30 +168,30 @@ using System.Runtime.Serialization.Formatters.Binary;
 				// and 0.907, a total of 3.5.
 				float divisor=1f+(amethystUnlocked?0.35f:0f)+(diamondUnlocked?0.25f:0f);
 				switch(sg) {
-				case 7:
+				case Gem.AMBER:
 					return universalLevel>=1 ? gemValue*(1f/divisor) : 0;
-				case 8:
+				case Gem.AMETYST:
 					return amethystUnlocked ? gemValue*(0.35f/divisor) : 0;
-				case 9:
+				case Gem.DIAMOND:
 					return diamondUnlocked ? gemValue*(0.25f/divisor) : 0;
 				}
 			}
 			else
 				switch (sg) {
-				case 6:
+				case Gem.STONE:
 					// In challenge mode on stage 1 the stone weight is fixed at 30. Otherwise it
 					// comes from the per-stage table, which must therefore have an entry for
 					// currentStage.
 					return (_Save.saveData.CurrentStages.currentStage==1 && GamePlace.Mode==GameMode.CHALLENGE)?30:(StageInformation.stoneProbability[_Save.saveData.CurrentStages.currentStage]);
-				case 10:
+				case Gem.COAL:
 					return isInTutorialModeOrTutorial?0:StageInformation.coalProbability[_Save.saveData.CurrentStages.currentStage];
-				case 12:
+				case Gem.GOLD:
 					return isInTutorialModeOrTutorial? 0:StageInformation.goldProbability[_Save.saveData.CurrentStages.currentStage];
-				case 11:
+				case Gem.SILVER:
 					// The wolf gem needs Fenrir unlocked, the wolf gem enabled, mode value 0 and
-					// no golem gem on the field. If any of these fails the weight is 0.
+					// no wolf gem on the field. If any of these fails the weight is 0.
 					bool isFenrirRealted=IsAbilityUnlocked(FENRIR);
-					bool isFenrirActive=Wolf.wolfGemEnable && (int) GamePlace.Mode==0 && !(GemFrame.IsGemOnField(GOLEM_SPELL));
+					bool isFenrirActive=Wolf.wolfGemEnable && (int) GamePlace.Mode==0 && !(GemFrame.IsGemOnField(Gem.SILVER));
 					return (isFenrirRealted && isFenrirActive)? 8: 0;
 				}
 				
@@ -271,7 +271,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 	public static bool IsAbilityUnlocked(int n) {
 		int requiredStageNm=getUpgrade(n).minStage-1;
 		bool stagingCompleted =  (_Save.saveData.CurrentStages.GetStageStar(requiredStageNm) >= 1);
-		bool inTutorialMode=!(GamePlace.Mode != GameMode.TUTORIAL) && !(requiredStageNm != (int)_Save.saveData.CurrentStages.currentStage);
+		bool inTutorialMode=!(GamePlace.Mode != GameMode.TUTORIAL) && !(requiredStageNm != _Save.saveData.CurrentStages.currentStage);
 		return (stagingCompleted || inTutorialMode);
 	}
 	
@@ -283,7 +283,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 	public static Upgrade getUpgrade(int i) {
 		Upgrade tmp = new Upgrade();
 		switch(i) {
-		case 0:
+		case WATER_CANNON:
 			tmp = new Upgrade("WATER CANNON", 
 			                  "DialogUpgrade_0001", 
 			                  "Pushes back and hurts the nearest enemy",
@@ -291,7 +291,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "2 stars: Increases power & effectiveness", 
 			                  1);
 			break;
-		case 1:
+		case FIRE_BALL:
 			tmp = new Upgrade("FIREBALL",
 			                  "DialogUpgrade_0000",
 			                  "Explodes upon contact with nearest enemy.",
@@ -299,7 +299,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "2 stars: Increases damage", 
 			                  1);
 			break;
-		case 2:
+		case EARTH_SPIKES:
 			tmp = new Upgrade("EARTH SPIKES",
 			                  "DialogUpgrade_0002",
 			                  "pointy spikes inflicts mechanical damage.", 
@@ -307,7 +307,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "2 stars: Increases effectiveness", 
 			                  1);
 			break;
-		case 3:
+		case WIND:
 			tmp = new Upgrade("WIND", 
 			                  "DialogUpgrade_0003",
 			                  "Slows down or pushes enemies back.",
@@ -315,7 +315,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "2 stars: Spell has increased effect", 
 			                  1);
 			break;
-		case 4:
+		case HEAL:
 			tmp = new Upgrade("HEAL",
 			                  "DialogUpgrade_0004", 
 			                  " Restores HP and heals poisoning", 
@@ -323,7 +323,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "2 stars: Heals all allies",
 			                  2);
 			break;
-		case 5:
+		case WEAPON:
 			tmp = new Upgrade("USE WEAPON", 
 			                  "DialogUpgrade_0006", 
 			                  "Inflicts heavy damage near to wizard.", 
@@ -331,7 +331,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "2 stars:  blade dance", 
 			                  2);
 			break;
-		case 6:
+		case WATER_DRAGON:
 			tmp = new Upgrade("MIZUCHI", 
 			                  "DialogUpgrade_0013",
 			                  "Powerful water spirit",
@@ -339,7 +339,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "1 star: stronger   2 stars: 3rd summoning",
 			                  3);
 			break;
-		case 7:
+		case LIGHTNING:
 			tmp = new Upgrade("LIGHTNING",
 			                  "DialogUpgrade_0005", 
 			                  "Shock the nearest enemy",
@@ -347,7 +347,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "2 stars: Increases chance of spreading", 
 			                  3);
 			break;
-		case 9:
+		case POISON:
 			tmp = new Upgrade("POISONOUS GAS",
 			                  "DialogUpgrade_0007", 
 			                  "Poisoned enemy loses their HP slowly.", 
@@ -355,7 +355,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "2 stars: Increases effect duration", 
 			                  4);
 			break;
-		case 11:
+		case GOLEM_SPELL:
 			tmp = new Upgrade("GOLEM", 
 			                  "DialogUpgrade_0011",
 			                  "Stone guardian, no more than 2",
@@ -363,7 +363,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "1 star: 4 golems      2 stars: stronger", 
 			                  4);
 			break;
-		case 10:
+		case SHIELD:
 			tmp = new Upgrade("FORCE SHIELD", 
 			                  "DialogUpgrade_0010",
 			                  "Offers protection from attacks,",
@@ -371,7 +371,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "1 star: Returns attack   2 stars: stronger", 
 			                  5);
 			break;
-		case 13:
+		case MUD:
 			tmp = new Upgrade("MYSTIC MUD", 
 			                  "DialogUpgrade_0014",
 			                  "Makes non flying enemies move slower.", 
@@ -379,7 +379,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			                  "2 stars: Increases effectiveness",
 			                  6);
 			break;
-		case 12:
+		case PHOENIX:
 			tmp = new Upgrade("CURSE OF THE PHOENIX",
 			                  "DialogUpgrade_0015",
 			                  "Encursed enemies that return after",
@@ -443,7 +443,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			for (int i=0;i<upgrades.Length;i++) {
 				info.AddValue("upgrade_"+i,upgrades[i]);
 			}
-			for (int i=0;i<SHIELD;i++) {
+			for (int i=0;i<10;i++) {
 				info.AddValue("clothe_"+i,clothes[i]);
 				info.AddValue("weapon_"+i,weapons[i]);
 				info.AddValue("staves_"+i,staves[i]);
