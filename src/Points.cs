@@ -99,13 +99,13 @@ public class Points:ExcelXML{
 		{
 			// The columns for each equipment come in groups of five: HP, Strength, Magic, Armor,
 			// then a fifth slot that is not read here.
-			int temp1 = e == Equipment.Clothe ? 0 : e == Equipment.Weapon ? 5 : 10;
-			int temp2 = property == Property.HP ? 0 : property == Property.Strength ? 1 : property == Property.Magic ? 2 : 3;
-			int temp = temp1 + temp2;
+			int equipmentOffset = e == Equipment.Clothe ? 0 : e == Equipment.Weapon ? 5 : 10;
+			int propertyOffset = property == Property.HP ? 0 : property == Property.Strength ? 1 : property == Property.Magic ? 2 : 3;
+			int columnOffset = equipmentOffset + propertyOffset;
 			// Adding 102 turns the offset into a letter from 'f', for example Weapon Magic = 7
 			// gives 'm'.
-			char rowNum = Convert.ToChar(temp + 102);
-			string s = getColumn("AbilityPoints", rowNum.ToString(), 3, 10, stage + 1);
+			char column = Convert.ToChar(columnOffset + 102);
+			string s = getColumn("AbilityPoints", column.ToString(), 3, 10, stage + 1);
 			float res = s == string.Empty ? 0 : float.Parse(s);
 			// Rounds half up for positive values: 3.5 gives 4 and 3.4 gives 3.
 			point = (res % 1 >= 0.5 ? 1 : 0) + (int)res;
@@ -114,23 +114,23 @@ public class Points:ExcelXML{
 		}
 		else
 		{
-			string rowNum = e == Equipment.Clothe ? "u" : e == Equipment.Weapon ? "v" : "w";
-			string s = getColumn("AbilityPoints", rowNum, 27, 10, stage + 1);
+			string column = e == Equipment.Clothe ? "u" : e == Equipment.Weapon ? "v" : "w";
+			string s = getColumn("AbilityPoints", column, 27, 10, stage + 1);
 			float res = s == string.Empty ? 0 : float.Parse(s);
 			point = (res % 1 >= 0.5 ? 1 : 0) + (int)res;
 		}
-		float temp2_upgrade = 1;
+		float upgradeMultiplier = 1;
 		if (upgradeLevel > 0 && property != Property.Price)
 		{
 			// Upgrade multipliers are in column d at sheet rows 28 and up, one row for each level
 			// above 1.
 			string ts = p.GetData("AbilityPoints", upgradeLevel + 27, "d");
 			// An empty multiplier cell gives 0, which zeroes the stat.
-			temp2_upgrade = ts == string.Empty ? 0 : float.Parse(ts);
+			upgradeMultiplier = ts == string.Empty ? 0 : float.Parse(ts);
 
 		}
 
-		return (int)(point * temp2_upgrade);
+		return (int)(point * upgradeMultiplier);
 	}
 
 	/// <summary>
@@ -149,8 +149,8 @@ public class Points:ExcelXML{
 	{
 		if (p != Property.Price)
 		{
-			string rowNum = p == Property.HP ? "af" : p == Property.Strength ? "ag" : p == Property.Magic ? "ah" : "ai";
-			string s = getColumn("AbilityPoints", rowNum, 3, 41, level + 1);
+			string column = p == Property.HP ? "af" : p == Property.Strength ? "ag" : p == Property.Magic ? "ah" : "ai";
+			string s = getColumn("AbilityPoints", column, 3, 41, level + 1);
 			float res = s == string.Empty ? 0 : float.Parse(s);
 			// Base points use the same half-up rounding as equipment points.
 			return (res % 1 >= 0.5 ? 1 : 0) + (int)res ;
@@ -305,28 +305,28 @@ public class Points:ExcelXML{
 
 
 		// The bonus factor applies to the four stats, not to the price.
-		float temp2 = 1;
+		float bonusFactor = 1;
 		if (bonus)
 		{
 			if (eq == Equipment.Clothe)
 			{
 				// Column d, row 32 holds the clothe bonus and row 33 the weapon and stave bonus.
 				// An empty cell gives 0.
-				string temps = p.GetData("AbilityPoints", 32, "d");
-				temp2 = temps == string.Empty ? 0 : float.Parse(temps);
+				string bonusCell = p.GetData("AbilityPoints", 32, "d");
+				bonusFactor = bonusCell == string.Empty ? 0 : float.Parse(bonusCell);
 			}
 			else
 			{
-				string temps = p.GetData("AbilityPoints", 33, "d");
-				temp2 = temps == string.Empty ? 0 : float.Parse(temps);
+				string bonusCell = p.GetData("AbilityPoints", 33, "d");
+				bonusFactor = bonusCell == string.Empty ? 0 : float.Parse(bonusCell);
 			}
 
 
 		}
-		eAb.maxHP = temp2 * GetEquipmentPoint(stage, upgradeLevel, eq, Property.HP);
-		eAb.strength = temp2 * GetEquipmentPoint(stage, upgradeLevel, eq, Property.Strength);
-		eAb.magic = temp2 * GetEquipmentPoint(stage, upgradeLevel, eq, Property.Magic);
-		eAb.armor = temp2 * GetEquipmentPoint(stage, upgradeLevel, eq, Property.Armor);
+		eAb.maxHP = bonusFactor * GetEquipmentPoint(stage, upgradeLevel, eq, Property.HP);
+		eAb.strength = bonusFactor * GetEquipmentPoint(stage, upgradeLevel, eq, Property.Strength);
+		eAb.magic = bonusFactor * GetEquipmentPoint(stage, upgradeLevel, eq, Property.Magic);
+		eAb.armor = bonusFactor * GetEquipmentPoint(stage, upgradeLevel, eq, Property.Armor);
 		eAb.price = GetEquipmentPoint(stage, upgradeLevel, eq, Property.Price);
 		return eAb;
 	}
@@ -363,17 +363,17 @@ public class Points:ExcelXML{
 	public static WizardAbility GetStageMaximumWizardPoints(int stage)
 	{
 		WizardAbility wAb = new WizardAbility();
-		string temp1 = getColumn("AbilityPoints", "k", 15, 10, stage);
-		wAb.maxHP = temp1 == string.Empty ? 0 : float.Parse(temp1);
+		string hpCell = getColumn("AbilityPoints", "k", 15, 10, stage);
+		wAb.maxHP = hpCell == string.Empty ? 0 : float.Parse(hpCell);
 
-		string temp2 = getColumn("AbilityPoints", "l", 15, 10, stage);
-		wAb.strength = temp2 == string.Empty ? 0 : float.Parse(temp2);
+		string strengthCell = getColumn("AbilityPoints", "l", 15, 10, stage);
+		wAb.strength = strengthCell == string.Empty ? 0 : float.Parse(strengthCell);
 
-		string temp3 = getColumn("AbilityPoints", "m", 15, 10, stage);
-		wAb.magic = temp3 == string.Empty ? 0 : float.Parse(temp3);
+		string magicCell = getColumn("AbilityPoints", "m", 15, 10, stage);
+		wAb.magic = magicCell == string.Empty ? 0 : float.Parse(magicCell);
 
-		string temp4 = getColumn("AbilityPoints", "n", 15, 10, stage);
-		wAb.armor = temp4 == string.Empty ? 0 : float.Parse(temp4);
+		string armorCell = getColumn("AbilityPoints", "n", 15, 10, stage);
+		wAb.armor = armorCell == string.Empty ? 0 : float.Parse(armorCell);
 
 		return wAb;
 	}
@@ -414,15 +414,15 @@ public class Points:ExcelXML{
 		// The clothe bonus depends on the stage, while the weapon and stave bonuses depend on the
 		// clothe choice.
 		WizardAbility clAb = GetEquipmentAbilities(Equipment.Clothe, clothe, clotheLevel, stage == clothe);
-		WizardAbility wAb_ = GetEquipmentAbilities(Equipment.Weapon, weapon, weaponLevel, weapon == clothe);
+		WizardAbility weaponAb = GetEquipmentAbilities(Equipment.Weapon, weapon, weaponLevel, weapon == clothe);
 		WizardAbility sAb = GetEquipmentAbilities(Equipment.Stave, stave, staveLevel, stave == clothe);
 
-		wAb.maxHP += clAb.maxHP + wAb_.maxHP + sAb.maxHP;
-		wAb.strength += clAb.strength + wAb_.strength + sAb.strength;
-		wAb.magic += clAb.magic + wAb_.magic + sAb.magic;
-		wAb.armor += clAb.armor + wAb_.armor + sAb.armor;
+		wAb.maxHP += clAb.maxHP + weaponAb.maxHP + sAb.maxHP;
+		wAb.strength += clAb.strength + weaponAb.strength + sAb.strength;
+		wAb.magic += clAb.magic + weaponAb.magic + sAb.magic;
+		wAb.armor += clAb.armor + weaponAb.armor + sAb.armor;
 		// Only the weapon sets range.
-		wAb.range = wAb_.range;
+		wAb.range = weaponAb.range;
 		// A negative stage skips the cap, so stats are not capped by stage.
 		if (stage >= 0)
 		{
