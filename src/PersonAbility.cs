@@ -106,7 +106,7 @@ public class PersonAbility
            
             // The constructor arguments are (maxHP, strength, minSpeed, maxSpeed). For example, a
             // goblin starts with 5 HP and 3 damage and moves at a speed from 10 to 12.
-            case 0: //goblin
+            case Person.GOBLIN: //goblin
                 pa= new PersonAbility(5, 3, 10, 12);   
 					pa.atackInSeconds = 1f;
 					pa.gold = 3;
@@ -115,7 +115,7 @@ public class PersonAbility
                 pa.weight = 20;
                 pa.range = 18;
                 break;
-            case 1: //orc (HARD)
+            case Person.ORC: //orc (HARD)
                 pa = new PersonAbility(25, 10, 5, 6);
 					pa.atackInSeconds = 1.333f;
 					pa.gold = 5;
@@ -125,7 +125,7 @@ public class PersonAbility
                 pa.weight = 30;
                 pa.range = 19;
                 break;
-            case 2: //messzirehto
+            case Person.MERCENARY: //messzirehto
 					pa = new PersonAbility(15, 8, 9, 11);
 					pa.atackInSeconds = 3f;
                 pa.armor = (float) 0.4;
@@ -135,7 +135,7 @@ public class PersonAbility
                 pa.weight = 40;
                 pa.range = 30;
                 break;
-            case 3: //elitarcher
+            case Person.ELITE_MERCENARY: //elitarcher
                 pa = new PersonAbility(25, 15, 7, 8);
 					pa.atackInSeconds = 5f;
 					pa.gold = 10;
@@ -145,7 +145,7 @@ public class PersonAbility
                 pa.range = 25;
 					pa.armor = (float) 0.75;
                 break;
-            case 4: //Wasp spider.
+            case Person.GIANT_WASP_SPIDER: //Wasp spider.
                 pa = new PersonAbility(20, 10, 8, 10);
 					pa.atackInSeconds = 4.28f;
 					pa.gold = 8;
@@ -160,7 +160,7 @@ public class PersonAbility
                 break;
             // Negative types have no menu entry in the second switch, so their name and texts stay
             // empty. Types 36, 37 and 38 also have no menu entry.
-            case -1: //Dwarf (magic)
+            case Person.WASP_SPIDER_EGG: //Dwarf (magic)
                 // With minSpeed and maxSpeed at 0 and moveable false, the unit stays where it is
                 // placed. The same holds for the other immobile cases below.
                 pa = new PersonAbility(10, 0, 0, 0);
@@ -175,7 +175,7 @@ public class PersonAbility
                 pa.freezable = false;
                 pa.hypnotisable = false;
                 break;
-            case 5: //Small Spider  **(BUFFED)*
+            case Person.LITTLE_WASP_SPIDER: //Small Spider  **(BUFFED)*
                 pa = new PersonAbility(3, 5, 25, 35);
 					pa.atackInSeconds = 1.43f;
 					pa.gold = 1;
@@ -184,7 +184,7 @@ public class PersonAbility
                 pa.range = 1;
                 pa.resurrectable = false;
                 break;
-            case 6: //Shaman (not used)
+            case Person.BLOOD_SHAMAN: //Shaman (not used)
                 pa = new PersonAbility(15, 5, 9, 10);
 					pa.atackInSeconds = 3.75f;
 					pa.gold = 5;
@@ -196,7 +196,7 @@ public class PersonAbility
                 pa.width = 15;
                 pa.weight = 45;
                 break;
-            case 7:  //janos (HARD)
+            case Person.EXECUTIONER:  //janos (HARD)
                 pa = new PersonAbility(50, 40, 6, 8);
 					pa.atackInSeconds = 1.87f;
 					pa.gold = 20;
@@ -208,7 +208,7 @@ public class PersonAbility
 					// seconds.
 					pa.atackInSeconds = 3f;
                 break;
-            case 8:  //BAT
+            case Person.BAT:  //BAT
                 pa = new PersonAbility(25, 10, 15, 20);
 					// 8 / 5 gives 1.6 seconds. Both operands are cast to float so the division
 					// does not truncate to 1.
@@ -222,7 +222,7 @@ public class PersonAbility
                 pa.freezable = false; 
                 pa.resurrectable = false; 
                 break;
-            case 10: //rat  **(BUFFED)*
+            case Person.RAT: //rat  **(BUFFED)*
                 pa = new PersonAbility(10, 10, 30, 40);
 					pa.atackInSeconds = 3.3333f;
 					pa.gold = 3;
@@ -236,7 +236,7 @@ public class PersonAbility
                 break;
 
  		/* ARCHER */
-            case 9:
+            case Person.ARCHER:
 
                 pa = new PersonAbility(30, 8, 8, 10);
 					pa.atackInSeconds = 0.88235f;
@@ -253,7 +253,7 @@ public class PersonAbility
 		/* NECROMANCER */
 
 			//giant_skeleton
-            case 38:
+            case Person.CHICKEN:
                 pa = new PersonAbility(20, 11, 10, 12);
                     // Type 38 sets ability texts, but the second switch gives it no menu name or
                     // picture.
@@ -269,7 +269,7 @@ public class PersonAbility
 
 
 			//faun
-            case 22:
+            case Person.FAUN:
                 pa = new PersonAbility(15, 0, 60, 60);
                 pa.noseHeight = 18;
                 pa.width = 10;
@@ -277,7 +277,7 @@ public class PersonAbility
                 break;
 
 			//skeleton
-            case 13:
+            case Person.SKELETON:
                 pa = new PersonAbility(30, 10, 9, 11);
 					pa.atackInSeconds = 1.714f;
 					pa.gold = 5;
@@ -290,7 +290,7 @@ public class PersonAbility
  				break;
 
 			//skeleton warrior
-            case 14:
+            case Person.SKELETON_KNIGHT:
                 pa = new PersonAbility(30, 15, 8, 10);
 					pa.atackInSeconds = 1.714f;
 					pa.gold = 7;
@@ -305,7 +305,7 @@ public class PersonAbility
  				break;
 
 			//fire ghost
-            case 12:
+            case Person.EFREETI:
                 pa = new PersonAbility(85, 0, 6, 8);
 					pa.gold = 25;
                 pa.noseHeight = 40;
@@ -316,7 +316,7 @@ public class PersonAbility
  				break;
 
 			//sand worm
-            case 15:
+            case Person.SANDWORM:
                 pa = new PersonAbility(50, 20, 14, 16);
 					pa.atackInSeconds = 1.714f;
 					pa.gold = 6;
@@ -338,7 +338,7 @@ public class PersonAbility
 
 		/* PIRATES */
 			//jack
-            case 17:
+            case Person.JACK:
                 pa = new PersonAbility(58 , 20,12, 13);
 					pa.atackInSeconds = 2.8125f;
 					pa.gold = 10;
@@ -349,7 +349,7 @@ public class PersonAbility
                 pa.waterImmunity= (float) 0.5;
  				break;
 			//jim
-            case 18:
+            case Person.JIM:
                 pa = new PersonAbility(55, 22, 12, 13);
 					pa.atackInSeconds = 2.8125f;
 					pa.gold = 10;
@@ -360,7 +360,7 @@ public class PersonAbility
                 pa.waterImmunity = (float)0.5;
 				break;
 			//john
-            case 19:
+            case Person.JOHN:
                 pa = new PersonAbility(60, 18, 12, 13);
 					pa.atackInSeconds = 2.8125f;
 					pa.gold = 10;
@@ -371,7 +371,7 @@ public class PersonAbility
                 pa.waterImmunity = (float)0.5;
  				break;
 			//captain bill
-            case 20:
+            case Person.CAPTAIN_BILL:
                 pa = new PersonAbility(80, 30, 12 , 13);
 					pa.atackInSeconds = 0.8696f;
 					pa.gold = 20;
@@ -385,7 +385,7 @@ public class PersonAbility
                 pa.waterImmunity = (float)0.5;
  				break;
 			//spectral ship 
-            case 21:
+            case Person.BOMBER_MAN:
                 // The values for case 21 here differ from the menu entry the second switch gives
                 // case 21.
                 pa = new PersonAbility(1000, 750, 30 , 45);
@@ -400,7 +400,7 @@ public class PersonAbility
  				break;
 		/* DARK ELVS */
 			//bomber
-            case 11:
+            case Person.SHADOW_MONK:
 					pa = new PersonAbility(100, 10, 6, 7);
 						pa.atackInSeconds = 6f;
 						pa.gold = 15;
@@ -413,7 +413,7 @@ public class PersonAbility
 					pa.specialDamageType = (int) BELNODORObject.SpecialDmageType.FIRE;
  				break;
 			//dark elf
-            case 23:
+            case Person.DARK_ELF:
 					pa = new PersonAbility(90, 15, 6, 7);
 						pa.atackInSeconds = 1f;
 						pa.gold = 20;
@@ -424,7 +424,7 @@ public class PersonAbility
 						pa.range = 35;
 						pa.armor = 0.5f;
 					 	break;
-            case 24: //druid
+            case Person.DRUID: //druid
                 pa = new PersonAbility(70, 15, 5, 6);
 					pa.atackInSeconds = 1.4444f;
 					pa.gold = 30;
@@ -434,7 +434,7 @@ public class PersonAbility
                 pa.range = 40;
                 break; 
 			//shadow lion
-            case 25:
+            case Person.SHADOW_LION:
                 pa = new PersonAbility(90, 30, 40 , 50);
 					pa.atackInSeconds = 0.857f;
 					pa.gold = 20;
@@ -445,7 +445,7 @@ public class PersonAbility
                 pa.resurrectable = false;
                 break;
 			//vampire
-            case 26:
+            case Person.WHITE_BAT:
                 pa = new PersonAbility(70, 20, 15, 20);
                 pa.atackInSeconds = (float)8 / (float)5;
                 pa.gold = 15;
@@ -460,7 +460,7 @@ public class PersonAbility
         
 		  /* VIKING CLAN */
 		 //viking
-            case 27:   
+            case Person.VIKING_WARIOR:   
                     pa = new PersonAbility(120, 55, 22 , 27);
 					pa.atackInSeconds = 4.444f;
 					pa.gold = 20;
@@ -470,7 +470,7 @@ public class PersonAbility
                 pa.range = 25;
             	break;
 			//viking giant		
-            case 29:
+            case Person.VIKING_GUARDIAN:
                 // minSpeed is larger than maxSpeed here (8 and 7).
                 pa = new PersonAbility(200, 30, 8 , 7);
 					pa.atackInSeconds = 1f;
@@ -484,7 +484,7 @@ public class PersonAbility
             break;
 
 			//viking shaman
-            case 28:
+            case Person.SOUL_SHAMAN:
                 pa = new PersonAbility(120, 30, 10, 12);
                 // This value is 1.6, but it is overwritten by 3f two lines below.
                 pa.atackInSeconds = (float) 20 / (float) 12.5;
@@ -499,14 +499,14 @@ public class PersonAbility
 
 
 			//gargoyle
-            case 30:
+            case Person.ICE_SPIDER:
 					pa = new PersonAbility(30, 50, 9, 11);
 					pa.gold = 3;
 				 	pa.resurrectable = false;
 				 break;
 
 			// Gargoyle <- Fenrir
-            case -2:
+            case Person.ICE_SPIDER_EGG:
 					pa = new PersonAbility(15, 0, 0, 0);
 					pa.gold = 9;
 					pa.waterImmunity = 1;
@@ -518,26 +518,26 @@ public class PersonAbility
 				break;
 
 			// Ice Spider
-            case 31:
+            case Person.BLACK_WIDOW:
 					pa = new PersonAbility(30, 10, 9, 11);
 					pa.gold = 15;
 				    pa.resurrectable = false;
 				break;
 
 			//white spider
-            case 32:
+            case Person.WHITE_WALKER:
 					pa = new PersonAbility(30, 10, 9, 11);
                     pa.gold = 10;
                	break;
 
 
-            case 16:
+            case Person.FIRE_SPIDER:
 					pa = new PersonAbility(30, 10, 9, 11);
 				    pa.resurrectable = false;
 				break;
 
           
-            case 33:
+            case Person.DEMENTOR:
                 pa = new PersonAbility(100, 100, 10, 20);
                 // 30 / 5 gives 6 seconds between attacks.
                 pa.atackInSeconds = (float)30 / (float)5;
@@ -550,7 +550,7 @@ public class PersonAbility
                 pa.resurrectable = false;
                 break;
 
-            case 34:
+            case Person.DOOM_DRAGON:
                 pa = new PersonAbility(1000, 50, 5, 6);
 					pa.atackInSeconds = 2.8125f;
 					pa.gold = 40;
@@ -563,7 +563,7 @@ public class PersonAbility
                 pa.freezable = false;
                 break;
 
-            case 35:
+            case Person.BALROG:
                 pa = new PersonAbility(1000, 100, (float) 1.5, (float)1.5);
 					pa.gold = 100;
                 pa.resurrectable = false;
@@ -574,7 +574,7 @@ public class PersonAbility
 				break;
 
 			//Fenrir.
-            case 36:
+            case Person.WOLF:
 
                 // Fenrir's base stats come from the saved evolution level and the current stage.
                 // That means _Save.saveData must already be loaded before this case runs.
@@ -593,7 +593,7 @@ public class PersonAbility
                 break;
 
 			//Default Warrior.
-            case 37:
+            case Person.GOLEM_PERSON:
                 // The maxHP and strength passed here are negative.
                 pa = new PersonAbility(-50, -10, 0, 0);
 					pa.noseHeight = 26;
@@ -609,7 +609,7 @@ public class PersonAbility
 					pa.fireImmunity = (float) 0.85;
                 break;
 
-            case -3:
+            case Person.ICE_MAGIC:
                 pa = new PersonAbility(0.1f, 0, 80, 80);
                 pa.waterImmunity = 1;
                 pa.moveable = false;
@@ -620,7 +620,7 @@ public class PersonAbility
                 pa.floating = 10;
                 break;
 
-            case -4:
+            case Person.SCARECROW:
                 pa = new PersonAbility(10, 0, 0, 0);
                 pa.noseHeight = 25;
                 pa.width = 22;
@@ -637,183 +637,183 @@ public class PersonAbility
 		switch (Type)
 		{
 
-		case 0:
+		case Person.GOBLIN:
 			/* GOBLIN */
 			{
 				pa.setMenuParams("Goblin", "DialogEnemy_Goblin", "Small evil creatures.", "Not the toughest of warriors,", "but there are lots of them.");
 				break;
 			}
-            case 1:
+            case Person.ORC:
             {
                 pa.setMenuParams("Orc", "DialogEnemy_Ogre", "Especially ugly humanoids", "width weak armor", "and even weaker mind.");
                 break;
             }
-            case 2:
+            case Person.MERCENARY:
             {
                 pa.setMenuParams("Mercenary", "DialogEnemy_Mercenary", "These thugs are lowly", "mercenaries that", "enjoy pillaging.");
                 break;
             }
-            case 3:
+            case Person.ELITE_MERCENARY:
             {
                 pa.setMenuParams("Elite Mercenary", "DialogEnemy_Elite", "Highly trained, evil knights,", "width armor that is almost", "impenetrable to swords.");
                 break;
             }
-			case 4:
+			case Person.GIANT_WASP_SPIDER:
 			{
 				pa.setMenuParams("Giant Wasp spider",  "DialogEnemy_Giant_Spider", "Terrible infernal creatures width", "venomous claws, they lay eggs on the", "paths, spawning spider hatchlings.");
 				break;
 			}
-			case 5:
+			case Person.LITTLE_WASP_SPIDER:
 			{
 				pa.setMenuParams("Little Wasp Spider", "DialogEnemy_WaspSpider", "Very fast vicious creatures", "that can kill you", "faster than, you think.");				
 				break;
 			}
-			case 6:
+			case Person.BLOOD_SHAMAN:
 			{
 				pa.setMenuParams("Blood Shaman", "DialogEnemy_Shaman", "Vicious magician with ancient", " knowledge that can cast healing", "spells for itself or nearby allies.");				
 				break;
 			}
-			case 7:
+			case Person.EXECUTIONER:
 			{
 				pa.setMenuParams("Executioner", "DialogEnemy_Executioner", "Almost unstoppable killing force,", "a strike from its axe delivers", "a swift death.");
 				break;
 			}
-			case 8:
+			case Person.BAT:
 			{
 				pa.setMenuParams("Vampire Bat", "DialogEnemy_Bat", "Giant winged creatures made", "out of shadows, stalking the", "night in search of prey.");
 				break;
 			}
-			case 10:
+			case Person.RAT:
 			{
 				pa.setMenuParams("Rat", "DialogEnemy_Rat", "Vicious rodents with razor", "sharp teeth that can tear", "through almost anything.");
 				break;
 			}
-			case 9:
+			case Person.ARCHER:
 			{
 				pa.setMenuParams("Archer", "DialogEnemy_Archer", "Deadly accurate archers that", "will shoot at nearby soldiers", "in their path.");
 				break;
 			}
-			case 22:
+			case Person.FAUN:
 			{
 				pa.setMenuParams("Faun", "DialogEnemy_Faun", "A very quick creature,", "that loves the shimmering of gold more,", "than the taste of blood.");
 				break;
 			}
-			case 13:
+			case Person.SKELETON:
 			{
 				pa.setMenuParams("Skeleton", "DialogEnemy_Skeleton", "Mindless automatons that", "obey orders given", "by their evil masters.");
 				break;
 			}
-			case 14:
+			case Person.SKELETON_KNIGHT:
 			{
 				pa.setMenuParams("Knight Skeleton", "DialogEnemy_SkeletonKnight", "Skeleton Knights are the", "reanimated bones of", "once great warriors.");
 				break;
 			}
-			case 12:
+			case Person.EFREETI:
 			{
 				pa.setMenuParams("Efreeti", "DialogEnemy_Efreeti", "Efreetis do not grant any wishes,", "but summons undead minions", "to do their bidding.");
 				break;
 			}
-			case 15:
+			case Person.SANDWORM:
 			{
 				pa.setMenuParams("Sandworm", "DialogEnemy_Sandworm", "Ravenous carnivores, always on", "the prowl as they shift through", "the sands, like a shark at sea.");
 				break;
 			}
-			case 17:
+			case Person.JACK:
 			{
 				pa.setMenuParams("Jack", "DialogEnemy_Jack", "Everybody calls him Handsome Jack", "cause he is the most beautiful", "pirate of the seven seas.");
 				break;
 			}
-			case 18:
+			case Person.JIM:
 			{
 				pa.setMenuParams("Jim", "DialogEnemy_Jim", "Not even the captain can look at the", "horrible, hideous, deformed face of", "Ugly Jim when he gives orders to him.");
 				break;
 			}
-			case 19:
+			case Person.JOHN:
 			{
 				pa.setMenuParams("John", "DialogEnemy_John", string.Empty, "John is OK.", string.Empty);
 				break;
 			}
-			case 20:
+			case Person.CAPTAIN_BILL:
 			{
 				pa.setMenuParams("Captain Bill", "DialogEnemy_CaptainBill", "Once was just sellswords with a sharp", "blade, but now He is the commander", "of the most feared pirate ship ever.");
 				break;
 			}
-			case 21:
+			case Person.BOMBER_MAN:
 			{
 				pa.setMenuParams("Bomber", "DialogEnemy_Bomber", "Fast, strong and almost unsoppable.", "Here's a tip:", "He hates fire.");
 				break;
 			}
-			case 23:
+			case Person.DARK_ELF:
 			{
 				pa.setMenuParams("Dark Elf", "DialogEnemy_DarkElf", "Claimed by darkness.", "These tested archers can", "regenerate their wounds quickly.");
 				break;
 			}
-			case 24:
+			case Person.DRUID:
 			{
 				pa.setMenuParams("Druid", "DialogEnemy_Druid", "Highly skilled black mage,", "master of the dark arts,", "and lord of ice.");
 				break;
 			}
-			case 25:
+			case Person.SHADOW_LION:
 			{
 				pa.setMenuParams("Shadow Lion", "DialogEnemy_ShadowLion", "Fast and gruesome predator", "in the serve of dark elves.", "Created only to seek and destroy.");
 				break;
 			}
-			case 26:
+			case Person.WHITE_BAT:
 			{
 				pa.setMenuParams("Pale Bat", "DialogEnemy_White", "Vile winged creatures that can", "fly over most spells and", "also quickly regenerate themselves.");
 				break;
 			}
-			case 27:
+			case Person.VIKING_WARIOR:
 			{
 				pa.setMenuParams("Viking Warrior", "DialogEnemy_Viking", "Swift & agile.", "viking wariors are the bane of", "anyone standing in their way.");
 				break;
 			}
-			case 29:
+			case Person.VIKING_GUARDIAN:
 			{
 				pa.setMenuParams("Jarl Olaf", "DialogEnemy_VikingGuardian", "Chief of the tribe", "uses his magic shield to protect", "the village from danger.");
 				break;
 			}
-			case 28:
+			case Person.SOUL_SHAMAN:
 			{
 				pa.setMenuParams("Soul Shaman", "DialogEnemy_SoulShaman", "Priestesses of Thor, god of thunder.", "When at deaths door she summons", "ancient and mystic power.");
 				break;
 			}
-			case 30:
+			case Person.ICE_SPIDER:
 			{
 				pa.setMenuParams("Ice Spider", "DialogEnemy_IceSpider", "text1", "text2", "text3");
 				break;
 			}
-			case 31:
+			case Person.BLACK_WIDOW:
 			{
 				pa.setMenuParams("Black Widow", "DialogEnemy_BlackWidow", "text1", "text2", "text3");
 				break;
 			}
-			case 32:
+			case Person.WHITE_WALKER:
 			{
 				pa.setMenuParams("White Walker", "DialogEnemy_WhiteWalker", "text1", "text2", "text3");
 				break;
 			}
-			case 16:
+			case Person.FIRE_SPIDER:
 			{
 				pa.setMenuParams("Fire Spider", "DialogEnemy_FireSpider", "text1", "text2", "text3");
 				break;
 			}
-			case 11:
+			case Person.SHADOW_MONK:
 			{
 				pa.setMenuParams("Shadow Monk", "DialogEnemy_ShadowMonk", ",Master of the dark arts,", "text2", "text3");
 				break;
 			}
-			case 33:
+			case Person.DEMENTOR:
 			{
 				pa.setMenuParams("Dementor", "DialogEnemy_Dementor", "text1", "text2", "text3");
 				break;
 			}
-			case 34:
+			case Person.DOOM_DRAGON:
 			{
 				pa.setMenuParams("Dragon of Doom", "DialogEnemy_Dragon", "text1", "text2", "text3");
 				break;
 			}
-			case 35:
+			case Person.BALROG:
 			{
 				pa.setMenuParams("Balrog of Dundarnia", "DialogEnemy_Balrog", "text1", "text2", "text3");
 				break;
@@ -835,12 +835,12 @@ public class PersonAbility
 		{
 			//BASIC ENEMIES
 			//MERCENARY
-			case 2:
+			case Person.MERCENARY:
 				{if (stage == 2) return (float)1.5f;
 				else if (stage == 3) return (float)2f;
 				else return 1f;}
 			//MERCENARY_LEADER
-			case 3:
+			case Person.ELITE_MERCENARY:
 				{if (stage == 2) return (float)1.5f;
 				else if (stage == 3) return (float)2f;
 				else if (stage == 4) return (float)3f;
@@ -849,13 +849,13 @@ public class PersonAbility
 
 			//HARDEST ENEMIES
 			//JANOS VITEZ
-			case 7:
+			case Person.EXECUTIONER:
 				{if (stage == 4) return (float)2f;				
 				else if (stage == 5) return (float)2f;
 				else return 1f;}
 				
 			//ARCHER
-			case 9:
+			case Person.ARCHER:
 				{if (stage == 5) return (float)2f;
 				else return 1f;}
  			
