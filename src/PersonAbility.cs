@@ -604,7 +604,7 @@ public class PersonAbility
                 pa.transformable = false;
                 pa.moveable = false;
                 pa.hypnotisable = false;
-					pa.armor = (float) 0.8f;
+					pa.armor = 0.8f;
 					pa.atackInSeconds = 2.7f;
 					pa.fireImmunity = (float) 0.85;
                 break;
@@ -836,27 +836,27 @@ public class PersonAbility
 			//BASIC ENEMIES
 			//MERCENARY
 			case Person.MERCENARY:
-				{if (stage == 2) return (float)1.5f;
-				else if (stage == 3) return (float)2f;
+				{if (stage == 2) return 1.5f;
+				else if (stage == 3) return 2f;
 				else return 1f;}
 			//MERCENARY_LEADER
 			case Person.ELITE_MERCENARY:
-				{if (stage == 2) return (float)1.5f;
-				else if (stage == 3) return (float)2f;
-				else if (stage == 4) return (float)3f;
-				else if (stage == 5) return (float)4f;
+				{if (stage == 2) return 1.5f;
+				else if (stage == 3) return 2f;
+				else if (stage == 4) return 3f;
+				else if (stage == 5) return 4f;
 				else return 1f;}
 
 			//HARDEST ENEMIES
 			//JANOS VITEZ
 			case Person.EXECUTIONER:
-				{if (stage == 4) return (float)2f;				
-				else if (stage == 5) return (float)2f;
+				{if (stage == 4) return 2f;				
+				else if (stage == 5) return 2f;
 				else return 1f;}
 				
 			//ARCHER
 			case Person.ARCHER:
-				{if (stage == 5) return (float)2f;
+				{if (stage == 5) return 2f;
 				else return 1f;}
  			
 		}
