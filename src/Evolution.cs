@@ -188,10 +188,10 @@ using System.Runtime.Serialization.Formatters.Binary;
 				case Gem.GOLD:
 					return isInTutorialModeOrTutorial? 0:StageInformation.goldProbability[_Save.saveData.CurrentStages.currentStage];
 				case Gem.SILVER:
-					// The wolf gem needs Fenrir unlocked, the wolf gem enabled, mode value 0 and
+					// The wolf gem needs Fenrir unlocked, the wolf gem enabled, normal mode and
 					// no wolf gem on the field. If any of these fails the weight is 0.
 					bool isFenrirRealted=IsAbilityUnlocked(FENRIR);
-					bool isFenrirActive=Wolf.wolfGemEnable && (int) GamePlace.Mode==0 && !(GemFrame.IsGemOnField(Gem.SILVER));
+					bool isFenrirActive=Wolf.wolfGemEnable && GamePlace.Mode==GameMode.NORMAL && !(GemFrame.IsGemOnField(Gem.SILVER));
 					return (isFenrirRealted && isFenrirActive)? 8: 0;
 				}
 				
