@@ -141,7 +141,7 @@ public class ExcelXML{
 		tables= new List<Table>();
 		int worksheetIndex=0;
 		int topCellIndex=0;
-		int rowIndex=0;
+		int leftCellIndex=0;
 		string cellText=string.Empty;
 		bool addCellText=false;
 		string txt=file.ReadLine();
@@ -151,17 +151,17 @@ public class ExcelXML{
 			if(txt.Contains("</Cell>")){
 				cellText+=txt;
 				// The parser may move the column past merged cells, so its result replaces
-				// rowIndex before the increment.
-				rowIndex=setCellsFromText(worksheetIndex,topCellIndex,rowIndex,cellText);
-				rowIndex++;
+				// leftCellIndex before the increment.
+				leftCellIndex=setCellsFromText(worksheetIndex,topCellIndex,leftCellIndex,cellText);
+				leftCellIndex++;
 				cellText=string.Empty;
 				addCellText=false;
 				
 			}
 			// Reads a cell that is closed on the same line
 			else if(txt.Contains("<Cell ")&&txt.Substring(txt.Length-2,2)=="/>"){
-				rowIndex=setCellsFromText(worksheetIndex,topCellIndex,rowIndex,txt);
-				rowIndex++;
+				leftCellIndex=setCellsFromText(worksheetIndex,topCellIndex,leftCellIndex,txt);
+				leftCellIndex++;
 				cellText=string.Empty;
 				addCellText=false;
 			}
@@ -177,7 +177,7 @@ public class ExcelXML{
 			// Starts new line
 			else if(txt.Contains("</Row>")){
 				topCellIndex++;
-				rowIndex=0;
+				leftCellIndex=0;
 			}
 			// Starts new Worksheet
 			else if(txt.Contains("<Worksheet ")){
@@ -191,7 +191,7 @@ public class ExcelXML{
 			// Ends Worksheet
 			else if(txt.Contains("</Worksheet>")){
 				worksheetIndex++;
-				rowIndex=0;
+				leftCellIndex=0;
 				topCellIndex=0;
 			}
 			// Adds text when continue reading cell
