@@ -13,61 +13,59 @@ public abstract class Spell : MonoBehaviour {
 	/// update.
 	/// </summary>
 	public static void NewSpell(int type, float val, float value) {
-		_Save.saveData.CurrentGameHistory.SetAchivementValue(7, (int)val);
+		_Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OPPENHEIMER, (int)val);
 
 		switch(type) {
-		case Spell.MECHANIC_DAMAGE:
+		case Evolution.FIRE_BALL:
 			GameObject.Find("FireBall").GetComponent<FireBall>().NewFireBall(val, value);
-			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(1, 1);
+			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_TIM, 1);
 			break;
-		case Spell.NO_TYPE:
+		case Evolution.WATER_CANNON:
 			// The coroutine runs on GamePlace.dummy so it does not depend on a spell object being
 			// active.
 			GamePlace.dummy.StartCoroutine(WaterCannon.StartWaterCannon(val, value));
 			break;
-		case 6:
+		case Evolution.WATER_DRAGON:
 			Water.NewSpell(val);
 			break;
-		case Spell.FIRE_DAMAGE:
+		case Evolution.EARTH_SPIKES:
 			GameObject.Find("EarthSpike").GetComponent<EarthSpikes>().NewEarthSpikesSpell(val, value);
 			break;
-		case 4:
+		case Evolution.HEAL:
 			GameObject.Find("LifeUp").GetComponent<LifeUp>().WizardLifeUp(val, value);
 			break;
-		case 5:
+		case Evolution.WEAPON:
 			GamePlace.dummy.StartCoroutine(SwordCut.Cut(value, (int)val));
 			break;
-		case 3:
+		case Evolution.WIND:
 			Wind.NewWind(val);
 			break;
-		case 7:
+		case Evolution.LIGHTNING:
 			GameObject.Find("Lightning").GetComponent<Lightning>().NewLightningSpell(val, value);
-			_Save.saveData.CurrentGameHistory.SetAchivementValue(6, (int)val);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_THE_DOC, (int)val);
 			break;
-		case 14:
-			// Type codes are matched as raw numbers here; the named constants cover only some of
-			// them.
+		case Evolution.FREEZE:
 			GameObject.Find("Freeze").GetComponent<Freeze>().NewFreese(val);
 			break;
-		case 9:
+		case Evolution.POISON:
 			GameObject.Find("Poison").GetComponent<Poison>().NewPoison(val);
 			break;
-		case 10:
+		case Evolution.SHIELD:
 			Wizard.ShieldUp(value);
 			break;
-        case 8:
+        case Evolution.HYPNOSIS:
             GamePlace.dummy.StartCoroutine(Hypnosis.StartHypno(val, value));
             break;
-        case 11:
+        case Evolution.GOLEM_SPELL:
             SummonGuardian.Summon(val, value);
             break;
-		case 15:
+		case Evolution.SERENITY:
 			Wizard.StartSerenity(val, value);
 			break;
-		case 13:
+		case Evolution.MUD:
 			Mud.MudSpell(val);
 			break;
-		case 12:
+		case Evolution.PHOENIX:
 			GameObject.Find("Phoenix").GetComponent<Phoenix>().NewPhoenix((int)val, value, GamePlace.MarkerPosition);
 			break;
 		}
