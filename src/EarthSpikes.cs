@@ -12,8 +12,8 @@ public class EarthSpikes : Effect
 
     public void NewEarthSpikesSpell(float val, float value)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[2] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[2] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.EARTH_SPIKES] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.EARTH_SPIKES] == 2;
 
         // Builds a fresh copy of this prefab rather than using the template itself.
         GameObject effect = GamePlace.NewPrefabInstance(gameObject);

@@ -23,8 +23,8 @@ public class FireBall : Effect
     public void SetFireBall(float val, float bigValue)
     {
         // Read here, on the spawned copy: Instantiate does not copy the template's private fields.
-        star1 = _Save.saveData.CurrentEvolution.upgrades[1] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[1] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FIRE_BALL] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FIRE_BALL] == 2;
         anim = gameObject.GetComponent<Animator>();
         size = Mathf.Max(1, Mathf.Min(5, (int)val / 4));
         // Radius grows with the root of val, e.g. val 16 gives (4+4)/15, about 0.53, or about 0.69

@@ -13,8 +13,8 @@ public class Freeze : Effect
 
     public void NewFreese(float val)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[14] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[14] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FREEZE] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FREEZE] == 2;
         Debug.Log("star2 is not used !!!    value: " + star2);
 
         GameObject effect = GamePlace.NewPrefabInstance(gameObject);

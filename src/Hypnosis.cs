@@ -18,8 +18,8 @@ public class Hypnosis : Effect
     /// </summary>
     public static IEnumerator StartHypno(float val, float value)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[8] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[8] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HYPNOSIS] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HYPNOSIS] == 2;
         Debug.Log("star1 is not used !!!    value: " + star1);
         
         float waited = 0;

@@ -23,8 +23,8 @@ public class LifeUp : Effect
 
     public void WizardLifeUp(float val, float value)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[4] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[4] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HEAL] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HEAL] == 2;
 
         // Heal share grows with val against level, e.g. val 10 at level 20 gives 0.5; val 0 means
         // a full 1.2 resurrect heal.

@@ -14,10 +14,10 @@ public class Lightning : Effect {
 	static bool star2;
 
 	public void NewLightningSpell(float val, float value) {
-		// upgrades[7] level 1 enables forking and level 2 makes forks stronger; the flags are
+		// Upgrade level 1 enables forking and level 2 makes forks stronger; the flags are
 		// static, so a newer cast changes them for chains already running.
-		star1 = _Save.saveData.CurrentEvolution.upgrades[7] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[7] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.LIGHTNING] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.LIGHTNING] == 2;
 		// The coroutine runs on the scene's "Lightning" object, the prefab source, not on this
 		// instance.
 		StartCoroutine(GameObject.Find("Lightning").GetComponent<Lightning>().StartSpell(val, value));

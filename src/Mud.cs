@@ -25,8 +25,8 @@ public class Mud : Effect {
 	}
 
 	public static void MudSpell(float smallValue) {
-		star1 = _Save.saveData.CurrentEvolution.upgrades[13] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[13] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.MUD] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.MUD] == 2;
 
 		// Casts add up: each adds 1.4 s per point of smallValue, or 1.82 s with upgrade level 1.
 		seconds += smallValue * 1.4f * (star1 ? 1.3f : 1f);

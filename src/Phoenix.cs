@@ -14,8 +14,8 @@ public class Phoenix : Effect {
 	static bool star2;
 
 	public void NewPhoenix(int smallValue, float bigValue, float position) {
-		star1 = _Save.saveData.CurrentEvolution.upgrades[12] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[12] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.PHOENIX] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.PHOENIX] == 2;
 
 		GameObject spell = GamePlace.NewPrefabInstance(gameObject);
 

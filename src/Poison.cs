@@ -15,7 +15,7 @@ public class Poison : Effect {
 	private static bool star2;
 
 	public void NewPoison(float val) {
-		star2 = _Save.saveData.CurrentEvolution.upgrades[9] == 2;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.POISON] == 2;
 
 		GameObject spell = GamePlace.NewPrefabInstance(gameObject);
 

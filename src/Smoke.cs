@@ -16,7 +16,7 @@ public class Smoke: Effect {
     public float value { get; private set; }
 
 	public void StartSmoke(Person p, float t, float v) {
-		star1 = _Save.saveData.CurrentEvolution.upgrades[9] >= 1;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.POISON] >= 1;
         person = p;
         lifeTime = t;
         value = v;

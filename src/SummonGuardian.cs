@@ -10,8 +10,8 @@ public class SummonGuardian : MonoBehaviour {
 	/// </summary>
 	public static bool Summonable {
 		get {
-			star1 = _Save.saveData.CurrentEvolution.upgrades[11] >= 1;
-			star2 = _Save.saveData.CurrentEvolution.upgrades[11] == 2;
+			star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.GOLEM_SPELL] >= 1;
+			star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.GOLEM_SPELL] == 2;
 
 			int normal_max_guardians = star1 ? 4 : 2;
 

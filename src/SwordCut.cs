@@ -10,8 +10,8 @@ public class SwordCut : Effect {
     /// Timed melee strike in front of the wizard; upgrade level 2 also starts a blade dance.
     /// </summary>
     public static IEnumerator Cut(float bigValue, int smallValue) {
-		star1 = _Save.saveData.CurrentEvolution.upgrades[5] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[5] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WEAPON] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WEAPON] == 2;
 
 		if(star2) {
 			BladeDance.Dance(bigValue);

@@ -28,10 +28,10 @@ public class WaterCannon : Effect  {
 
 	public static IEnumerator StartWaterCannon(float val, float value)
 	{
-		// Upgrade slot 0 sets the tier: star1 covers levels 1 and 2, star2 only level 2. These are
+		// The upgrade sets the tier: star1 covers levels 1 and 2, star2 only level 2. These are
 		// static, so the latest cast sets them for every live jet.
-		star1 = _Save.saveData.CurrentEvolution.upgrades[0] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[0] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WATER_CANNON] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WATER_CANNON] == 2;
 		
 		// The jet appears 0.3 s after the cast.
 		yield return new WaitForSeconds(0.3f);

@@ -5,8 +5,8 @@ public class Weapon : MonoBehaviour {
 	private float distance;
 	private DateTime strikeTime;
 	public void Strike() {
-		// Without upgrade 5 a strike is ignored and the weapon does not move.
-		if (_Save.saveData.CurrentEvolution.upgrades[5] >= 1) {
+		// Without the weapon upgrade a strike is ignored and the weapon does not move.
+		if (_Save.saveData.CurrentEvolution.upgrades[Evolution.WEAPON] >= 1) {
 			strikeTime = DateTime.Now;
 			distance = 1f;
 		}

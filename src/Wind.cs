@@ -14,10 +14,10 @@ public class Wind : Effect {
 
 	public static void NewWind(float smallValue)
 	{
-		// Upgrade slot 3 sets the tier: star1 covers levels 1 and 2, star2 only level 2. These are
+		// The upgrade sets the tier: star1 covers levels 1 and 2, star2 only level 2. These are
 		// static and shared by every live Wind.
-		star1 = _Save.saveData.CurrentEvolution.upgrades [3] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades [3] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades [Evolution.WIND] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades [Evolution.WIND] == 2;
 
 		GameObject windObj = GameObject.Find("Wind");
 		windObj = GamePlace.NewPrefabInstance(windObj);
