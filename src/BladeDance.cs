@@ -60,11 +60,11 @@ public class BladeDance : Effect
                     Person selected = null;
                     for (int i = 0; i < enemyList.Length; i++)
                     {
-                        // Picks the enemy with the highest actualHP among those not in state 4 and
+                        // Picks the enemy with the highest actualHP among those not in state DEATH and
                         // closer than 3.45.
                         if (selected == null || enemyList[i].actualHP > selected.actualHP)
                         {
-                            if (enemyList[i].State != 4 && enemyList[i].Position < 3.45f)
+                            if (enemyList[i].State != Person.DEATH && enemyList[i].Position < 3.45f)
                             {
                                 selected = enemyList[i];
                             }

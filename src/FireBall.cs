@@ -68,9 +68,9 @@ public class FireBall : Effect
             {
                 if (transform.localPosition.x + 0.5f > enemyList[i].Position)
                 {
-                    // It explodes only on an enemy not in state 4 whose nose is high enough and
+                    // It explodes only on an enemy not in state DEATH whose nose is high enough and
                     // who is not floating too high for its size.
-                    if (enemyList[i].BackPosition > transform.localPosition.x && enemyList[i].State != 4 && enemyList[i].ability.noseHeight > 16-size && enemyList[i].ability.floating < 20 + size * 2)
+                    if (enemyList[i].BackPosition > transform.localPosition.x && enemyList[i].State != Person.DEATH && enemyList[i].ability.noseHeight > 16-size && enemyList[i].ability.floating < 20 + size * 2)
                     {
                         GetComponent<Renderer>().enabled = false;
                         explodeNow = true;

@@ -38,7 +38,7 @@ public class Freeze : Effect
     }
 
     /// <summary>
-    /// Hits enemies within 0.45 of the spell position that are not in state 4 and can be frozen;
+    /// Hits enemies within 0.45 of the spell position that are not in state DEATH and can be frozen;
     /// each counts toward the achievement.
     /// </summary>
     public void FreeseEnemies()
@@ -46,7 +46,7 @@ public class Freeze : Effect
         for (int i = 0; i < enemyList.Length; i++)
         {
             float distance = enemyList[i].Distance(spellPos);
-            if (distance < 0.45 && enemyList[i].State != 4 && enemyList[i].ability.freezable)
+            if (distance < 0.45 && enemyList[i].State != Person.DEATH && enemyList[i].ability.freezable)
             {
                 FreesePerson(enemyList[i], time);                          
                 

@@ -14,7 +14,7 @@ public class Hypnosis : Effect
 
     /// <summary>
     /// Waits 0.3 s of unpaused time, then grows a beam until it meets a visible enemy not in state
-    /// 4, or gives up after a length of 160.
+    /// DEATH, or gives up after a length of 160.
     /// </summary>
     public static IEnumerator StartHypno(float val, float value)
     {
@@ -81,7 +81,7 @@ public class Hypnosis : Effect
             {
                 if (pos > enemyList[i].Position && enemyList[i].BackPosition > pos - 0.5f)
                 {
-                    if (!enemyList[i].ability.invisible && enemyList[i].State != 4)
+                    if (!enemyList[i].ability.invisible && enemyList[i].State != Person.DEATH)
                     {
                         selected = enemyList[i];
                         break;

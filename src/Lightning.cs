@@ -71,11 +71,11 @@ public class Lightning : Effect {
 
 			for(int i = 0; i < enemyList.Length; i++) {
 				bool had = PersonIDs.Contains(enemyList[i].ID);
-				// Only enemies the bolt front has passed count, the nearest one wins, and state 4,
+				// Only enemies the bolt front has passed count, the nearest one wins, and state DEATH,
 				// non-shockable and high-floating enemies are skipped; only the one struck is added
 				// to the list.
 				if(!had && position > enemyList[i].Position && minPos > enemyList[i].Position && enemyList[i].BackPosition > 0.35f &&
-						enemyList[i].State != 4 && enemyList[i].ability.shockable && enemyList[i].ability.floating < 20) {
+						enemyList[i].State != Person.DEATH && enemyList[i].ability.shockable && enemyList[i].ability.floating < 20) {
 
 						selected = enemyList[i];
 						minPos = enemyList[i].Position - 0.1f;

@@ -44,7 +44,7 @@ public class Poison : Effect {
 
             float dist = enemyList[i].Distance(spellPos);
 
-			if(dist < 0.65 && enemyList[i].State != 4) {
+			if(dist < 0.65 && enemyList[i].State != Person.DEATH) {
 
 				// Full strength within 0.15 of the burst, then it falls off as 0.15/dist, e.g. 0.3
 				// gives half.

@@ -20,7 +20,7 @@ public class SummonGuardian : MonoBehaviour {
 			Person[] persons = GamePlace.friends.GetComponentsInChildren<Person>();
 
             foreach(Person pers in persons) {
-				if((pers.Type == Person.GOLEM_PERSON) && pers.State != 4) {
+				if((pers.Type == Person.GOLEM_PERSON) && pers.State != Person.DEATH) {
 					alive_guardians++;
 				}
 			}

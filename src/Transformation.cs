@@ -20,7 +20,7 @@ public class Transformation : Effect {
 				// The HP check runs before the eligibility check, so an ineligible lower-HP enemy
 				// can fail to replace an eligible pick.
 				if(selected == null || enemyList[i].actualHP < selected.actualHP) {
-					if(enemyList[i].State != 4 && enemyList[i].ability.transformable) {
+					if(enemyList[i].State != Person.DEATH && enemyList[i].ability.transformable) {
 						selected = enemyList[i];
 					}
 				}
