@@ -123,7 +123,7 @@ public class Arrow : Effect {
                     inTarget = true;
                     this.transform.parent = p.transform;
                     GetComponent<Animator>().SetTrigger("in");
-                    p.Atacked(1, value, archer);
+                    p.Atacked(Spell.MECHANIC_DAMAGE, value, archer);
                     break;
                 }
             }
@@ -133,7 +133,7 @@ public class Arrow : Effect {
                 inTarget = true;
                 GetComponent<Animator>().SetTrigger("in");
                 this.transform.parent = Effect.wizard.transform;
-                Wizard.Atacked(1, value, archer);
+                Wizard.Atacked(Spell.MECHANIC_DAMAGE, value, archer);
             }
         }
         else {

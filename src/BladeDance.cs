@@ -76,7 +76,7 @@ public class BladeDance : Effect
                         // approached over the next frames.
                         if (Mathf.Abs(selected.Position - realPos) < 0.1)
                         {
-                            selected.Atacked(1, value * Wizard.Strength * 0.005f);
+                            selected.Atacked(Spell.MECHANIC_DAMAGE, value * Wizard.Strength * 0.005f);
                             atackTime = System.DateTime.Now;
                             newCut();
                             atackNum++;

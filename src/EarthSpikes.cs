@@ -81,7 +81,7 @@ public class EarthSpikes : Effect
                 // Enemies floating at or above four times the power are missed.
                 if (distance < 0.4 && enemyList[i].ability.floating < size * 4)
                 {
-                    enemyList[i].Atacked(1, (val + value / 20) * 0.05f * Wizard.Strength * (0.4f - distance) * (star2 ? 3f : 2f) * (float)lastFreshTimeSpan.TotalSeconds);
+                    enemyList[i].Atacked(Spell.MECHANIC_DAMAGE, (val + value / 20) * 0.05f * Wizard.Strength * (0.4f - distance) * (star2 ? 3f : 2f) * (float)lastFreshTimeSpan.TotalSeconds);
                     if (enemyList[i].ability.moveable)
                     {
                         // Movable enemies are pushed right, less for heavier ones.

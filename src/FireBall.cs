@@ -102,7 +102,7 @@ public class FireBall : Effect
                         float expRate = (expSize - distance) / expSize;
                         float behindRate = behind ? 0.3f : 1;
                         float star2Rate = star2 ? 1.3f : 1;
-                        enemyList[i].Atacked(2, 0.02f * value * Wizard.Magic * expRate * behindRate * star2Rate);
+                        enemyList[i].Atacked(Spell.FIRE_DAMAGE, 0.02f * value * Wizard.Magic * expRate * behindRate * star2Rate);
                     }
                 }
 

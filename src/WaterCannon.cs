@@ -178,8 +178,8 @@ public class WaterCannon : Effect  {
 				* 0.275f * (star2? 1 : 0.75f) * (_Save.saveData.CurrentEvolution.Level + 30) / 30;
 
 			// The damage is split evenly between two attack types.
-			p.Atacked(1, addPower/ 2);
-			p.Atacked(3, addPower/ 2);
+			p.Atacked(Spell.MECHANIC_DAMAGE, addPower/ 2);
+			p.Atacked(Spell.WATER_DAMAGE, addPower/ 2);
 		}
 
 		return Mathf.Min(atackPoint, fromPoint) ;
