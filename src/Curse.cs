@@ -40,14 +40,14 @@ class Curse : Effect
         yield return new WaitForSeconds(1.3f);
         if (statSkeleton)
         {
-            // Armoured victims give type 14, others type 13; the skeleton keeps 75% of strength
+            // Armoured victims give a SKELETON_KNIGHT, others a SKELETON; the skeleton keeps 75% of strength
             // and max HP, with armour capped at 0.35.
-            PersonAbility pa = PersonAbility.GetPersonAbility((armor > 0) ? 14 : 13);
+            PersonAbility pa = PersonAbility.GetPersonAbility((armor > 0) ? Person.SKELETON_KNIGHT : Person.SKELETON);
             pa.armor = Mathf.Min(armor, 0.35f);
             pa.strength = enemyStrengt * 0.75f;
             pa.maxHP = enemyHP * 0.75f;
-            Person.StartNewPerson((armor > 0) ? 14 : 13, false, GamePlace.LengthToPixel(position), pa);
-            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(14, 1);
+            Person.StartNewPerson((armor > 0) ? Person.SKELETON_KNIGHT : Person.SKELETON, false, GamePlace.LengthToPixel(position), pa);
+            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_ITS_ALIVE, 1);
         }
         Destroy(gameObject);
     }

@@ -50,7 +50,7 @@ public class Freeze : Effect
             {
                 FreesePerson(enemyList[i], time);                          
                 
-                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(10, 1);
+                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_MR_FREEZE, 1);
             }
         }
     }

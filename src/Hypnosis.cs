@@ -133,9 +133,9 @@ public class Hypnosis : Effect
         p.Enemy = false;
         hypno.GetComponent<Hypnosis>().alive = true;
 
-        if (p.Type == 15)
+        if (p.Type == Person.SANDWORM)
         {
-            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(8, 1);
+            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_MUAD_DIB, 1);
         }
     }
 

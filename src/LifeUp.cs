@@ -63,7 +63,7 @@ public class LifeUp : Effect
                 {
                     // Star2 heals non-hypnotised friends at half the rate.
                     HealPerson(p, rate / 2, val >= 4);
-                    _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(18, 1);
+                    _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_HIPPOCRATES, 1);
                 }
             }
         }

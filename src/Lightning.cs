@@ -97,8 +97,8 @@ public class Lightning : Effect {
 
 				lightningEndInstance.GetComponent<Animator>().SetTrigger("Start");
 
-				// Type 21 is never stopped or restarted around the strike.
-				if(selected.Type != 21) {
+				// A BOMBER_MAN is never stopped or restarted around the strike.
+				if(selected.Type != Person.BOMBER_MAN) {
 					selected.StopPerson();
 				}
 
@@ -121,7 +121,7 @@ public class Lightning : Effect {
 
 				yield return new WaitForSeconds(0.75f);
 
-				if(selected.Type != 21) {
+				if(selected.Type != Person.BOMBER_MAN) {
 					selected.StartPerson();
 				}
 

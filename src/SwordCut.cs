@@ -44,9 +44,9 @@ public class SwordCut : Effect {
 			}
 		}
 
-		// Achievement 13 counts swings with weapon 4 that hit nothing.
+		// ACHI_THE_BAD_GUY counts swings with weapon 4 that hit nothing.
 		if(enemyMissed && _Save.saveData.CurrentEvolution.currentWeapon == 4) {
-			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(13,1);
+			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_THE_BAD_GUY,1);
 		}
 	}
 }
