@@ -332,11 +332,11 @@ public class GemTable : BELNODORObject {
 			{
 				switch(i)
 				{
-					case 3 : spellTypes += "E"; break;
-					case 2 : spellTypes += "F"; break;
-					case 1 : spellTypes += "W"; break;
-					case 4 : spellTypes += "A"; break;
-					case 5 : spellTypes += "S"; break;
+					case Gem.EARTH : spellTypes += "E"; break;
+					case Gem.FIRE : spellTypes += "F"; break;
+					case Gem.WATER : spellTypes += "W"; break;
+					case Gem.AIR : spellTypes += "A"; break;
+					case Gem.SOUL : spellTypes += "S"; break;
 				}
 			}
 		}
@@ -348,21 +348,21 @@ public class GemTable : BELNODORObject {
 		//se asocia al poder, se collera dicho poder.
 		//Cabe comentar que esta función se encuentra ligada a Wizard.
 		//por la tanto el número de gemas marca un número cuyo valor es equivalente al poder.
-		if(spellTypes == "E") result = 2;
-		else if(spellTypes == "F") result = 1;
-		else if(spellTypes == "W") result = 0;
-		else if(spellTypes == "A") result = 3;
-		else if(spellTypes == "S") result = 4;
-		else if(spellTypes == "FE" && Evolution.IsAbilityUnlocked(5)) result = 5;
-		else if(spellTypes == "EA" && Evolution.IsAbilityUnlocked(10)) result = 10;
-		else if(spellTypes == "WA" && Evolution.IsAbilityUnlocked(14)) result = 14;  //Freeze
-		else if(spellTypes == "WF" && Evolution.IsAbilityUnlocked(9)) result = 9;
-		else if(spellTypes == "AS" && Evolution.IsAbilityUnlocked(8)) result = 8;
-		else if(spellTypes == "ES" && Evolution.IsAbilityUnlocked(11)) result = 11;
-		else if(spellTypes == "WS" && Evolution.IsAbilityUnlocked(6)) result = 6;
-		else if(spellTypes == "FA" && Evolution.IsAbilityUnlocked(7)) result = 7;
-		else if(spellTypes == "FS" && Evolution.IsAbilityUnlocked(12)) result = 12;
-		else if(spellTypes == "WE" && Evolution.IsAbilityUnlocked(13)) result = 13;
+		if(spellTypes == "E") result = Evolution.EARTH_SPIKES;
+		else if(spellTypes == "F") result = Evolution.FIRE_BALL;
+		else if(spellTypes == "W") result = Evolution.WATER_CANNON;
+		else if(spellTypes == "A") result = Evolution.WIND;
+		else if(spellTypes == "S") result = Evolution.HEAL;
+		else if(spellTypes == "FE" && Evolution.IsAbilityUnlocked(Evolution.WEAPON)) result = Evolution.WEAPON;
+		else if(spellTypes == "EA" && Evolution.IsAbilityUnlocked(Evolution.SHIELD)) result = Evolution.SHIELD;
+		else if(spellTypes == "WA" && Evolution.IsAbilityUnlocked(Evolution.FREEZE)) result = Evolution.FREEZE;  //Freeze
+		else if(spellTypes == "WF" && Evolution.IsAbilityUnlocked(Evolution.POISON)) result = Evolution.POISON;
+		else if(spellTypes == "AS" && Evolution.IsAbilityUnlocked(Evolution.HYPNOSIS)) result = Evolution.HYPNOSIS;
+		else if(spellTypes == "ES" && Evolution.IsAbilityUnlocked(Evolution.GOLEM_SPELL)) result = Evolution.GOLEM_SPELL;
+		else if(spellTypes == "WS" && Evolution.IsAbilityUnlocked(Evolution.WATER_DRAGON)) result = Evolution.WATER_DRAGON;
+		else if(spellTypes == "FA" && Evolution.IsAbilityUnlocked(Evolution.LIGHTNING)) result = Evolution.LIGHTNING;
+		else if(spellTypes == "FS" && Evolution.IsAbilityUnlocked(Evolution.PHOENIX)) result = Evolution.PHOENIX;
+		else if(spellTypes == "WE" && Evolution.IsAbilityUnlocked(Evolution.MUD)) result = Evolution.MUD;
 
 		//Del mismo modo se toman más incongrencias positivas como segunda 
 		//validación para asociar un poder.
@@ -373,11 +373,11 @@ public class GemTable : BELNODORObject {
 			result = 100;
 		
 		//SUMMONGUARDIAN_TEST
-		if(result == 11 && !SummonGuardian.Summonable)
+		if(result == Evolution.GOLEM_SPELL && !SummonGuardian.Summonable)
 			return 101; //You can't use this spell yet
 		
 		//WATER_MONSTER_SPAWN
-		if(result == 6 && !Water.Summonable)
+		if(result == Evolution.WATER_DRAGON && !Water.Summonable)
 			return 101;
 
 		return result;
@@ -403,45 +403,45 @@ public class GemTable : BELNODORObject {
 		// renderer follows spellType alone.
 		Spell_Non.SetBool("Active",spellType == 100 && gemsIn > 0);
 		Spell_NotUsable.SetBool("Active",spellType == 101);
-		Spell_Water.SetBool("Active",spellType == 0);
-		Spell_Fire.SetBool("Active",spellType == 1);
-		Spell_Eart.SetBool("Active",spellType == 2);
-		Spell_Life.SetBool("Active",spellType == 4);
-		Spell_Air.SetBool("Active",spellType == 3);
-		Spell_Poison.SetBool("Active",spellType == 9);
+		Spell_Water.SetBool("Active",spellType == Evolution.WATER_CANNON);
+		Spell_Fire.SetBool("Active",spellType == Evolution.FIRE_BALL);
+		Spell_Eart.SetBool("Active",spellType == Evolution.EARTH_SPIKES);
+		Spell_Life.SetBool("Active",spellType == Evolution.HEAL);
+		Spell_Air.SetBool("Active",spellType == Evolution.WIND);
+		Spell_Poison.SetBool("Active",spellType == Evolution.POISON);
 		
-		Spell_Sword.SetBool("Active",spellType == 5);
-		Spell_Freese.SetBool("Active",spellType == 14);
-		Spell_Hypno.SetBool("Active",spellType == 8);
-		Spell_Lightning.SetBool("Active",spellType == 7);
+		Spell_Sword.SetBool("Active",spellType == Evolution.WEAPON);
+		Spell_Freese.SetBool("Active",spellType == Evolution.FREEZE);
+		Spell_Hypno.SetBool("Active",spellType == Evolution.HYPNOSIS);
+		Spell_Lightning.SetBool("Active",spellType == Evolution.LIGHTNING);
 		
-		Spell_Guardian.SetBool("Active",spellType == 11);
-		Spell_Shield.SetBool("Active",spellType == 10);
+		Spell_Guardian.SetBool("Active",spellType == Evolution.GOLEM_SPELL);
+		Spell_Shield.SetBool("Active",spellType == Evolution.SHIELD);
 
 
-		Spell_Dragon.SetBool("Active",spellType == 6);
-		Spell_Phoenix.SetBool("Active",spellType == 12);
-		Spell_Mud.SetBool("Active",spellType == 13);
-		Spell_Serenity.SetBool("Active",spellType == 15);
+		Spell_Dragon.SetBool("Active",spellType == Evolution.WATER_DRAGON);
+		Spell_Phoenix.SetBool("Active",spellType == Evolution.PHOENIX);
+		Spell_Mud.SetBool("Active",spellType == Evolution.MUD);
+		Spell_Serenity.SetBool("Active",spellType == Evolution.SERENITY);
 
 		Spell_Non.GetComponent<SpriteRenderer>().enabled = spellType == 100;
 		Spell_NotUsable.GetComponent<SpriteRenderer>().enabled = spellType == 101;
-		Spell_Water.GetComponent<SpriteRenderer>().enabled = spellType == 0;
-		Spell_Fire.GetComponent<SpriteRenderer>().enabled = spellType == 1;
-		Spell_Eart.GetComponent<SpriteRenderer>().enabled = spellType == 2;
-		Spell_Lightning.GetComponent<SpriteRenderer>().enabled = spellType == 7;
-		Spell_Life.GetComponent<SpriteRenderer>().enabled = spellType == 4;
-		Spell_Air.GetComponent<SpriteRenderer>().enabled = spellType == 3;
-		Spell_Poison.GetComponent<SpriteRenderer>().enabled = spellType == 9;
-		Spell_Sword.GetComponent<SpriteRenderer>().enabled = spellType == 5;
-		Spell_Freese.GetComponent<SpriteRenderer>().enabled = spellType == 14;
-		Spell_Hypno.GetComponent<SpriteRenderer>().enabled = spellType == 8;
-		Spell_Guardian.GetComponent<SpriteRenderer>().enabled = spellType == 11;
-		Spell_Shield.GetComponent<SpriteRenderer>().enabled = spellType == 10;
-		Spell_Dragon.GetComponent<SpriteRenderer>().enabled = spellType == 6;
-		Spell_Phoenix.GetComponent<SpriteRenderer>().enabled = spellType == 12;
-		Spell_Mud.GetComponent<SpriteRenderer>().enabled = spellType == 13;
-		Spell_Serenity.GetComponent<SpriteRenderer>().enabled = spellType == 15;
+		Spell_Water.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.WATER_CANNON;
+		Spell_Fire.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.FIRE_BALL;
+		Spell_Eart.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.EARTH_SPIKES;
+		Spell_Lightning.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.LIGHTNING;
+		Spell_Life.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.HEAL;
+		Spell_Air.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.WIND;
+		Spell_Poison.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.POISON;
+		Spell_Sword.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.WEAPON;
+		Spell_Freese.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.FREEZE;
+		Spell_Hypno.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.HYPNOSIS;
+		Spell_Guardian.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.GOLEM_SPELL;
+		Spell_Shield.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.SHIELD;
+		Spell_Dragon.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.WATER_DRAGON;
+		Spell_Phoenix.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.PHOENIX;
+		Spell_Mud.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.MUD;
+		Spell_Serenity.GetComponent<SpriteRenderer>().enabled = spellType == Evolution.SERENITY;
 
 		showMarker (spellType);
 	}
@@ -708,21 +708,21 @@ public class GemTable : BELNODORObject {
 	/// </summary>
 	static void showMarker(int spellType)
 	{
-		// Spells 9, 12 and 14 use the full marker range; 11 uses a shorter range on its tutorial
+		// POISON, PHOENIX and FREEZE use the full marker range; GOLEM_SPELL uses a shorter range on its tutorial
 		// stage.
-		if (spellType == 9)
+		if (spellType == Evolution.POISON)
 		{
 			GamePlace.StartMarker(0, 1);
 		} 
-		else if (spellType == 12)
+		else if (spellType == Evolution.PHOENIX)
 		{
 			GamePlace.StartMarker(0, 1);
 		} 
-		else if (spellType == 14)
+		else if (spellType == Evolution.FREEZE)
 		{
 			GamePlace.StartMarker(0, 1);
 		} 
-		else if (spellType == 11)
+		else if (spellType == Evolution.GOLEM_SPELL)
 		{
 			//Adjust the markers for the Summon Guardian spell, only on the first time que plays it
 			if(_Save.saveData.CurrentStages.currentStage == 3 && GamePlace.Mode == GameMode.TUTORIAL)
