@@ -33,7 +33,7 @@ public class EarthSpikes : Effect
         transform.localPosition = new Vector3(position, 0, 0);
         gameObject.GetComponent<Animator>().SetInteger("Power", size);
         gameObject.GetComponent<Animator>().SetTrigger("Start");
-        PlaySound(24);
+        PlaySound(Sounds.EARTH_SPIKES);
 
         // A dust cloud appears only on every other 0.2 step of position.
         if((int)(position/0.2)%2==1){
