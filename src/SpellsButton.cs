@@ -24,7 +24,7 @@ public class SpellsButton : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Opens help page 7. The dialog and shadow animators are turned off first so they don't
+	/// Opens the SPELLS help page. The dialog and shadow animators are turned off first so they don't
 	/// override the position, scale and colour set here.
 	/// </summary>
 	private void OnMouseDown(){
@@ -32,7 +32,7 @@ public class SpellsButton : MonoBehaviour {
 		GameObject shadow = GameObject.Find("DialogShadow");
 		dialogPanel.GetComponent<Animator>().enabled = false;
 		shadow.GetComponent<Animator>().enabled = false;
-		Dialog.setPageEnabled(7);
+		Dialog.setPageEnabled(Dialog.SPELLS);
 		shadow.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1);
 		dialogPanel.GetComponent<Renderer>().enabled = true;
         shadow.GetComponent<Renderer>().enabled = true;
