@@ -135,8 +135,8 @@ public class PixelStars : MonoBehaviour {
 						    }
                             if (colapsedStar == MaxStar && !endOfGame && Wizard.ActualHP > 0) {
                                 endOfGame = true;
-                                // Mode 0 does not end the round here.
-                                if (GamePlace.Mode != 0) {
+                                // NORMAL mode does not end the round here.
+                                if (GamePlace.Mode != GameMode.NORMAL) {
                                     GamePlace.EndGame();
                                     StartCoroutine(KillEnemies());
                                 }
