@@ -131,7 +131,7 @@ public class BELNODORObject:Object2D
 	{
 		try
 		{
-			((Renderer)go.GetComponent<SpriteRenderer>()).enabled=b;
+			go.GetComponent<SpriteRenderer>().enabled=b;
 		}
 		catch( Exception e)
 		{
@@ -139,7 +139,7 @@ public class BELNODORObject:Object2D
 
 		try
 		{
-			((Renderer)go.GetComponent<MeshRenderer>()).enabled=b;
+			go.GetComponent<MeshRenderer>().enabled=b;
 		}
 		catch( Exception e)
 		{
@@ -147,7 +147,7 @@ public class BELNODORObject:Object2D
 		
 		try
 		{
-			((Collider2D)go.GetComponent<BoxCollider2D>()).enabled=b;
+			go.GetComponent<BoxCollider2D>().enabled=b;
 		}
 		catch( Exception e)
 		{
@@ -155,7 +155,7 @@ public class BELNODORObject:Object2D
 		
 		try
 		{
-			((Collider2D)go.GetComponent<CircleCollider2D>()).enabled=b;
+			go.GetComponent<CircleCollider2D>().enabled=b;
 		}
 		catch( Exception e)
 		{

@@ -71,7 +71,7 @@ public class Hypnosis : Effect
             instStart.transform.localScale = new Vector3(scale, scale, scale);
             instMid.transform.localScale = new Vector3(length / scale, 1, 1);
             instMid.transform.localPosition = new Vector3(length / scale / 100f, 0, -0.1f);
-            instEnd.transform.localPosition = new Vector3((float)length / scale / 50f, 0, 0);
+            instEnd.transform.localPosition = new Vector3(length / scale / 50f, 0, 0);
 
             Person selected = null;
             // The beam tip in the parent's space, used to test against each enemy's front and

@@ -71,12 +71,12 @@ public class Water : Effect {
 
             float petrol_width = 3.5f + 0.7f;
 
-            float petrol_start = (float)transform.localPosition.x;
-            float petrol_end = (float)transform.localPosition.x - (petrol_width * scale);
+            float petrol_start = transform.localPosition.x;
+            float petrol_end = transform.localPosition.x - (petrol_width * scale);
 
             float petrol_person_position = enemyList[i].Position;
 
-            float min = Mathf.Min((float)petrol_start - petrol_person_position, petrol_person_position - petrol_end);
+            float min = Mathf.Min(petrol_start - petrol_person_position, petrol_person_position - petrol_end);
             // Effect strength rises from the wave's edges and is capped at 1 from 1 inward.
             min = Mathf.Max(Mathf.Min(min, 1f), 0);
 

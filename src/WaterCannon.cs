@@ -82,7 +82,7 @@ public class WaterCannon : Effect  {
 	{
 
 		// This age is normalised: 0 at the cast and 1 at endTime.
-		float age = (float)((double)this.age.TotalSeconds / this.endTime.TotalSeconds);
+		float age = (float)(this.age.TotalSeconds / this.endTime.TotalSeconds);
 
 
 		// After endTime the jet keeps updating until its length has eased below 0.01, so it
