@@ -91,10 +91,10 @@ public class Arrow : Effect {
 
 	protected override void Fresh() {
         if (!inTarget) {
-            float x = (float)age.TotalSeconds;
-            float vy = vY0 - g * x;
-            float y = beginY + (Mathf.Sqrt(elevation * g * 2) * x - x * x * g / 2);
-            float fX = beginX - vX0 * x;
+            float t = (float)age.TotalSeconds;
+            float vy = vY0 - g * t;
+            float y = beginY + (Mathf.Sqrt(elevation * g * 2) * t - t * t * g / 2);
+            float fX = beginX - vX0 * t;
 
             // 57.29578 turns radians into degrees; the angle is turned to face the way of travel.
             float rotation = 57.29578f * Mathf.Atan(vX0 / vy);
