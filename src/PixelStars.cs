@@ -96,7 +96,7 @@ public class PixelStars : MonoBehaviour {
     void Update () {
         if (!GamePlace.Pause) {
             int colapsedStar = 0;
-			int dd = 0;
+			int settledStars = 0;
             for (int a = 0; a < 3; a++) {
                 if(starPersonStarted[a]) {
                     if (starPerson[a] == null || starPerson[a].actualHP <= 0) {
@@ -123,10 +123,10 @@ public class PixelStars : MonoBehaviour {
                             }
 						}
                         if (!moving) {
-						    dd++;
+						    settledStars++;
 						    // Each star plays its animation once; stars counts how many already
 						    // have.
-						    if(dd > stars){
+						    if(settledStars > stars){
 							    star[a].animation.Play("NewStar");
 							    // Calling a coroutine method without StartCoroutine does not run
 							    // its body.
@@ -156,7 +156,7 @@ public class PixelStars : MonoBehaviour {
                 }
             }
             PixelStars.Stars = colapsedStar;
-            if (dd == MaxStar) {
+            if (settledStars == MaxStar) {
                 KillEnemies();
             }
         }
