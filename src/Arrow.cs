@@ -91,10 +91,10 @@ public class Arrow : Effect {
 
 	protected override void Fresh() {
         if (!inTarget) {
-            float x = (float)age.TotalSeconds;
-            float vy = vY0 - g * x;
-            float y = beginY + (Mathf.Sqrt(elevation * g * 2) * x - x * x * g / 2);
-            float fX = beginX - vX0 * x;
+            float t = (float)age.TotalSeconds;
+            float vy = vY0 - g * t;
+            float y = beginY + (Mathf.Sqrt(elevation * g * 2) * t - t * t * g / 2);
+            float fX = beginX - vX0 * t;
 
             // 57.29578 turns radians into degrees; the angle is turned to face the way of travel.
             float rotation = 57.29578f * Mathf.Atan(vX0 / vy);
@@ -123,7 +123,7 @@ public class Arrow : Effect {
                     inTarget = true;
                     this.transform.parent = p.transform;
                     GetComponent<Animator>().SetTrigger("in");
-                    p.Atacked(1, value, archer);
+                    p.Atacked(Spell.MECHANIC_DAMAGE, value, archer);
                     break;
                 }
             }
@@ -133,7 +133,7 @@ public class Arrow : Effect {
                 inTarget = true;
                 GetComponent<Animator>().SetTrigger("in");
                 this.transform.parent = Effect.wizard.transform;
-                Wizard.Atacked(1, value, archer);
+                Wizard.Atacked(Spell.MECHANIC_DAMAGE, value, archer);
             }
         }
         else {

@@ -12,8 +12,8 @@ public class EarthSpikes : Effect
 
     public void NewEarthSpikesSpell(float val, float value)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[2] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[2] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.EARTH_SPIKES] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.EARTH_SPIKES] == 2;
 
         // Builds a fresh copy of this prefab rather than using the template itself.
         GameObject effect = GamePlace.NewPrefabInstance(gameObject);
@@ -33,7 +33,7 @@ public class EarthSpikes : Effect
         transform.localPosition = new Vector3(position, 0, 0);
         gameObject.GetComponent<Animator>().SetInteger("Power", size);
         gameObject.GetComponent<Animator>().SetTrigger("Start");
-        PlaySound(24);
+        PlaySound(Sounds.EARTH_SPIKES);
 
         // A dust cloud appears only on every other 0.2 step of position.
         if((int)(position/0.2)%2==1){
@@ -81,7 +81,7 @@ public class EarthSpikes : Effect
                 // Enemies floating at or above four times the power are missed.
                 if (distance < 0.4 && enemyList[i].ability.floating < size * 4)
                 {
-                    enemyList[i].Atacked(1, (val + value / 20) * 0.05f * Wizard.Strength * (0.4f - distance) * (star2 ? 3f : 2f) * (float)lastFreshTimeSpan.TotalSeconds);
+                    enemyList[i].Atacked(Spell.MECHANIC_DAMAGE, (val + value / 20) * 0.05f * Wizard.Strength * (0.4f - distance) * (star2 ? 3f : 2f) * (float)lastFreshTimeSpan.TotalSeconds);
                     if (enemyList[i].ability.moveable)
                     {
                         // Movable enemies are pushed right, less for heavier ones.

@@ -23,8 +23,8 @@ public class FireBall : Effect
     public void SetFireBall(float val, float bigValue)
     {
         // Read here, on the spawned copy: Instantiate does not copy the template's private fields.
-        star1 = _Save.saveData.CurrentEvolution.upgrades[1] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[1] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FIRE_BALL] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FIRE_BALL] == 2;
         anim = gameObject.GetComponent<Animator>();
         size = Mathf.Max(1, Mathf.Min(5, (int)val / 4));
         // Radius grows with the root of val, e.g. val 16 gives (4+4)/15, about 0.53, or about 0.69
@@ -68,9 +68,9 @@ public class FireBall : Effect
             {
                 if (transform.localPosition.x + 0.5f > enemyList[i].Position)
                 {
-                    // It explodes only on an enemy not in state 4 whose nose is high enough and
+                    // It explodes only on an enemy not in state DEATH whose nose is high enough and
                     // who is not floating too high for its size.
-                    if (enemyList[i].BackPosition > transform.localPosition.x && enemyList[i].State != 4 && enemyList[i].ability.noseHeight > 16-size && enemyList[i].ability.floating < 20 + size * 2)
+                    if (enemyList[i].BackPosition > transform.localPosition.x && enemyList[i].State != Person.DEATH && enemyList[i].ability.noseHeight > 16-size && enemyList[i].ability.floating < 20 + size * 2)
                     {
                         GetComponent<Renderer>().enabled = false;
                         explodeNow = true;
@@ -102,7 +102,7 @@ public class FireBall : Effect
                         float expRate = (expSize - distance) / expSize;
                         float behindRate = behind ? 0.3f : 1;
                         float star2Rate = star2 ? 1.3f : 1;
-                        enemyList[i].Atacked(2, 0.02f * value * Wizard.Magic * expRate * behindRate * star2Rate);
+                        enemyList[i].Atacked(Spell.FIRE_DAMAGE, 0.02f * value * Wizard.Magic * expRate * behindRate * star2Rate);
                     }
                 }
 

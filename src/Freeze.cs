@@ -13,8 +13,8 @@ public class Freeze : Effect
 
     public void NewFreese(float val)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[14] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[14] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FREEZE] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FREEZE] == 2;
         Debug.Log("star2 is not used !!!    value: " + star2);
 
         GameObject effect = GamePlace.NewPrefabInstance(gameObject);
@@ -38,7 +38,7 @@ public class Freeze : Effect
     }
 
     /// <summary>
-    /// Hits enemies within 0.45 of the spell position that are not in state 4 and can be frozen;
+    /// Hits enemies within 0.45 of the spell position that are not in state DEATH and can be frozen;
     /// each counts toward the achievement.
     /// </summary>
     public void FreeseEnemies()
@@ -46,11 +46,11 @@ public class Freeze : Effect
         for (int i = 0; i < enemyList.Length; i++)
         {
             float distance = enemyList[i].Distance(spellPos);
-            if (distance < 0.45 && enemyList[i].State != 4 && enemyList[i].ability.freezable)
+            if (distance < 0.45 && enemyList[i].State != Person.DEATH && enemyList[i].ability.freezable)
             {
                 FreesePerson(enemyList[i], time);                          
                 
-                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(10, 1);
+                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_MR_FREEZE, 1);
             }
         }
     }

@@ -14,12 +14,12 @@ public class Hypnosis : Effect
 
     /// <summary>
     /// Waits 0.3 s of unpaused time, then grows a beam until it meets a visible enemy not in state
-    /// 4, or gives up after a length of 160.
+    /// DEATH, or gives up after a length of 160.
     /// </summary>
     public static IEnumerator StartHypno(float val, float value)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[8] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[8] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HYPNOSIS] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HYPNOSIS] == 2;
         Debug.Log("star1 is not used !!!    value: " + star1);
         
         float waited = 0;
@@ -71,7 +71,7 @@ public class Hypnosis : Effect
             instStart.transform.localScale = new Vector3(scale, scale, scale);
             instMid.transform.localScale = new Vector3(length / scale, 1, 1);
             instMid.transform.localPosition = new Vector3(length / scale / 100f, 0, -0.1f);
-            instEnd.transform.localPosition = new Vector3((float)length / scale / 50f, 0, 0);
+            instEnd.transform.localPosition = new Vector3(length / scale / 50f, 0, 0);
 
             Person selected = null;
             // The beam tip in the parent's space, used to test against each enemy's front and
@@ -81,7 +81,7 @@ public class Hypnosis : Effect
             {
                 if (pos > enemyList[i].Position && enemyList[i].BackPosition > pos - 0.5f)
                 {
-                    if (!enemyList[i].ability.invisible && enemyList[i].State != 4)
+                    if (!enemyList[i].ability.invisible && enemyList[i].State != Person.DEATH)
                     {
                         selected = enemyList[i];
                         break;
@@ -133,9 +133,9 @@ public class Hypnosis : Effect
         p.Enemy = false;
         hypno.GetComponent<Hypnosis>().alive = true;
 
-        if (p.Type == 15)
+        if (p.Type == Person.SANDWORM)
         {
-            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(8, 1);
+            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_MUAD_DIB, 1);
         }
     }
 

@@ -14,10 +14,10 @@ public class Lightning : Effect {
 	static bool star2;
 
 	public void NewLightningSpell(float val, float value) {
-		// upgrades[7] level 1 enables forking and level 2 makes forks stronger; the flags are
+		// Upgrade level 1 enables forking and level 2 makes forks stronger; the flags are
 		// static, so a newer cast changes them for chains already running.
-		star1 = _Save.saveData.CurrentEvolution.upgrades[7] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[7] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.LIGHTNING] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.LIGHTNING] == 2;
 		// The coroutine runs on the scene's "Lightning" object, the prefab source, not on this
 		// instance.
 		StartCoroutine(GameObject.Find("Lightning").GetComponent<Lightning>().StartSpell(val, value));
@@ -71,11 +71,11 @@ public class Lightning : Effect {
 
 			for(int i = 0; i < enemyList.Length; i++) {
 				bool had = PersonIDs.Contains(enemyList[i].ID);
-				// Only enemies the bolt front has passed count, the nearest one wins, and state 4,
+				// Only enemies the bolt front has passed count, the nearest one wins, and state DEATH,
 				// non-shockable and high-floating enemies are skipped; only the one struck is added
 				// to the list.
 				if(!had && position > enemyList[i].Position && minPos > enemyList[i].Position && enemyList[i].BackPosition > 0.35f &&
-						enemyList[i].State != 4 && enemyList[i].ability.shockable && enemyList[i].ability.floating < 20) {
+						enemyList[i].State != Person.DEATH && enemyList[i].ability.shockable && enemyList[i].ability.floating < 20) {
 
 						selected = enemyList[i];
 						minPos = enemyList[i].Position - 0.1f;
@@ -97,8 +97,8 @@ public class Lightning : Effect {
 
 				lightningEndInstance.GetComponent<Animator>().SetTrigger("Start");
 
-				// Type 21 is never stopped or restarted around the strike.
-				if(selected.Type != 21) {
+				// A BOMBER_MAN is never stopped or restarted around the strike.
+				if(selected.Type != Person.BOMBER_MAN) {
 					selected.StopPerson();
 				}
 
@@ -121,7 +121,7 @@ public class Lightning : Effect {
 
 				yield return new WaitForSeconds(0.75f);
 
-				if(selected.Type != 21) {
+				if(selected.Type != Person.BOMBER_MAN) {
 					selected.StartPerson();
 				}
 

@@ -15,7 +15,7 @@ public class Poison : Effect {
 	private static bool star2;
 
 	public void NewPoison(float val) {
-		star2 = _Save.saveData.CurrentEvolution.upgrades[9] == 2;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.POISON] == 2;
 
 		GameObject spell = GamePlace.NewPrefabInstance(gameObject);
 
@@ -44,7 +44,7 @@ public class Poison : Effect {
 
             float dist = enemyList[i].Distance(spellPos);
 
-			if(dist < 0.65 && enemyList[i].State != 4) {
+			if(dist < 0.65 && enemyList[i].State != Person.DEATH) {
 
 				// Full strength within 0.15 of the burst, then it falls off as 0.15/dist, e.g. 0.3
 				// gives half.

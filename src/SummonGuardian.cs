@@ -10,8 +10,8 @@ public class SummonGuardian : MonoBehaviour {
 	/// </summary>
 	public static bool Summonable {
 		get {
-			star1 = _Save.saveData.CurrentEvolution.upgrades[11] >= 1;
-			star2 = _Save.saveData.CurrentEvolution.upgrades[11] == 2;
+			star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.GOLEM_SPELL] >= 1;
+			star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.GOLEM_SPELL] == 2;
 
 			int normal_max_guardians = star1 ? 4 : 2;
 
@@ -20,7 +20,7 @@ public class SummonGuardian : MonoBehaviour {
 			Person[] persons = GamePlace.friends.GetComponentsInChildren<Person>();
 
             foreach(Person pers in persons) {
-				if((pers.Type == Person.GOLEM_PERSON) && pers.State != 4) {
+				if((pers.Type == Person.GOLEM_PERSON) && pers.State != Person.DEATH) {
 					alive_guardians++;
 				}
 			}

@@ -10,8 +10,8 @@ public class SwordCut : Effect {
     /// Timed melee strike in front of the wizard; upgrade level 2 also starts a blade dance.
     /// </summary>
     public static IEnumerator Cut(float bigValue, int smallValue) {
-		star1 = _Save.saveData.CurrentEvolution.upgrades[5] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[5] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WEAPON] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WEAPON] == 2;
 
 		if(star2) {
 			BladeDance.Dance(bigValue);
@@ -44,9 +44,9 @@ public class SwordCut : Effect {
 			}
 		}
 
-		// Achievement 13 counts swings with weapon 4 that hit nothing.
+		// ACHI_THE_BAD_GUY counts swings with weapon 4 that hit nothing.
 		if(enemyMissed && _Save.saveData.CurrentEvolution.currentWeapon == 4) {
-			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(13,1);
+			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_THE_BAD_GUY,1);
 		}
 	}
 }

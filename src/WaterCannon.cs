@@ -28,10 +28,10 @@ public class WaterCannon : Effect  {
 
 	public static IEnumerator StartWaterCannon(float val, float value)
 	{
-		// Upgrade slot 0 sets the tier: star1 covers levels 1 and 2, star2 only level 2. These are
+		// The upgrade sets the tier: star1 covers levels 1 and 2, star2 only level 2. These are
 		// static, so the latest cast sets them for every live jet.
-		star1 = _Save.saveData.CurrentEvolution.upgrades[0] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[0] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WATER_CANNON] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WATER_CANNON] == 2;
 		
 		// The jet appears 0.3 s after the cast.
 		yield return new WaitForSeconds(0.3f);
@@ -82,7 +82,7 @@ public class WaterCannon : Effect  {
 	{
 
 		// This age is normalised: 0 at the cast and 1 at endTime.
-		float age = (float)((double)this.age.TotalSeconds / this.endTime.TotalSeconds);
+		float age = (float)(this.age.TotalSeconds / this.endTime.TotalSeconds);
 
 
 		// After endTime the jet keeps updating until its length has eased below 0.01, so it
@@ -178,8 +178,8 @@ public class WaterCannon : Effect  {
 				* 0.275f * (star2? 1 : 0.75f) * (_Save.saveData.CurrentEvolution.Level + 30) / 30;
 
 			// The damage is split evenly between two attack types.
-			p.Atacked(1, addPower/ 2);
-			p.Atacked(3, addPower/ 2);
+			p.Atacked(Spell.MECHANIC_DAMAGE, addPower/ 2);
+			p.Atacked(Spell.WATER_DAMAGE, addPower/ 2);
 		}
 
 		return Mathf.Min(atackPoint, fromPoint) ;
