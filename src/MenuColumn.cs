@@ -55,7 +55,7 @@ public class MenuColumn : ButtonBar
 
 	public void Activate()
 	{
-		this.state = 1;
+		this.state = ACTIVE;
 	}
 
 	private void Start()
@@ -78,24 +78,24 @@ public class MenuColumn : ButtonBar
 	private void Update()
 	{
 		DateTime now = DateTime.Now;
-		float num = (float)(now - this.lastUpdate).TotalMilliseconds;
+		float elapsed = (float)(now - this.lastUpdate).TotalMilliseconds;
 		this.lastUpdate = now;
 		switch (this.state)
 		{
-		case 1:
+		case ACTIVE:
 		{
-			float num2 = 0f;
+			float pullBack = 0f;
 			// Next position after coasting for this frame's elapsed time at the current speed.
-			float num3 = base.transform.localPosition.y + this.speed * num;
+			float nextY = base.transform.localPosition.y + this.speed * elapsed;
 			// Past the top bound: pull back by 0.5% of the overshoot per millisecond. Beyond 1
 			// unit the column is clamped to 1 unit past the bound and the inertia stops.
-			if (num3 < this.topPoint.y)
+			if (nextY < this.topPoint.y)
 			{
-				num2 = (this.topPoint.y - num3) * 0.005f * num;
-				if (this.topPoint.y - num3 > 1f)
+				pullBack = (this.topPoint.y - nextY) * 0.005f * elapsed;
+				if (this.topPoint.y - nextY > 1f)
 				{
 					this.speed = 0f;
-					num2 = this.topPoint.y - num3 - 1f;
+					pullBack = this.topPoint.y - nextY - 1f;
 				}
 				else
 				{
@@ -104,13 +104,13 @@ public class MenuColumn : ButtonBar
 			}
 			// Same rubber-band rule for the bottom bound. Because this check runs second, it wins
 			// when both bounds are crossed (content shorter than the space).
-			if (num3 > this.bottomPoint.y)
+			if (nextY > this.bottomPoint.y)
 			{
-				num2 = (this.bottomPoint.y - num3) * 0.005f * num;
-				if (this.bottomPoint.y - num3 < -1f)
+				pullBack = (this.bottomPoint.y - nextY) * 0.005f * elapsed;
+				if (this.bottomPoint.y - nextY < -1f)
 				{
 					this.speed = 0f;
-					num2 = this.bottomPoint.y - num3 + 1f;
+					pullBack = this.bottomPoint.y - nextY + 1f;
 				}
 				else
 				{
@@ -118,42 +118,42 @@ public class MenuColumn : ButtonBar
 				}
 			}
 			// z is forced back to 5 here, undoing the z of 20 that SlideOut sets.
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x, num3 + num2, 5f);
+			base.transform.localPosition = new Vector3(base.transform.localPosition.x, nextY + pullBack, 5f);
 			// Friction per millisecond: for example, after 16 ms speed keeps 0.996^16, about 94%.
-			this.speed *= Mathf.Pow(0.996f, num);
+			this.speed *= Mathf.Pow(0.996f, elapsed);
 			break;
 		}
-		case 2:
+		case SLIDING_IN:
 			if (base.transform.localPosition.y > this.topPoint.y)
 			{
 				// Slide-in speed grows with distance to topPoint (200 units adds 1 per ms) and is
 				// capped at 0.06 per ms.
-				float num3 = 0.007f + (base.transform.localPosition.y - this.topPoint.y) / 200f;
-				if (num3 > 0.06f)
+				float slideSpeed = 0.007f + (base.transform.localPosition.y - this.topPoint.y) / 200f;
+				if (slideSpeed > 0.06f)
 				{
-					num3 = 0.06f;
+					slideSpeed = 0.06f;
 				}
-				base.transform.localPosition -= new Vector3(0f, num3 * num, 0f);
+				base.transform.localPosition -= new Vector3(0f, slideSpeed * elapsed, 0f);
 			}
 			else
 			{
 				// The collider is re-enabled only on arrival, so drags and clicks cannot start
 				// mid-slide.
 				base.GetComponent<Collider2D>().enabled = true;
-				this.state = 1;
+				this.state = ACTIVE;
 			}
 			break;
-		case 3:
+		case SLIDING_OUT:
 			if (base.transform.localPosition.y < this.outPoint.y)
 			{
 				// Slide-out moves up toward outPoint, faster the farther it is, with a floor of
 				// 0.001 per ms and no cap.
-				float num3 = 0.001f + (this.outPoint.y - base.transform.localPosition.y) / 200f;
-				base.transform.localPosition -= new Vector3(0f, -num3 * num, 0f);
+				float slideSpeed = 0.001f + (this.outPoint.y - base.transform.localPosition.y) / 200f;
+				base.transform.localPosition -= new Vector3(0f, -slideSpeed * elapsed, 0f);
 			}
 			else
 			{
-				this.state = 4;
+				this.state = NOT_ACTIVE;
 			}
 			break;
 		}
@@ -166,7 +166,7 @@ public class MenuColumn : ButtonBar
 	public void Set(float spaceHeight, float boardHeight, Vector3 outPoint)
 	{
 		this.outPoint = outPoint;
-		this.state = 4;
+		this.state = NOT_ACTIVE;
 		if (spaceHeight > boardHeight)
 		{
 			spaceHeight = boardHeight;
@@ -194,7 +194,7 @@ public class MenuColumn : ButtonBar
 
 	public virtual void SlideIn()
 	{
-		this.state = 2;
+		this.state = SLIDING_IN;
 		base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y, 5f);
 	}
 
@@ -204,7 +204,7 @@ public class MenuColumn : ButtonBar
 		base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y, 20f);
 		base.GetComponent<Collider2D>().enabled = false;
 		this.Deselect();
-		this.state = 3;
+		this.state = SLIDING_OUT;
 	}
 
 	/// <summary>
@@ -215,12 +215,12 @@ public class MenuColumn : ButtonBar
 	{
 		for (int i = 0; i < 10; i++)
 		{
-			GameObject gameObject = GameObject.Find(i + "_Clothe_Gold");
-			gameObject.GetComponent<Renderer>().enabled = ClothesTable.CanYouBuyClothe(i);
-			GameObject gameObject2 = GameObject.Find(i + "_WeaponButon_Gold");
-			gameObject2.GetComponent<Renderer>().enabled = WeaponTable.CanYouBuyWeapon(i);
-			GameObject gameObject3 = GameObject.Find(i + "_StaveButon_Gold");
-			gameObject3.GetComponent<Renderer>().enabled = WeaponTable.CanYouBuyStave(i);
+			GameObject clotheGold = GameObject.Find(i + "_Clothe_Gold");
+			clotheGold.GetComponent<Renderer>().enabled = ClothesTable.CanYouBuyClothe(i);
+			GameObject weaponGold = GameObject.Find(i + "_WeaponButon_Gold");
+			weaponGold.GetComponent<Renderer>().enabled = WeaponTable.CanYouBuyWeapon(i);
+			GameObject staveGold = GameObject.Find(i + "_StaveButon_Gold");
+			staveGold.GetComponent<Renderer>().enabled = WeaponTable.CanYouBuyStave(i);
 		}
 		GameObject.Find("HighlightClothes").GetComponentInChildren<SpriteRenderer>().enabled = ClothesTable.canBuyNewClothe();
 		GameObject.Find("HighlightWeapons").GetComponentInChildren<SpriteRenderer>().enabled = WeaponTable.canYouBuyAnyStaveOrWeapon();
@@ -230,9 +230,9 @@ public class MenuColumn : ButtonBar
 	{
 		if (this.selectedButton != string.Empty)
 		{
-			GameObject gameObject = GameObject.Find(this.selectedButton);
+			GameObject selectedObject = GameObject.Find(this.selectedButton);
 			// 0.9090909 is 1/1.1, undoing the 1.1 scale applied on press.
-			this.ChangeScale(gameObject, 0.9090909f);
+			this.ChangeScale(selectedObject, 0.9090909f);
 			this.selectedButton = string.Empty;
 			this.SelectChanged(this.selectedButton, null);
 		}
@@ -245,7 +245,7 @@ public class MenuColumn : ButtonBar
 
 	private void OnMouseDown()
 	{
-		if (this.State == 1)
+		if (this.State == ACTIVE)
 		{
 			// Drag positions are kept as fractions of screen height, so the drag math does not
 			// depend on resolution.
@@ -261,13 +261,13 @@ public class MenuColumn : ButtonBar
 
 	private void OnMouseDrag()
 	{
-		if (this.State == 1)
+		if (this.State == ACTIVE)
 		{
-			float num = Input.mousePosition.y / BELNODORObject.screenHeight;
+			float mouseY = Input.mousePosition.y / BELNODORObject.screenHeight;
 			// Any pointer movement cancels leftover inertia. The column then follows the pointer
 			// absolutely from the press point: a full screen height maps to 2 × orthographicSize
 			// world units.
-			if (this.firstMouseY != num)
+			if (this.firstMouseY != mouseY)
 			{
 				this.speed = 0f;
 			}
@@ -277,8 +277,8 @@ public class MenuColumn : ButtonBar
 			}
 			if (this.speed == 0f)
 			{
-				float num2 = this.firstY + (num - this.firstMouseY) * Camera.main.orthographicSize * 2f;
-				base.transform.localPosition = new Vector3(base.transform.localPosition.x, num2, base.transform.localPosition.z);
+				float newY = this.firstY + (mouseY - this.firstMouseY) * Camera.main.orthographicSize * 2f;
+				base.transform.localPosition = new Vector3(base.transform.localPosition.x, newY, base.transform.localPosition.z);
 			}
 			else
 			{
@@ -306,13 +306,13 @@ public class MenuColumn : ButtonBar
 		this.locked = false;
 		// Locked when any child whose name contains "Locked" has its sprite visible. The last such
 		// child found decides the result.
-		foreach (Transform item in go.transform)
+		foreach (Transform child in go.transform)
 		{
-			if (item.gameObject.ToString().Contains("Locked"))
+			if (child.gameObject.ToString().Contains("Locked"))
 			{
 				this.locked = false;
-				SpriteRenderer component = item.GetComponent<SpriteRenderer>();
-				if (component.enabled)
+				SpriteRenderer spriteRenderer = child.GetComponent<SpriteRenderer>();
+				if (spriteRenderer.enabled)
 				{
 					this.locked = true;
 				}
@@ -330,8 +330,8 @@ public class MenuColumn : ButtonBar
 		if (!this.locked)
 		{
 			this.buttonDown = true;
-			GameObject gameObject = GameObject.Find("ButtonSoundDown");
-			gameObject.GetComponent<AudioSource>().Play();
+			GameObject sound = GameObject.Find("ButtonSoundDown");
+			sound.GetComponent<AudioSource>().Play();
 			if (this.selectedButton != buttonName)
 			{
 				this.button = GameObject.Find(buttonName);
@@ -345,10 +345,10 @@ public class MenuColumn : ButtonBar
 		this.OnMouseDrag();
 		if (this.buttonDown)
 		{
-			float num = Input.mousePosition.y / BELNODORObject.screenHeight;
+			float mouseY = Input.mousePosition.y / BELNODORObject.screenHeight;
 			// Moving more than 2.5% of the screen height turns the press into a scroll and cancels
 			// the button, undoing its press scale.
-			if (Math.Abs(num - this.firstMouseY) > 0.025f)
+			if (Math.Abs(mouseY - this.firstMouseY) > 0.025f)
 			{
 				if (this.selectedButton != buttonName)
 				{
@@ -375,14 +375,14 @@ public class MenuColumn : ButtonBar
 		{
 			if (!this.locked)
 			{
-				GameObject gameObject = GameObject.Find("ButtonSoundUp");
-				gameObject.GetComponent<AudioSource>().Play();
+				GameObject sound = GameObject.Find("ButtonSoundUp");
+				sound.GetComponent<AudioSource>().Play();
 			}
 			this.buttonDown = false;
 			if (this.selectedButton != string.Empty)
 			{
-				GameObject gameObject2 = GameObject.Find(this.selectedButton);
-				this.ChangeScale(gameObject2, 0.9090909f);
+				GameObject selectedObject = GameObject.Find(this.selectedButton);
+				this.ChangeScale(selectedObject, 0.9090909f);
 			}
 			// Tapping the selected button again deselects it, and SelectChanged then closes the
 			// dialog.
