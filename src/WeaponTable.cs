@@ -46,67 +46,67 @@ public class WeaponTable : MenuColumn
 				this.weaponImages[i].GetComponent<Renderer>().enabled = false;
 			}
 		}
-		string str = _Save.saveData.CurrentEvolution.currentStave + "_StaveButton";
-		string str2 = _Save.saveData.CurrentEvolution.currentWeapon + "_WeaponButton";
-		this.choosenStave.transform.localPosition = GameObject.Find(str).transform.localPosition + new Vector3(0f, 0f, -0.1f);
-		this.choosenWeapon.transform.localPosition = GameObject.Find(str2).transform.localPosition + new Vector3(0f, 0f, -0.1f);
+		string staveButtonName = _Save.saveData.CurrentEvolution.currentStave + "_StaveButton";
+		string weaponButtonName = _Save.saveData.CurrentEvolution.currentWeapon + "_WeaponButton";
+		this.choosenStave.transform.localPosition = GameObject.Find(staveButtonName).transform.localPosition + new Vector3(0f, 0f, -0.1f);
+		this.choosenWeapon.transform.localPosition = GameObject.Find(weaponButtonName).transform.localPosition + new Vector3(0f, 0f, -0.1f);
 		for (int j = 0; j < 10; j++)
 		{
-			GameObject gameObject = GameObject.Find(j + "_StaveButton_Disable");
-			GameObject gameObject2 = GameObject.Find(j + "_StaveButton_Up1");
-			GameObject gameObject3 = GameObject.Find(j + "_StaveButton_Up2");
-			GameObject gameObject4 = GameObject.Find(j + "_StaveButton_Up3");
-			GameObject gameObject5 = GameObject.Find(j + "_WeaponButton_Disable");
-			GameObject gameObject6 = GameObject.Find(j + "_WeaponButton_Up1");
-			GameObject gameObject7 = GameObject.Find(j + "_WeaponButton_Up2");
-			GameObject gameObject8 = GameObject.Find(j + "_WeaponButton_Up3");
+			GameObject staveDisable = GameObject.Find(j + "_StaveButton_Disable");
+			GameObject staveUp1 = GameObject.Find(j + "_StaveButton_Up1");
+			GameObject staveUp2 = GameObject.Find(j + "_StaveButton_Up2");
+			GameObject staveUp3 = GameObject.Find(j + "_StaveButton_Up3");
+			GameObject weaponDisable = GameObject.Find(j + "_WeaponButton_Disable");
+			GameObject weaponUp1 = GameObject.Find(j + "_WeaponButton_Up1");
+			GameObject weaponUp2 = GameObject.Find(j + "_WeaponButton_Up2");
+			GameObject weaponUp3 = GameObject.Find(j + "_WeaponButton_Up3");
 			// A level of 0 or lower shows the disabled overlay. Levels 2, 3 and 4 show the
 			// matching Up marker, and level 1 shows none. When disabled, the Up markers keep their
 			// previous state.
 			if (_Save.saveData.CurrentEvolution.staves[j] <= 0)
 			{
-				gameObject.GetComponent<Renderer>().enabled = true;
+				staveDisable.GetComponent<Renderer>().enabled = true;
 			}
 			else
 			{
-				gameObject.GetComponent<Renderer>().enabled = false;
-				gameObject2.GetComponent<Renderer>().enabled = false;
-				gameObject3.GetComponent<Renderer>().enabled = false;
-				gameObject4.GetComponent<Renderer>().enabled = false;
+				staveDisable.GetComponent<Renderer>().enabled = false;
+				staveUp1.GetComponent<Renderer>().enabled = false;
+				staveUp2.GetComponent<Renderer>().enabled = false;
+				staveUp3.GetComponent<Renderer>().enabled = false;
 				if (_Save.saveData.CurrentEvolution.staves[j] == 2)
 				{
-					gameObject2.GetComponent<Renderer>().enabled = true;
+					staveUp1.GetComponent<Renderer>().enabled = true;
 				}
 				else if (_Save.saveData.CurrentEvolution.staves[j] == 3)
 				{
-					gameObject3.GetComponent<Renderer>().enabled = true;
+					staveUp2.GetComponent<Renderer>().enabled = true;
 				}
 				else if (_Save.saveData.CurrentEvolution.staves[j] == 4)
 				{
-					gameObject4.GetComponent<Renderer>().enabled = true;
+					staveUp3.GetComponent<Renderer>().enabled = true;
 				}
 			}
 			if (_Save.saveData.CurrentEvolution.weapons[j] <= 0)
 			{
-				gameObject5.GetComponent<Renderer>().enabled = true;
+				weaponDisable.GetComponent<Renderer>().enabled = true;
 			}
 			else
 			{
-				gameObject6.GetComponent<Renderer>().enabled = false;
-				gameObject7.GetComponent<Renderer>().enabled = false;
-				gameObject8.GetComponent<Renderer>().enabled = false;
-				gameObject5.GetComponent<Renderer>().enabled = false;
+				weaponUp1.GetComponent<Renderer>().enabled = false;
+				weaponUp2.GetComponent<Renderer>().enabled = false;
+				weaponUp3.GetComponent<Renderer>().enabled = false;
+				weaponDisable.GetComponent<Renderer>().enabled = false;
 				if (_Save.saveData.CurrentEvolution.weapons[j] == 2)
 				{
-					gameObject6.GetComponent<Renderer>().enabled = true;
+					weaponUp1.GetComponent<Renderer>().enabled = true;
 				}
 				else if (_Save.saveData.CurrentEvolution.weapons[j] == 3)
 				{
-					gameObject7.GetComponent<Renderer>().enabled = true;
+					weaponUp2.GetComponent<Renderer>().enabled = true;
 				}
 				else if (_Save.saveData.CurrentEvolution.weapons[j] == 4)
 				{
-					gameObject8.GetComponent<Renderer>().enabled = true;
+					weaponUp3.GetComponent<Renderer>().enabled = true;
 				}
 			}
 		}
@@ -119,15 +119,15 @@ public class WeaponTable : MenuColumn
 		// and their colliders turn off while locked.
 		for (int i = 1; i < 10; i++)
 		{
-			GameObject gameObject = GameObject.Find(i + "_StaveButton");
-			GameObject gameObject2 = gameObject.transform.FindChild("Locked").gameObject;
-			GameObject gameObject3 = GameObject.Find(i + "_WeaponButton");
-			GameObject gameObject4 = gameObject3.transform.FindChild("Locked").gameObject;
-			bool flag = _Save.saveData.CurrentEvolution.clothes[i] <= 0;
-			gameObject4.GetComponent<Renderer>().enabled = flag;
-			gameObject3.GetComponent<BoxCollider2D>().enabled = !flag;
-			gameObject2.GetComponent<Renderer>().enabled = flag;
-			gameObject.GetComponent<BoxCollider2D>().enabled = !flag;
+			GameObject staveButton = GameObject.Find(i + "_StaveButton");
+			GameObject staveLock = staveButton.transform.FindChild("Locked").gameObject;
+			GameObject weaponButton = GameObject.Find(i + "_WeaponButton");
+			GameObject weaponLock = weaponButton.transform.FindChild("Locked").gameObject;
+			bool locked = _Save.saveData.CurrentEvolution.clothes[i] <= 0;
+			weaponLock.GetComponent<Renderer>().enabled = locked;
+			weaponButton.GetComponent<BoxCollider2D>().enabled = !locked;
+			staveLock.GetComponent<Renderer>().enabled = locked;
+			staveButton.GetComponent<BoxCollider2D>().enabled = !locked;
 		}
 	}
 
@@ -135,20 +135,20 @@ public class WeaponTable : MenuColumn
 	{
 		// Buying raises the item level by one and also equips it. The price depends on the current
 		// level, so level 0 means buying and higher levels mean upgrading.
-		int type = (!Item.Contains("Stave")) ? 1 : 0;
+		int type = (!Item.Contains("Stave")) ? WEAPON : STAVE;
 		int number = int.Parse(Item.Remove(1));
-		if (type == 0)
+		if (type == STAVE)
 		{
-			int equipmentPoint = Points.GetEquipmentPoint(number, _Save.saveData.CurrentEvolution.staves[number], Equipment.Stave, Property.Price);
-			if (_Save.saveData.CurrentEvolution.Gold >= equipmentPoint)
+			int price = Points.GetEquipmentPoint(number, _Save.saveData.CurrentEvolution.staves[number], Equipment.Stave, Property.Price);
+			if (_Save.saveData.CurrentEvolution.Gold >= price)
 			{
-				_Save.saveData.CurrentEvolution.Gold -= equipmentPoint;
+				_Save.saveData.CurrentEvolution.Gold -= price;
 				_Save.saveData.CurrentEvolution.staves[number]++;
 				_Save.saveData.CurrentEvolution.currentStave = number;
 				_Save.Save();
 				MenuDialog.DialogOut();
-				GameObject gameObject = GameObject.Find(Item);
-				Button button = gameObject.GetComponent<Button>();
+				GameObject itemObject = GameObject.Find(Item);
+				Button button = itemObject.GetComponent<Button>();
 				button.PlayEffect();
 				Chamber.UpdateMaterials();
 				this.StartUp();
@@ -161,17 +161,17 @@ public class WeaponTable : MenuColumn
 		}
 		else
 		{
-			int equipmentPoint2 = Points.GetEquipmentPoint(number, _Save.saveData.CurrentEvolution.weapons[number], Equipment.Weapon, Property.Price);
-			if (_Save.saveData.CurrentEvolution.Gold >= equipmentPoint2)
+			int price = Points.GetEquipmentPoint(number, _Save.saveData.CurrentEvolution.weapons[number], Equipment.Weapon, Property.Price);
+			if (_Save.saveData.CurrentEvolution.Gold >= price)
 			{
-				_Save.saveData.CurrentEvolution.Gold -= equipmentPoint2;
+				_Save.saveData.CurrentEvolution.Gold -= price;
 				_Save.saveData.CurrentEvolution.weapons[number]++;
 				_Save.saveData.CurrentEvolution.currentWeapon = number;
 				_Save.Save();
 				MenuDialog.DialogOut();
-				GameObject gameObject2 = GameObject.Find(Item);
-				Button button2 = gameObject2.GetComponent<Button>();
-				button2.PlayEffect();
+				GameObject itemObject = GameObject.Find(Item);
+				Button button = itemObject.GetComponent<Button>();
+				button.PlayEffect();
 				Chamber.UpdateMaterials();
 				this.StartUp();
 				MenuColumn.ShowGold();
@@ -185,45 +185,44 @@ public class WeaponTable : MenuColumn
 
 	public static bool CanYouBuyStave(int i)
 	{
-		bool flag = _Save.saveData.CurrentEvolution.clothes[i] == 0;
-		int equipmentPoint = Points.GetEquipmentPoint(i, _Save.saveData.CurrentEvolution.staves[i], Equipment.Stave, Property.Price);
+		bool locked = _Save.saveData.CurrentEvolution.clothes[i] == 0;
+		int price = Points.GetEquipmentPoint(i, _Save.saveData.CurrentEvolution.staves[i], Equipment.Stave, Property.Price);
 		// Level 4 is the maximum and cannot be bought again.
-		bool result = _Save.saveData.CurrentEvolution.Gold >= equipmentPoint && _Save.saveData.CurrentEvolution.staves[i] != 4 && !flag;
+		bool result = _Save.saveData.CurrentEvolution.Gold >= price && _Save.saveData.CurrentEvolution.staves[i] != 4 && !locked;
 		return result;
 	}
 
 	public static bool CanYouBuyWeapon(int i)
 	{
-		bool flag = _Save.saveData.CurrentEvolution.clothes[i] == 0;
-		int equipmentPoint = Points.GetEquipmentPoint(i, _Save.saveData.CurrentEvolution.weapons[i], Equipment.Weapon, Property.Price);
-		bool result = _Save.saveData.CurrentEvolution.Gold >= equipmentPoint && _Save.saveData.CurrentEvolution.weapons[i] != 4 && !flag;
+		bool locked = _Save.saveData.CurrentEvolution.clothes[i] == 0;
+		int price = Points.GetEquipmentPoint(i, _Save.saveData.CurrentEvolution.weapons[i], Equipment.Weapon, Property.Price);
+		bool result = _Save.saveData.CurrentEvolution.Gold >= price && _Save.saveData.CurrentEvolution.weapons[i] != 4 && !locked;
 		return result;
 	}
 
 	public static bool canYouBuyAnyStaveOrWeapon()
 	{
-		int num = 0;
+		int slot = 0;
 		// Checks only the highest slot whose clothe is owned, falling back to slot 0.
 		for (int i = 1; i < 10; i++)
 		{
-			num = ((_Save.saveData.CurrentEvolution.clothes[i] != 0) ? i : num);
+			slot = ((_Save.saveData.CurrentEvolution.clothes[i] != 0) ? i : slot);
 		}
-		return WeaponTable.CanYouBuyStave(num) || WeaponTable.CanYouBuyWeapon(num);
+		return WeaponTable.CanYouBuyStave(slot) || WeaponTable.CanYouBuyWeapon(slot);
 	}
 
 	protected override void ShowDialog(string buttonName, GameObject button)
 	{
 		int number = int.Parse(buttonName.Remove(1));
-		int num = (!buttonName.Contains("Stave")) ? 1 : 0;
+		int itemType = (!buttonName.Contains("Stave")) ? WEAPON : STAVE;
 		// Selecting an owned item equips it immediately and saves, before the dialog opens.
-		if (num == 0 && _Save.saveData.CurrentEvolution.staves[number] != 0)
+		if (itemType == STAVE && _Save.saveData.CurrentEvolution.staves[number] != 0)
 		{
-			GameObject[] array = this.staveImages;
 			int i = 0;
-			while (i < array.Length)
+			while (i < this.staveImages.Length)
 			{
-				GameObject gameObject = array[i];
-				gameObject.GetComponent<Renderer>().enabled = false;
+				GameObject image = this.staveImages[i];
+				image.GetComponent<Renderer>().enabled = false;
 				i++;
 			}
 			this.choosenStave.transform.localPosition = button.transform.localPosition + new Vector3(0f, 0f, -0.1f);
@@ -231,14 +230,13 @@ public class WeaponTable : MenuColumn
 			_Save.saveData.CurrentEvolution.currentStave = number;
 			_Save.Save();
 		}
-		if (num == 1 && _Save.saveData.CurrentEvolution.weapons[number] != 0)
+		if (itemType == WEAPON && _Save.saveData.CurrentEvolution.weapons[number] != 0)
 		{
-			GameObject[] array2 = this.weaponImages;
 			int j = 0;
-			while (j < array2.Length)
+			while (j < this.weaponImages.Length)
 			{
-				GameObject gameObject2 = array2[j];
-				gameObject2.GetComponent<Renderer>().enabled = false;
+				GameObject image = this.weaponImages[j];
+				image.GetComponent<Renderer>().enabled = false;
 				j++;
 			}
 			this.choosenWeapon.transform.localPosition = button.transform.localPosition + new Vector3(0f, 0f, -0.1f);
@@ -248,31 +246,31 @@ public class WeaponTable : MenuColumn
 		}
 		int type = 0;
 		string name = string.Empty;
-		int zoom;
+		int level;
 		WizardAbility wizardAbility;
-		if (num == 0)
+		if (itemType == STAVE)
 		{
 			wizardAbility = Points.GetEquipmentAbilities(Equipment.Stave, number, _Save.saveData.CurrentEvolution.staves[number], false);
 			name = number + "_DialogEquipment_Stave";
-			zoom = _Save.saveData.CurrentEvolution.staves[number];
+			level = _Save.saveData.CurrentEvolution.staves[number];
 		}
 		else
 		{
 			wizardAbility = Points.GetEquipmentAbilities(Equipment.Weapon, number, _Save.saveData.CurrentEvolution.weapons[number], false);
 			name = number + "_DialogEquipment_Weapon";
-			zoom = _Save.saveData.CurrentEvolution.weapons[number];
+			level = _Save.saveData.CurrentEvolution.weapons[number];
 		}
 		// Dialog type: 1 means not owned (buy), 0 means maxed, 2 means upgradable.
-		switch (zoom)
+		switch (level)
 		{
 		case 0:
-			type = 1;
+			type = MenuDialog.GET_IT;
 			break;
 		case 4:
-			type = 0;
+			type = MenuDialog.NO_BUTTON;
 			break;
 		default:
-			type = 2;
+			type = MenuDialog.UPGRADE;
 			break;
 		}
 		MenuDialog.ShowEquipmentDialog(this, buttonName, type, name, wizardAbility.name, wizardAbility.text1, wizardAbility.text2, wizardAbility.text3, wizardAbility.price, wizardAbility.maxHP, wizardAbility.strength, wizardAbility.magic, wizardAbility.armor, false);
