@@ -25,40 +25,39 @@ public class UpdadeTable : MenuColumn
 		this.Fenrir = GameObject.Find("Fenrir");
 		// The "+" badge shows counts 3 to 9 using clock sprites, capped at 9. The two ball sprites
 		// cover one and two stars.
-		int num = Mathf.Min(9, Evolution.FreeStars);
-		bool flag = num > 2;
-		this.Ball_.renderer.enabled = flag;
-		if (flag)
+		int badgeCount = Mathf.Min(9, Evolution.FreeStars);
+		bool showBadge = badgeCount > 2;
+		this.Ball_.renderer.enabled = showBadge;
+		if (showBadge)
 		{
-			this.Ball_.GetComponent<SpriteRenderer>().sprite = (Resources.Load("clock" + num, typeof(Sprite)) as Sprite);
+			this.Ball_.GetComponent<SpriteRenderer>().sprite = (Resources.Load("clock" + badgeCount, typeof(Sprite)) as Sprite);
 		}
 		this.HighlightWiz = GameObject.Find("Upgrades").transform.FindChild("Highlight").FindChild("HighlightSprite").gameObject;
 		this.HighlightWiz.GetComponent<Renderer>().enabled = Evolution.IsSomethingUpgradable();
 		this.Ball2.GetComponent<Renderer>().enabled = (Evolution.FreeStars >= 2);
 		this.Ball1.GetComponent<Renderer>().enabled = (Evolution.FreeStars >= 1);
-		this.Fenrir.GetComponent<Renderer>().enabled = Evolution.IsAbilityUnlocked(16);
-		foreach (Transform transform in base.transform)
+		this.Fenrir.GetComponent<Renderer>().enabled = Evolution.IsAbilityUnlocked(Evolution.FENRIR);
+		foreach (Transform child in base.transform)
 		{
-			GameObject gameObject = transform.gameObject;
-			int num2 = UpdadeTable.beginNumber(gameObject);
-			if (num2 >= 0)
+			GameObject upgradeButton = child.gameObject;
+			int index = UpdadeTable.beginNumber(upgradeButton);
+			if (index >= 0)
 			{
-				bool flag2 = this.isLocked(gameObject);
-				if (flag2)
+				if (this.isLocked(upgradeButton))
 				{
-					gameObject.GetComponent<SpriteRenderer>().sprite = (Resources.Load("Ability_Locked", typeof(Sprite)) as Sprite);
+					upgradeButton.GetComponent<SpriteRenderer>().sprite = (Resources.Load("Ability_Locked", typeof(Sprite)) as Sprite);
 				}
 				else
 				{
-					int num3 = _Save.saveData.CurrentEvolution.upgrades[num2];
-					foreach (Transform transform2 in gameObject.transform)
+					int level = _Save.saveData.CurrentEvolution.upgrades[index];
+					foreach (Transform star in upgradeButton.transform)
 					{
-						int num4 = UpdadeTable.beginNumber(transform2.gameObject);
-						if (num4 >= 0)
+						int starNumber = UpdadeTable.beginNumber(star.gameObject);
+						if (starNumber >= 0)
 						{
 							// Star k is lit when 1 <= k <= the current upgrade level. A star child
 							// numbered 0 is always unlit.
-							transform2.GetComponent<SpriteRenderer>().sprite = ((num4 > 0 && num4 <= num3) ? ((Sprite)Resources.Load("UpgradeStar1", typeof(Sprite))) : ((Sprite)Resources.Load("UpgradeStar0", typeof(Sprite))));
+							star.GetComponent<SpriteRenderer>().sprite = ((starNumber > 0 && starNumber <= level) ? ((Sprite)Resources.Load("UpgradeStar1", typeof(Sprite))) : ((Sprite)Resources.Load("UpgradeStar0", typeof(Sprite))));
 						}
 					}
 				}
@@ -125,20 +124,20 @@ public class UpdadeTable : MenuColumn
 	protected override void ShowDialog(string buttonName, GameObject button)
 	{
 		string s = (buttonName.IndexOf('_') != 1) ? buttonName.Remove(2) : buttonName.Remove(1);
-		int num = int.Parse(s);
-		Upgrade upgrade = Evolution.getUpgrade(num);
-		bool flag = _Save.saveData.CurrentEvolution.upgrades[num] < Evolution.getUpgrade(num).maxValue;
+		int index = int.Parse(s);
+		Upgrade upgrade = Evolution.getUpgrade(index);
+		bool upgradable = _Save.saveData.CurrentEvolution.upgrades[index] < Evolution.getUpgrade(index).maxValue;
 		int type;
-		if (!flag)
+		if (!upgradable)
 		{
-			type = 0;
+			type = MenuDialog.NO_BUTTON;
 		}
 		else
 		{
-			type = 2;
+			type = MenuDialog.UPGRADE;
 		}
 		// Dialog type 0 means fully upgraded and 2 means still upgradable. Upgrades with index 23
 		// or lower get a 1.7 picture scale.
-		MenuDialog.ShowUpgradeDialog(this, buttonName, type, upgrade.Picture, upgrade.Name, upgrade.Txt1, upgrade.Txt2, upgrade.Txt3, 1, (num <= 23) ? 1.7f : 1f);
+		MenuDialog.ShowUpgradeDialog(this, buttonName, type, upgrade.Picture, upgrade.Name, upgrade.Txt1, upgrade.Txt2, upgrade.Txt3, 1, (index <= 23) ? 1.7f : 1f);
 	}
 }
