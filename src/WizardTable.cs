@@ -58,18 +58,18 @@ public class WizardTable : MenuColumn
 	public override void SlideIn()
 	{
 		base.SlideIn();
-		int num = (int)_Save.saveData.CurrentEvolution.EXP;
+		int exp = (int)_Save.saveData.CurrentEvolution.EXP;
 		int level = _Save.saveData.CurrentEvolution.Level;
 		int currentClothe = _Save.saveData.CurrentEvolution.currentClothe;
 		int currentStave = _Save.saveData.CurrentEvolution.currentStave;
 		int currentWeapon = _Save.saveData.CurrentEvolution.currentWeapon;
-		int num2 = _Save.saveData.CurrentEvolution.clothes[currentClothe];
-		int num3 = _Save.saveData.CurrentEvolution.staves[currentStave];
-		int num4 = _Save.saveData.CurrentEvolution.weapons[currentWeapon];
+		int clotheLevel = _Save.saveData.CurrentEvolution.clothes[currentClothe];
+		int staveLevel = _Save.saveData.CurrentEvolution.staves[currentStave];
+		int weaponLevel = _Save.saveData.CurrentEvolution.weapons[currentWeapon];
 		// Digits are grouped by thousands with spaces, for example 12345 becomes "12 345 xp" and 7
 		// "7 xp". The ',' in the format is the group marker and is replaced afterwards.
-		string text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:#,0}", num);
-		this.XP.text = text.Replace(',', ' ') + " xp";
+		string expText = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:#,0}", exp);
+		this.XP.text = expText.Replace(',', ' ') + " xp";
 		this.Level.text = "Level: " + level;
 		// A value of 0 or lower is taken to mean there is no next level, and shows "-".
 		if (_Save.saveData.CurrentEvolution.getNextLevelMin() > 0)
@@ -80,7 +80,7 @@ public class WizardTable : MenuColumn
 		{
 			this.NextLev.text = "Next Level: -";
 		}
-		WizardAbility ability = Points.GetAbility(level, -1, currentClothe, num2, currentWeapon, num4, currentStave, num3);
+		WizardAbility ability = Points.GetAbility(level, -1, currentClothe, clotheLevel, currentWeapon, weaponLevel, currentStave, staveLevel);
 		this.HP.text = ((int)ability.maxHP).ToString();
 		this.Magic.text = ((int)ability.magic).ToString();
 		this.Strength.text = ((int)ability.strength).ToString();
@@ -88,14 +88,14 @@ public class WizardTable : MenuColumn
 		this.Clothe.text = Points.GetEquipmentAbilities(Equipment.Clothe, currentClothe, 0, false).name.ToUpper().Replace("HIGH ", string.Empty);
 		this.Stave.text = Points.GetEquipmentAbilities(Equipment.Stave, currentStave, 0, false).name.ToUpper();
 		this.Weapon.text = Points.GetEquipmentAbilities(Equipment.Weapon, currentWeapon, 0, false).name.ToUpper().Replace("ORIGINAL ", string.Empty);
-		this.ClotheLev.text = "LVL " + num2;
-		this.StaveLev.text = "LVL " + num3;
-		this.WeaponLev.text = "LVL " + num4;
-		string text2 = "WizardTable_";
+		this.ClotheLev.text = "LVL " + clotheLevel;
+		this.StaveLev.text = "LVL " + staveLevel;
+		this.WeaponLev.text = "LVL " + weaponLevel;
+		string spritePrefix = "WizardTable_";
 		// Sprite IDs are offset by type: staves 0 to 9, clothes +10, weapons +20, zero-padded to 4
 		// digits. For example, weapon 3 loads "WizardTable_0023".
-		this.StaveClothe.sprite = (Resources.Load(text2 + (currentClothe + 10).ToString("D4"), typeof(Sprite)) as Sprite);
-		this.StaveSprite.sprite = (Resources.Load(text2 + currentStave.ToString("D4"), typeof(Sprite)) as Sprite);
-		this.StaveWeapon.sprite = (Resources.Load(text2 + (currentWeapon + 20).ToString("D4"), typeof(Sprite)) as Sprite);
+		this.StaveClothe.sprite = (Resources.Load(spritePrefix + (currentClothe + 10).ToString("D4"), typeof(Sprite)) as Sprite);
+		this.StaveSprite.sprite = (Resources.Load(spritePrefix + currentStave.ToString("D4"), typeof(Sprite)) as Sprite);
+		this.StaveWeapon.sprite = (Resources.Load(spritePrefix + (currentWeapon + 20).ToString("D4"), typeof(Sprite)) as Sprite);
 	}
 }
