@@ -169,8 +169,8 @@ public class ClothesTable : MenuColumn
     protected override void ShowDialog(String buttonName, GameObject button)
     {
         int i = int.Parse(buttonName.Remove(1));
-        int Evolution = _Save.saveData.CurrentEvolution.clothes[i];
-        WizardAbility Description = Points.GetEquipmentAbilities(Equipment.Clothe, i, Evolution, false);
+        int level = _Save.saveData.CurrentEvolution.clothes[i];
+        WizardAbility Description = Points.GetEquipmentAbilities(Equipment.Clothe, i, level, false);
         
         // Update if we not showing "new lootgear" button
         if (_Save.saveData.CurrentEvolution.clothes[i] != 0)
@@ -183,19 +183,19 @@ public class ClothesTable : MenuColumn
 
         // Dialog button mode: 1 for buy at level 0, 0 for no purchase at max level 4, and 2 for
         // upgrade otherwise.
-        int Level;
-        switch (Evolution)
+        int type;
+        switch (level)
         {
             case 0:
-                Level = 1;
+                type = MenuDialog.GET_IT;
                 break;
             case 4:
-                Level = 0;
+                type = MenuDialog.NO_BUTTON;
                 break;
             default:
-                Level = 2;
+                type = MenuDialog.UPGRADE;
                 break;
         }
-        MenuDialog.ShowEquipmentDialog(this, buttonName, Level, "DialogEquipment " + Description.name, Description.name, Description.text1, Description.text2, Description.text3, Description.price, Description.maxHP, Description.strength, Description.magic, Description.armor, true);
+        MenuDialog.ShowEquipmentDialog(this, buttonName, type, "DialogEquipment " + Description.name, Description.name, Description.text1, Description.text2, Description.text3, Description.price, Description.maxHP, Description.strength, Description.magic, Description.armor, true);
     }
 }
