@@ -81,55 +81,55 @@ public class AchivementTable : MenuColumn
     {
         switch (achivementNum)
         {
-            case 0:
+            case GameHistory.ACHI_BEAT_GIMLI:
                 return achievementBeatGimli;
-            case 2:
+            case GameHistory.ACHI_GOOD_COMPANION:
                 return achievementGoodCompanion;
-            case 1:
+            case GameHistory.ACHI_TIM:
                 return achievementSomeCallMeTim;
-            case 12:
+            case GameHistory.ACHI_TAKE_WHAT_YA_CAN:
                 return achievementTakeWhatYeCan;
-            case 11:
+            case GameHistory.ACHI_GOOD_BORGIA:
                 return achievementABorgia;
-            case 3:
+            case GameHistory.ACHI_COIN_COLLECTOR:
                 return achievementCoinCollector;
-            case 4:
+            case GameHistory.ACHI_VULCAN:
                 return achievementVulcan;
-            case 5:
+            case GameHistory.ACHI_RIPLEY:
                 return achievementLikeRipley;
-            case 6:
+            case GameHistory.ACHI_THE_DOC:
                 return achievementTheDoc;
-            case 7:
+            case GameHistory.ACHI_OPPENHEIMER:
                 return achievementOppenheimer;
-            case 13:
+            case GameHistory.ACHI_THE_BAD_GUY:
                 return achievementTheBadGuy;
-            case 14:
+            case GameHistory.ACHI_ITS_ALIVE:
                 return achievementItsAlive;
-            case 16:
+            case GameHistory.ACHI_HUMAN_OR_WOLF:
                 return achievementHumanOrWolf;
-            case 18:
+            case GameHistory.ACHI_HIPPOCRATES:
                 return achievementHippocrates;
-            case 19:
+            case GameHistory.ACHI_HEAR_ME_ROAR:
                 return achievementHearMeRoar;
-            case 25:
+            case GameHistory.ACHI_OTP_75_PERCENT:
                 return achievementDegree;
-            case 26:
+            case GameHistory.ACHI_OTP_50_PERCENT:
                 return achievementSilverDegree;
-            case 27:
+            case GameHistory.ACHI_OTP_35_PERCENT:
                 return achievementGoldDegree;
-            case 28:
+            case GameHistory.ACHI_OTP_25_PERCENT:
                 return achievementSilverMedal;
-            case 29:
+            case GameHistory.ACHI_OTP_15_PERCENT:
                 return achievementGoldMedal;
-            case 30:
+            case GameHistory.ACHI_OTP_10_PERCENT:
                 return achievementSilverGlober;
-            case 31:
+            case GameHistory.ACHI_OTP_5_PERCENT:
                 return achievementGoldenGlobet;
-            case 32:
+            case GameHistory.ACHI_OTP_3_PERCENT:
                 return achievementKeyOfTheGame;
-            case 33:
+            case GameHistory.ACHI_OTP_2_PERCENT:
                 return achievementLaurels;
-            case 34:
+            case GameHistory.ACHI_OTP_1_PERCENT:
                 return achievementCrown;
         }
         return String.Empty;
@@ -245,7 +245,7 @@ public class AchivementTable : MenuColumn
  
         // Achievement 19 shows its points divided by 100, so 12345 is shown as 123. The current
         // value is capped at 999 for display.
-        MenuDialog.ShowAchivementDialog(this, buttonName, achivement.name, achivement.picture, Mathf.Min(999, ach == 19 ? achivement.currentPoint / 100 : achivement.currentPoint), ach == 19 ? achivement.minimumPoint / 100 : achivement.minimumPoint, achivement.shortText1, achivement.shortText2, achivement.text1, achivement.text2, achivement.text3);
+        MenuDialog.ShowAchivementDialog(this, buttonName, achivement.name, achivement.picture, Mathf.Min(999, ach == GameHistory.ACHI_HEAR_ME_ROAR ? achivement.currentPoint / 100 : achivement.currentPoint), ach == GameHistory.ACHI_HEAR_ME_ROAR ? achivement.minimumPoint / 100 : achivement.minimumPoint, achivement.shortText1, achivement.shortText2, achivement.text1, achivement.text2, achivement.text3);
     }
 
     //------------------------------------------------
@@ -297,12 +297,12 @@ public class AchivementTable : MenuColumn
                 cacelled = false;
                 // Argument 2 opens the achievements UI after upload, 1 opens rankings, and 0 only
                 // signs in.
-                SingIn(2);
+                SingIn(ACHIVEMENTS);
             }
             else if (buttonName == "RankingsButton")
             {
                 cacelled = false;
-                SingIn(1);
+                SingIn(RANKINGS);
             }
                     
             else if (buttonName == "SignInOutButton")            
@@ -317,7 +317,7 @@ public class AchivementTable : MenuColumn
                 }
                 else
                 {
-                    SingIn(0);
+                    SingIn(NON);
                 }
             }
         }
@@ -464,34 +464,34 @@ public class AchivementTable : MenuColumn
                 // tier. For example, below 1% unlocks all of 25 to 34.
                 if (percent < 75.0) 
                 { 
-                    _Save.saveData.CurrentGameHistory.SetAchivementValue(25, 1, false);
+                    _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OTP_75_PERCENT, 1, false);
                     if (percent < 50.0) 
                     { 
-                        _Save.saveData.CurrentGameHistory.SetAchivementValue(26, 1, false);
+                        _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OTP_50_PERCENT, 1, false);
                         if (percent < 35.0) 
                         { 
-                            _Save.saveData.CurrentGameHistory.SetAchivementValue(27, 1, false);
+                            _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OTP_35_PERCENT, 1, false);
                             if (percent < 25.0) 
                             { 
-                                _Save.saveData.CurrentGameHistory.SetAchivementValue(28, 1, false);
+                                _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OTP_25_PERCENT, 1, false);
                                 if (percent < 15.0) 
                                 { 
-                                    _Save.saveData.CurrentGameHistory.SetAchivementValue(29, 1, false);
+                                    _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OTP_15_PERCENT, 1, false);
                                     if (percent < 10.0) 
                                     { 
-                                        _Save.saveData.CurrentGameHistory.SetAchivementValue(30, 1, false);
+                                        _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OTP_10_PERCENT, 1, false);
                                         if (percent < 5.0) 
                                         { 
-                                            _Save.saveData.CurrentGameHistory.SetAchivementValue(31, 1, false);
+                                            _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OTP_5_PERCENT, 1, false);
                                             if (percent < 3.0) 
                                             { 
-                                                _Save.saveData.CurrentGameHistory.SetAchivementValue(32, 1, false);
+                                                _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OTP_3_PERCENT, 1, false);
                                                 if (percent < 2.0) 
                                                 { 
-                                                    _Save.saveData.CurrentGameHistory.SetAchivementValue(33, 1, false);
+                                                    _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OTP_2_PERCENT, 1, false);
                                                     if (percent < 1.0) 
                                                     { 
-                                                        _Save.saveData.CurrentGameHistory.SetAchivementValue(34, 1, false);
+                                                        _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OTP_1_PERCENT, 1, false);
                                                     } 
                                                 }
                                             }
@@ -545,11 +545,11 @@ public class AchivementTable : MenuColumn
                 }
             }
             // Show the leaderboard or achievements panel
-            if (reason == 1)
+            if (reason == RANKINGS)
             {
                 Social.ShowLeaderboardUI();
             }
-            else if (reason == 2)
+            else if (reason == ACHIVEMENTS)
             {
                 Social.ShowAchievementsUI();
             }
