@@ -50,7 +50,7 @@ public class Chamber : ButtonBar
     {
         base.Start();
         GameObject.Find("TransferTop").GetComponent<TransferScreen>().StartUp();
-        selectedMenu = 0;
+        selectedMenu = MAIN_TITLE;
         clothesSelected = GameObject.Find("ClothesSelected").GetComponent<SpriteRenderer>();
         upgradesSelected = GameObject.Find("UpgradesSelected").GetComponent<SpriteRenderer>();
         weaponsSelected = GameObject.Find("WeaponSelected").GetComponent<SpriteRenderer>();
@@ -210,8 +210,8 @@ public class Chamber : ButtonBar
             {
                 case RIGHTWALK:
                     Wizard.transform.localPosition = new Vector3(Wizard.transform.localPosition.x + 0.008f, 0, -1.5f);
-                    if (((Wizard.transform.localPosition.x > 1.12f) && (Wizard.transform.localPosition.x <= 1.128f) && (_Save.saveData.CurrentEvolution.upgrades[16] > 0)) ||
-                        ((Wizard.transform.localPosition.x > 1.35f) && (Wizard.transform.localPosition.x <= 1.358f) && (_Save.saveData.CurrentEvolution.upgrades[16] == 0)))
+                    if (((Wizard.transform.localPosition.x > 1.12f) && (Wizard.transform.localPosition.x <= 1.128f) && (_Save.saveData.CurrentEvolution.upgrades[Evolution.FENRIR] > 0)) ||
+                        ((Wizard.transform.localPosition.x > 1.35f) && (Wizard.transform.localPosition.x <= 1.358f) && (_Save.saveData.CurrentEvolution.upgrades[Evolution.FENRIR] == 0)))
                     {
                         if (UnityEngine.Random.Range(1, 3) == 1)
                         {
