@@ -31,15 +31,15 @@ public class MenuButtonBar : ButtonBar
         {
             // We pushed the settings button
             GameObject goDialog = GameObject.Find("Dialog");
-            MenuBigDialog menuDialog = (MenuBigDialog) goDialog.GetComponent<MenuBigDialog>();
-            menuDialog.DialogSlideIn(1);
+            MenuBigDialog menuDialog = goDialog.GetComponent<MenuBigDialog>();
+            menuDialog.DialogSlideIn(MenuBigDialog.SETTINGS);
         }
         else if (buttonName.Equals("ShopButton"))
         {
             // We pushed the shop button
             GameObject goDialog = GameObject.Find("Dialog");
-            MenuBigDialog menuDialog = (MenuBigDialog) goDialog.GetComponent<MenuBigDialog>();
-            menuDialog.DialogSlideIn(2);
+            MenuBigDialog menuDialog = goDialog.GetComponent<MenuBigDialog>();
+            menuDialog.DialogSlideIn(MenuBigDialog.STORE);
         }
         else if (buttonName.Equals("ExitButton"))
         {
@@ -76,7 +76,7 @@ public class MenuButtonBar : ButtonBar
     {
         // Only acts while menu 8 is selected. MenuRight animator state 2 shows the minus text and
         // state 3 hides it.
-        if (Chamber.selectedMenu == 8)
+        if (Chamber.selectedMenu == Chamber.LEVELS_MENU)
         {
             bool showMinusText = LevelSelectCube.Unlocked() || (_Save.saveData.isDemo && !LevelSelectCube.InDemoGame());
             GameObject GOright = GameObject.Find("MenuRight");

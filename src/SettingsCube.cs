@@ -366,10 +366,10 @@ public class SettingsCube : MonoBehaviour
 				}
 				break;
 			case 3:
-				GameObject.Find("Dialog").GetComponent<MenuBigDialog>().DialogSlideIn(4);
+				GameObject.Find("Dialog").GetComponent<MenuBigDialog>().DialogSlideIn(MenuBigDialog.CHANGE_SLOT);
 				break;
 			case 4:
-				GameObject.Find("Dialog").GetComponent<MenuBigDialog>().DialogSlideIn(1);
+				GameObject.Find("Dialog").GetComponent<MenuBigDialog>().DialogSlideIn(MenuBigDialog.SETTINGS);
 				break;
 		}
 	}
