@@ -6,9 +6,9 @@ public class DifficultySelection : ButtonBar {
     // Use this for initialization
     void Start()
     {
-        if (_Save.saveData.CurrentGameHistory.otherDatas[1] == true || _Save.saveData.CurrentStages.AllStar > 0)
+        if (_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_SETTED] == true || _Save.saveData.CurrentStages.AllStar > 0)
         {
-            _Save.saveData.CurrentGameHistory.otherDatas[1] = true;
+            _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_SETTED] = true;
             GameObject.Find("Chamber").GetComponent<Chamber>().StartCoroutine(Chamber.BeginCoroutine());
             Destroy(this.gameObject);
         }
@@ -46,8 +46,8 @@ public class DifficultySelection : ButtonBar {
     {
         if (buttonName == "SelectDifficultyButton")
         {
-            _Save.saveData.CurrentGameHistory.otherDatas[1] = true;
-            _Save.saveData.CurrentGameHistory.otherDatas[2] = veteran;
+            _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_SETTED] = true;
+            _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] = veteran;
             _Save.Save();
             GameObject.Find("SelectDifficultyButton").transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
             GameObject.Find("Chamber").GetComponent<Chamber>().StartCoroutine(Chamber.BeginCoroutine());

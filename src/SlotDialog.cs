@@ -157,7 +157,7 @@ public class SlotDialog : ButtonBar
 					GameObject.Find("Slot"+i+"New").GetComponent<Renderer>().enabled = false;
 					
 					GameObject.Find("Slot"+i+"StarText").GetComponent<TextMesh>().text = all.ToString();
-					GameObject.Find("Slot"+i+"DifficultyText").GetComponent<TextMesh>().text = _Save.saveData.GetGameHistory(i).otherDatas[2] ? "veteran" : "standard";
+					GameObject.Find("Slot"+i+"DifficultyText").GetComponent<TextMesh>().text = _Save.saveData.GetGameHistory(i).otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] ? "veteran" : "standard";
 					
 					GameObject.Find("Slot"+i+"StarText").GetComponent<Renderer>().enabled = true;
 					GameObject.Find("Slot"+i+"DifficultyText").GetComponent<Renderer>().enabled = true;
