@@ -110,9 +110,8 @@ public class MenuBigDialog : ButtonBar
 				campaignButton.GetComponent<BoxCollider2D> ().enabled = enabled;
 				musicBarButton.GetComponent<ScrollBar> ().SetValue (_Save.saveData.Music);   
 				soundBarButton.GetComponent<ScrollBar> ().SetValue (_Save.saveData.Sounds);
-				bool enVib = enabled;
-				BELNODORObject.SetEnableWidthChildren(GameObject.Find("MobileSettings"), enVib);
-				if(enVib){
+				BELNODORObject.SetEnableWidthChildren(GameObject.Find("MobileSettings"), enabled);
+				if(enabled){
 					GameObject.Find ("showInfoChecked").renderer.enabled = _Save.saveData.showInfo;
 					GameObject.Find ("vibrateChecked").renderer.enabled = _Save.saveData.vibrate;
 				}
