@@ -43,13 +43,13 @@ public class EnemiesTable : MenuColumn
             {    
                 // The enemies flag is true once the enemy has been met, so this value is true when
                 // the overlay should stay visible.
-                bool unlocked = !_Save.saveData.CurrentGameHistory.enemies[enemy];
+                bool locked = !_Save.saveData.CurrentGameHistory.enemies[enemy];
                 foreach(Transform trackChiled in track.transform)
                 {
                     GameObject obj = trackChiled.gameObject;
                     if (obj.ToString().Contains("Locked"))
                     {
-                        if (unlocked) obj.GetComponent<Renderer>().enabled = true;
+                        if (locked) obj.GetComponent<Renderer>().enabled = true;
                         else obj.GetComponent<Renderer>().enabled = false;
                     }
                 }
