@@ -8,7 +8,7 @@ public class Button : MonoBehaviour {
 	void Start () {
         // The realName is the part of the object's ToString text before the first space. This
         // assumes the text contains a space. Without one, IndexOf returns -1 and Remove throws.
-        string tempName = ((UnityEngine.Object)gameObject).ToString();
+        string tempName = gameObject.ToString();
         realName = tempName.Remove(tempName.IndexOf(' '));
         if (buttonBar == null)
         {
@@ -62,7 +62,7 @@ public class Button : MonoBehaviour {
         int counter = 0;
         try
         {
-            ((UnityEngine.Object)parent.gameObject.GetComponent<ButtonBar>()).ToString();
+            parent.gameObject.GetComponent<ButtonBar>().ToString();
             return parent.gameObject.GetComponent<ButtonBar>();
 
         }
