@@ -29,11 +29,11 @@ public class WizardTable : MenuColumn
 
 	private TextMesh WeaponLev;
 
-	private SpriteRenderer StaveClothe;
+	private SpriteRenderer ClotheSprite;
 
 	private SpriteRenderer StaveSprite;
 
-	private SpriteRenderer StaveWeapon;
+	private SpriteRenderer WeaponSprite;
 
 	public override void StartUp()
 	{
@@ -50,9 +50,9 @@ public class WizardTable : MenuColumn
 		this.ClotheLev = GameObject.Find("WizardTableClotheLevel").GetComponent<TextMesh>();
 		this.StaveLev = GameObject.Find("WizardTableStaveLevel").GetComponent<TextMesh>();
 		this.WeaponLev = GameObject.Find("WizardTableWeaponLevel").GetComponent<TextMesh>();
-		this.StaveClothe = GameObject.Find("WizardTableClotheImage").GetComponent<SpriteRenderer>();
+		this.ClotheSprite = GameObject.Find("WizardTableClotheImage").GetComponent<SpriteRenderer>();
 		this.StaveSprite = GameObject.Find("WizardTableStaveImege").GetComponent<SpriteRenderer>();
-		this.StaveWeapon = GameObject.Find("WizardTableWeaponImage").GetComponent<SpriteRenderer>();
+		this.WeaponSprite = GameObject.Find("WizardTableWeaponImage").GetComponent<SpriteRenderer>();
 	}
 
 	public override void SlideIn()
@@ -94,8 +94,8 @@ public class WizardTable : MenuColumn
 		string spritePrefix = "WizardTable_";
 		// Sprite IDs are offset by type: staves 0 to 9, clothes +10, weapons +20, zero-padded to 4
 		// digits. For example, weapon 3 loads "WizardTable_0023".
-		this.StaveClothe.sprite = (Resources.Load(spritePrefix + (currentClothe + 10).ToString("D4"), typeof(Sprite)) as Sprite);
+		this.ClotheSprite.sprite = (Resources.Load(spritePrefix + (currentClothe + 10).ToString("D4"), typeof(Sprite)) as Sprite);
 		this.StaveSprite.sprite = (Resources.Load(spritePrefix + currentStave.ToString("D4"), typeof(Sprite)) as Sprite);
-		this.StaveWeapon.sprite = (Resources.Load(spritePrefix + (currentWeapon + 20).ToString("D4"), typeof(Sprite)) as Sprite);
+		this.WeaponSprite.sprite = (Resources.Load(spritePrefix + (currentWeapon + 20).ToString("D4"), typeof(Sprite)) as Sprite);
 	}
 }
