@@ -138,9 +138,9 @@ public class AchivementTable : MenuColumn
     /// <summary>
     /// Takes a 1-based stage number. Numbers outside 1 to 7 give an empty string.
     /// </summary>
-    private static String GetLeaderboardID(int achivementNum)
+    private static String GetLeaderboardID(int stage)
     {
-        switch (achivementNum)
+        switch (stage)
         {
             case 1:
                 return leaderboardStage1Toplist;
