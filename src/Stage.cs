@@ -117,11 +117,11 @@ public class Stage : MonoBehaviour
 
 		if (GamePlace.Mode == GameMode.NORMAL) {
 			Normal(second);
-            if (GamePlace.endTime < 0) _Save.saveData.CurrentGameHistory.SetAchivementValue(4, second);
+            if (GamePlace.endTime < 0) _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_VULCAN, second);
 		}
 		else if (GamePlace.Mode == GameMode.CHALLENGE) {
 			Challenge(second);
-            if (GamePlace.endTime < 0) _Save.saveData.CurrentGameHistory.SetAchivementValue(4, second);
+            if (GamePlace.endTime < 0) _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_VULCAN, second);
         }
 		else if (GamePlace.Mode == GameMode.TRAINING) {
 
@@ -215,9 +215,9 @@ public class Stage : MonoBehaviour
 			if (_Save.saveData.CurrentEvolution.Level >= 10 && second > 35) {
 				int randomSpawn = Random.Range(0, 300 - (3 * _Save.saveData.CurrentEvolution.Level));
 				if (randomSpawn == 1) { 
-                    PersonAbility ability = PersonAbility.GetPersonAbility(22);
+                    PersonAbility ability = PersonAbility.GetPersonAbility(Person.FAUN);
 					ability.maxHP = Wizard.Abilities.maxHP / 15;
-					Person.StartNewPerson(22, ability);
+					Person.StartNewPerson(Person.FAUN, ability);
 				}
 			}
 		}
