@@ -40,7 +40,7 @@ class Stage1
 			Stage.Normal(second + 40);
 		}
 		else if(second == 180) {
-			Person.StartNewChampion(3);
+			Person.StartNewChampion(Person.ELITE_MERCENARY);
 		}
 	}
 	
@@ -89,7 +89,7 @@ class Stage1
 			case TutorialEvent.JOIN_DONE:
 				joinCounter++;
 				if (joinCounter == 1) {
-					Person.StartNewPerson(-4, 250);
+					Person.StartNewPerson(Person.SCARECROW, 250);
 					GemFrame.setTutorialHand(new GemPosition(4,2));
 				} else if(joinCounter == 2) {
 					GemFrame.setTutorialHand(new GemPosition(6,1));
@@ -111,9 +111,9 @@ class Stage1
 					// "brown7".
 					tmp.sprite = Resources.Load("brown"+(10-p2Join),typeof(Sprite)) as Sprite;
 					if(p2Join == 10) {
-						Person.StartNewPerson(-4, 100);
-						Person.StartNewPerson(-4, 175);
-						Person.StartNewChampion(-4, 250);
+						Person.StartNewPerson(Person.SCARECROW, 100);
+						Person.StartNewPerson(Person.SCARECROW, 175);
+						Person.StartNewChampion(Person.SCARECROW, 250);
 						GameObject.Find ("Stage1TutorialText").renderer.enabled = false;
 						GameObject.Find ("Stage1TutorialNum").renderer.enabled = false;
 						GemFrame.tutorialJoin = false;
@@ -133,10 +133,10 @@ class Stage1
 				switch(enemyType) {
 					case(1):
 						GemFrame.setTutorialArrow(new GemPosition(6,2), new GemPosition(7,1));
-						PersonAbility pa1 = PersonAbility.GetPersonAbility(-4);
+						PersonAbility pa1 = PersonAbility.GetPersonAbility(Person.SCARECROW);
 						pa1.maxHP = 10;
 						pa1.weight = 50;
-						Person.StartNewPerson(-4, true, 75, pa1);
+						Person.StartNewPerson(Person.SCARECROW, true, 75, pa1);
 						break;
 					case(2):
 						GemFrame.setTutorialArrow(new GemPosition(7,1), new GemPosition(3,1));
@@ -217,35 +217,35 @@ class Stage1
 	private static IEnumerator ManyEnemyCourutine1() {
 		PersonAbility[] pas = new PersonAbility[5];
 		for(int i = 0; i < pas.Length; i++) {
-			pas[i] = PersonAbility.GetPersonAbility(-4);
+			pas[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
 			pas[i].maxHP = i == 4 ? 1 : 3;
 			pas[i].weight = 100;
 		}
 		yield return new WaitForSeconds(2.5f);
-		Person.StartNewPerson(-4, true, 70, pas[0]);
+		Person.StartNewPerson(Person.SCARECROW, true, 70, pas[0]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 110, pas[1]);
+		Person.StartNewPerson(Person.SCARECROW, true, 110, pas[1]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 150, pas[2]);
+		Person.StartNewPerson(Person.SCARECROW, true, 150, pas[2]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 190, pas[3]);
+		Person.StartNewPerson(Person.SCARECROW, true, 190, pas[3]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 230, pas[4]);
+		Person.StartNewPerson(Person.SCARECROW, true, 230, pas[4]);
 	}
 	
 	private static IEnumerator ManyEnemyCourutine2() {
 		PersonAbility[] pas = new PersonAbility[3];
 		for(int i = 0; i < pas.Length; i++) {
-			pas[i] = PersonAbility.GetPersonAbility(-4);
+			pas[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
 			// With three entries the index never reaches 4, so every enemy here gets 3 HP.
 			pas[i].maxHP = i == 4 ? 1 : 3;
 			pas[i].weight = 5;
 		}
-		Person.StartNewPerson(-4, true, 120, pas[0]);
+		Person.StartNewPerson(Person.SCARECROW, true, 120, pas[0]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 160, pas[1]);
+		Person.StartNewPerson(Person.SCARECROW, true, 160, pas[1]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 200, pas[2]);		
+		Person.StartNewPerson(Person.SCARECROW, true, 200, pas[2]);		
 	}
 	
 	/// <summary>
@@ -282,7 +282,7 @@ class Stage1
 	
 	public static List<int> getEnemyList()
 	{
-		return new List<int> {0, 1, 2, 3};
+		return new List<int> {Person.GOBLIN, Person.ORC, Person.MERCENARY, Person.ELITE_MERCENARY};
 	}
 	
 	public static void Restart() {

@@ -15,21 +15,21 @@ class Stage10
 	{	
 		// The only challenge spawn is one champion at second 5.
 		if(second == 5)
-			Person.StartNewChampion(3);
+			Person.StartNewChampion(Person.ELITE_MERCENARY);
 	}
 	
 	public static void Tutorial(TutorialEvent e, object parameter) {
 		switch (e) {
 			// Every completed join spawns a champion.
 			case TutorialEvent.JOIN_DONE:
-				Person.StartNewChampion(0);
+				Person.StartNewChampion(Person.GOBLIN);
 				break;
 		}
 	}	
 	
 	public static List<int> getEnemyList()
 	{
-		return new List<int> {0, 1, 2, 3};
+		return new List<int> {Person.GOBLIN, Person.ORC, Person.MERCENARY, Person.ELITE_MERCENARY};
 	}
 	
 	public static void Restart() {

@@ -27,7 +27,7 @@ class Stage2
 		// Unlike Stage1, the normal wave runs unshifted for the whole challenge.
 		Stage.Normal(second);
 		if(second == 150) {
-			Person.StartNewChampion(7);
+			Person.StartNewChampion(Person.EXECUTIONER);
 		}
 	}
 	
@@ -60,9 +60,9 @@ class Stage2
 				// Three 70 HP enemies placed 10 apart, at 190, 200 and 210.
 				PersonAbility[] pa = new PersonAbility[3];
 				for(int i = 0; i < pa.Length; i++) {
-					pa[i] = PersonAbility.GetPersonAbility(-4);
+					pa[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
 					pa[i].maxHP = 70;
-					Person.StartNewPerson(-4, true, 190 + i*10, pa[i]);
+					Person.StartNewPerson(Person.SCARECROW, true, 190 + i*10, pa[i]);
 				}
 				break;
 			case TutorialEvent.JOIN_DETECTED:
@@ -133,7 +133,7 @@ class Stage2
 						break;
 					case(2):
 						// The first fireball may have killed every scarecrow; the second needs one to meet.
-						Person.StartNewPerson(-4, 200);
+						Person.StartNewPerson(Person.SCARECROW, 200);
 						break;
 					case(3):
 						GemFrame.setTutorialHand(new GemPosition(4,2));
@@ -164,7 +164,7 @@ class Stage2
 						foreach(Person comp in GamePlace.enemies.GetComponentsInChildren<Person>()) {
 							comp.actualHP = 0;
 						}
-						Person.StartNewPerson(4, 60);
+						Person.StartNewPerson(Person.GIANT_WASP_SPIDER, 60);
 						break;
 				}
 				break;
@@ -245,18 +245,18 @@ class Stage2
 	private static IEnumerator ManyEnemyCourutine() {
 		PersonAbility[] pas = new PersonAbility[6];
 		for(int i = 0; i < pas.Length; i++) {
-			pas[i] = PersonAbility.GetPersonAbility(-4);
+			pas[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
 			pas[i].maxHP = 25;
 			pas[i].weight = 25;
 			// Enemies come 0.15 s apart at 60, 100, ... 260, then a champion at 300.
 			yield return new WaitForSeconds(.15f);
-			Person.StartNewPerson(-4, true, 60 + i * 40, pas[i]);
+			Person.StartNewPerson(Person.SCARECROW, true, 60 + i * 40, pas[i]);
 		}
 		yield return new WaitForSeconds(.15f);
-		PersonAbility pa = PersonAbility.GetPersonAbility(-4);
+		PersonAbility pa = PersonAbility.GetPersonAbility(Person.SCARECROW);
 		pa.maxHP = 25;
 		pa.weight = 25;
-		Person.StartNewChampion(-4, 300, pa);
+		Person.StartNewChampion(Person.SCARECROW, 300, pa);
 	}	
 	
 	public static IEnumerator FreshGems() {
@@ -286,6 +286,6 @@ class Stage2
 
 	public static List<int> getEnemyList()
 	{
-		return new List<int> {4, 6, 7};
+		return new List<int> {Person.GIANT_WASP_SPIDER, Person.BLOOD_SHAMAN, Person.EXECUTIONER};
 	}
 }

@@ -39,7 +39,7 @@ class Stage3
 		}
 		Stage.Normal(second);
 		if(second == 310) {
-			Person.StartNewChampion(9);
+			Person.StartNewChampion(Person.ARCHER);
 		}
 	}
 	
@@ -96,8 +96,8 @@ class Stage3
 						GameObject.Find("NewSpell3").renderer.enabled = true;
 						break;
 					case(15):
-						PersonAbility pa = PersonAbility.GetPersonAbility(-4);
-						Person.StartNewChampion(-4, 300, pa);
+						PersonAbility pa = PersonAbility.GetPersonAbility(Person.SCARECROW);
+						Person.StartNewChampion(Person.SCARECROW, 300, pa);
 						break;
 				}
 				break;
@@ -222,27 +222,27 @@ class Stage3
 	private static IEnumerator ManyEnemyCourutine1() {
 		PersonAbility[] pas = new PersonAbility[3];
 		for(int i = 0; i < pas.Length; i++) {
-			pas[i] = PersonAbility.GetPersonAbility(-4);
+			pas[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
 			pas[i].maxHP = 100;
 			pas[i].weight = 45;
 			yield return new WaitForSeconds(.15f);
-			Person.StartNewPerson(-4, true, 60 + i * 40, pas[i]);
+			Person.StartNewPerson(Person.SCARECROW, true, 60 + i * 40, pas[i]);
 		}
 	}
 	
 	private static IEnumerator ManyEnemyCourutine2() {
 		PersonAbility[] pas = new PersonAbility[4];
 		for(int i = 0; i < pas.Length; i++) {
-			pas[i] = PersonAbility.GetPersonAbility(-4);
+			pas[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
 			// The last of four enemies has 1000 HP and the others 100; both branches below spawn
 			// it the same way.
 			pas[i].maxHP = pas.Length - 1 == i ? 1000 : 100;
 			pas[i].weight = 45;
 			yield return new WaitForSeconds(.15f);
 			if(pas.Length - 1 == i) {
-				Person.StartNewPerson(-4, true, 180 + i * 40, pas[i]);
+				Person.StartNewPerson(Person.SCARECROW, true, 180 + i * 40, pas[i]);
 			} else {
-				Person.StartNewPerson(-4, true, 180 + i * 40, pas[i]);
+				Person.StartNewPerson(Person.SCARECROW, true, 180 + i * 40, pas[i]);
 			}
 		}		
 	}
@@ -267,7 +267,7 @@ class Stage3
 	
 	public static List<int> getEnemyList()
 	{
-		return new List<int> {8, 9, 10};
+		return new List<int> {Person.BAT, Person.ARCHER, Person.RAT};
 	}
 	
 	public static void Restart() {

@@ -21,7 +21,7 @@ class Stage4
 		// The challenge runs the normal wave schedule 50 seconds ahead.
 		Stage.Normal(second+50);
 		if(second == 250) {
-			Person.StartNewChampion(3);
+			Person.StartNewChampion(Person.ELITE_MERCENARY);
 		}
 	}
 	
@@ -46,9 +46,9 @@ class Stage4
 					GemTable.OnlySpell = 9;
 					PersonAbility[] pas = new PersonAbility[5];
 					for(int i = 0; i < pas.Length; i++) {
-						pas[i] = PersonAbility.GetPersonAbility(-4);
+						pas[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
 						pas[i].maxHP = 100;
-						Person.StartNewPerson(-4, true, 215 + 25*i, pas[i]);
+						Person.StartNewPerson(Person.SCARECROW, true, 215 + 25*i, pas[i]);
 					}
 				}
 				break;
@@ -60,10 +60,10 @@ class Stage4
 				break;
 			case TutorialEvent.START_SPELL:
 				if((int)parameter == 11) {
-					PersonAbility pa = PersonAbility.GetPersonAbility(13);
+					PersonAbility pa = PersonAbility.GetPersonAbility(Person.SKELETON);
 					pa.minSpeed = 25;
 					pa.maxSpeed = 25;
-					Person.StartNewChampion(13, 180, pa);
+					Person.StartNewChampion(Person.SKELETON, 180, pa);
 					GameObject.Find("NewSpell5").renderer.enabled = false;
 				}
 				break;
@@ -88,7 +88,7 @@ class Stage4
 	
 	public static List<int> getEnemyList()
 	{
-		return new List<int> {13, 14, 15, 12};
+		return new List<int> {Person.SKELETON, Person.SKELETON_KNIGHT, Person.SANDWORM, Person.EFREETI};
 	}
 	
 	public static void Restart() {

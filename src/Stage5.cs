@@ -13,7 +13,7 @@ class Stage5  {
 	/// </summary>
 	public static void Challenge(int second) {
 		Stage.Normal(second + 85);
-		if (second == 130) Person.StartNewChampion(20);
+		if (second == 130) Person.StartNewChampion(Person.CAPTAIN_BILL);
 	}
 	
 	
@@ -52,11 +52,11 @@ class Stage5  {
 			case TutorialEvent.START_SPELL:
 				// The parameter must be a boxed int, or the cast throws.
 				if ((int) parameter == 10) {
-					PersonAbility ability = PersonAbility.GetPersonAbility(21);
+					PersonAbility ability = PersonAbility.GetPersonAbility(Person.BOMBER_MAN);
 					// Equal minimum and maximum speed gives this champion a fixed speed of 75.
 					ability.minSpeed = 75f;
 					ability.maxSpeed = 75f;
-					Person.StartNewChampion(21, 360f, ability);
+					Person.StartNewChampion(Person.BOMBER_MAN, 360f, ability);
 					GameObject.Find("NewSpell7").renderer.enabled = false;
 				}
 				break;
@@ -66,7 +66,7 @@ class Stage5  {
 	}
 	
 	public static List<int> getEnemyList(){
-		return new List<int>(new int[] {18, 17, 19, 20, 21});
+		return new List<int>(new int[] {Person.JIM, Person.JACK, Person.JOHN, Person.CAPTAIN_BILL, Person.BOMBER_MAN});
 	}
 	
 	public static void Restart(){

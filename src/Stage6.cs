@@ -9,7 +9,7 @@ class Stage6  {
 	/// </summary>
 	public static void Challenge(int second) {
 		Stage.Normal(second + 55);
-		if (second == 110) Person.StartNewChampion(24);
+		if (second == 110) Person.StartNewChampion(Person.DRUID);
 	}
 	/// <summary>
 	/// Phase 1 is the lock lesson. Phase 2 spawns practice enemies until spell 13 is cast. Phase 3
@@ -45,11 +45,11 @@ class Stage6  {
 				// the stage to phase 3.
 				if ((int) parameter % 3 == 0 && phase == 2) {
 					
-					PersonAbility ability = PersonAbility.GetPersonAbility(25);
+					PersonAbility ability = PersonAbility.GetPersonAbility(Person.SHADOW_LION);
 					ability.minSpeed = 75f;
 					ability.maxSpeed = 75f;
 					ability.tutorialRun = true;
-					Person.StartNewPerson(25, ability);
+					Person.StartNewPerson(Person.SHADOW_LION, ability);
 				}
 					
 				break;
@@ -61,10 +61,10 @@ class Stage6  {
 				break;
 			case TutorialEvent.START_SPELL:
 				if ((int) parameter == 13) {
-					PersonAbility ability = PersonAbility.GetPersonAbility(-4);
+					PersonAbility ability = PersonAbility.GetPersonAbility(Person.SCARECROW);
 					ability.minSpeed = 0f;
 					ability.maxSpeed = 0f;
-					Person.StartNewChampion(-4, 175f, ability);
+					Person.StartNewChampion(Person.SCARECROW, 175f, ability);
 					
 					GameObject.Find("NewSpell8").renderer.enabled = false;
 					phase = 3;
@@ -91,7 +91,7 @@ class Stage6  {
 	}
 	
 	public static List<int> getEnemyList(){
-		return new List<int>(new int[] {26, 23, 25, 24});
+		return new List<int>(new int[] {Person.WHITE_BAT, Person.DARK_ELF, Person.SHADOW_LION, Person.DRUID});
 	}
 	
 	public static void Restart(){

@@ -11,7 +11,7 @@ class Stage7  {
 	private static int stageLoaded = 0;
 	public static void Challenge(int second) {
 		Stage.Normal(second + 85);
-		if (second == 150) Person.StartNewChampion(28);
+		if (second == 150) Person.StartNewChampion(Person.SOUL_SHAMAN);
 	}
 	private static int gemsLoaded = 0;
 	private static int kills = 0;
@@ -32,19 +32,19 @@ class Stage7  {
 				frame.StartCoroutine(frame.ShowGemsFirst());
 				GameObject.Find("NewSpell9").renderer.enabled = true;
 				
-				PersonAbility ability = PersonAbility.GetPersonAbility(3);
+				PersonAbility ability = PersonAbility.GetPersonAbility(Person.ELITE_MERCENARY);
 				ability.minSpeed = 0f;
 				ability.maxSpeed = 0f;
 				ability.maxHP = 50f;
 				ability.strength = 5f;
 				// Zero speed keeps these targets in place while the player learns spell 12.
-				Person.StartNewPerson(3, true, 240f, ability);
-				PersonAbility ab = PersonAbility.GetPersonAbility(0);
+				Person.StartNewPerson(Person.ELITE_MERCENARY, true, 240f, ability);
+				PersonAbility ab = PersonAbility.GetPersonAbility(Person.GOBLIN);
 				ab.minSpeed = 0f;
 				ab.maxSpeed = 0f;
 				ab.maxHP = 50f;
 				ab.strength = 5f;
-				Person.StartNewPerson(0, true, 280f, ab);
+				Person.StartNewPerson(Person.GOBLIN, true, 280f, ab);
 				}
 			
 				break;
@@ -68,10 +68,10 @@ class Stage7  {
             kills++;
 				// The check is exactly 2, so the champion spawns once. Later kills pass over it.
 				if (kills == 2) {
-					PersonAbility ability = PersonAbility.GetPersonAbility(27);
+					PersonAbility ability = PersonAbility.GetPersonAbility(Person.VIKING_WARIOR);
 					ability.maxHP = 20f;
 					ability.strength = 10f;
-					Person.StartNewChampion(27, 370f, ability);
+					Person.StartNewChampion(Person.VIKING_WARIOR, 370f, ability);
 					GameObject.Find("NewSpell9").renderer.enabled = false;
 				}
 				break;
@@ -79,7 +79,7 @@ class Stage7  {
 	}
 	
 	public static List<int> getEnemyList(){
-		return new List<int>(new int[] {27, 29, 28});
+		return new List<int>(new int[] {Person.VIKING_WARIOR, Person.VIKING_GUARDIAN, Person.SOUL_SHAMAN});
 	}
 	
 	public static void Restart(){

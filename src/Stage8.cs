@@ -9,7 +9,7 @@ class Stage8  {
 	/// </summary>
 	public static void Challenge(int second) {
 		if (second == 5) {
-            Person.StartNewChampion(3);
+            Person.StartNewChampion(Person.ELITE_MERCENARY);
 		}
 	}
 	public static void Tutorial(TutorialEvent e, object parameter){
@@ -41,7 +41,7 @@ class Stage8  {
 				break;
 			case TutorialEvent.JOIN_DONE:
 				GemFrame.StopTutorial();
-				Person.StartNewChampion(-4, 200);
+				Person.StartNewChampion(Person.SCARECROW, 200);
 				break;
 			case TutorialEvent.GEM_ADDED_TO_TABLE:
 				break;
@@ -53,7 +53,7 @@ class Stage8  {
 	}
 	
 	public static List<int> getEnemyList(){
-		return new List<int>(new int[] {0, 1, 2, 3});
+		return new List<int>(new int[] {Person.GOBLIN, Person.ORC, Person.MERCENARY, Person.ELITE_MERCENARY});
 	}
 	
 	public static void Restart(){

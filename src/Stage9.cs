@@ -4,13 +4,13 @@ class Stage9  {
 	public const int LOOP9 = 400;
 	public static void Normal(int second) {
 		// At second 0, and every 20 seconds, both the type 33 and the type 34 enemy spawn.
-		if (second % 10 == 0) Person.StartNewPerson(33);
-		if (second % 20 == 0) Person.StartNewPerson(34);
+		if (second % 10 == 0) Person.StartNewPerson(Person.DEMENTOR);
+		if (second % 20 == 0) Person.StartNewPerson(Person.DOOM_DRAGON);
 	}
 	public static void Challenge(int second) {
         if (second == 5)
         {
-            Person.StartNewChampion(3);
+            Person.StartNewChampion(Person.ELITE_MERCENARY);
         }
 	}
 	public static void Tutorial(TutorialEvent e, object parameter){
@@ -39,7 +39,7 @@ class Stage9  {
 			case TutorialEvent.JOIN_DONE:
 				GemFrame.StopTutorial();
 				// The champion appears only after the guided join is done.
-				Person.StartNewChampion(-4, 200);
+				Person.StartNewChampion(Person.SCARECROW, 200);
 				break;
 			case TutorialEvent.GEM_ADDED_TO_TABLE:
 				break;
@@ -51,7 +51,7 @@ class Stage9  {
 	}
 	
 	public static List<int> getEnemyList(){
-		return new List<int>(new int[] {0, 1, 2, 3});
+		return new List<int>(new int[] {Person.GOBLIN, Person.ORC, Person.MERCENARY, Person.ELITE_MERCENARY});
 	}
 	
 	public static void Restart(){
