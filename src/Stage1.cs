@@ -63,7 +63,7 @@ class Stage1
 						// Fixed 4x13 board: fire gems at (1,8) and (2,3..5), the rest alternating
 						// by (i + j) parity in a checkerboard.
 						bool fire = i == 1 && j == 8 || i == 2 && (j == 3 || j == 4 || j == 5);
-						gi[i,j] = new GemInfo(fire ? 2 : (i + j) % 2 == 1 ? 4 : 1, 1);
+						gi[i,j] = new GemInfo(fire ? Gem.FIRE : (i + j) % 2 == 1 ? Gem.AIR : Gem.WATER, 1);
 					}
 				}
 				gemFrame.FillGemFrame(gi);
@@ -196,22 +196,22 @@ class Stage1
 			jsg++;
 			switch(jsg) {
 				case(1):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(2):
-					return new GemInfo(1, 1);
+					return new GemInfo(Gem.WATER, 1);
 				case(4):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(6):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(7):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(16):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(17):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 			}
 		}
-        return new GemInfo(up ? 4 : 1, 1);
+        return new GemInfo(up ? Gem.AIR : Gem.WATER, 1);
 	}
 	
 	private static IEnumerator ManyEnemyCourutine1() {
@@ -258,7 +258,7 @@ class Stage1
 				bool fire = i == 3 && j == 5 || i == 2 && j == 5 || i == 2 && j == 6 || i == 1 && j == 5;
 				GemInfo gi;
 				if(prog == 1)
-					gi = new GemInfo(air ? 4 : fire ? 2 : (i + j) % 2 == 1 ? 4 : 1, air ? 1 : (i == 2 && j == 5) ? 4 : 1);
+					gi = new GemInfo(air ? Gem.AIR : fire ? Gem.FIRE : (i + j) % 2 == 1 ? Gem.AIR : Gem.WATER, air ? 1 : (i == 2 && j == 5) ? 4 : 1);
 				else
 					gi = new GemInfo(GemFrame.SimpleGem, 1);
 				bool stop = true;

@@ -44,7 +44,7 @@ class Stage2
 					for(int j = 0; j < 13; j++) {
 						bool fire = i == 1 && (j == 6 || j == 10) || i == 2 && (j >= 3 && j <= 9);
 						bool simple = i == 1 && j == 8;
-						gi[i,j] = new GemInfo(fire ? 2 : simple ? 4 : (i + j) % 2 == 1 ? 4 : 1, 1);
+						gi[i,j] = new GemInfo(fire ? Gem.FIRE : simple ? Gem.AIR : (i + j) % 2 == 1 ? Gem.AIR : Gem.WATER, 1);
 					}
 				}
 				GemFrame gemFrame = GameObject.Find("GemFrame").GetComponent<GemFrame>();
@@ -202,44 +202,44 @@ class Stage2
 			switch(jsg) {
 				case(4):
 				case(5):
-					return new GemInfo(4, 1);
+					return new GemInfo(Gem.AIR, 1);
 				case(6):
-					return new GemInfo(2, 1);
+					return new GemInfo(Gem.FIRE, 1);
 				case(7):
-					return new GemInfo(4, 1);
+					return new GemInfo(Gem.AIR, 1);
 				case(8):
 				case(9):
-					return new GemInfo(2, 1);
+					return new GemInfo(Gem.FIRE, 1);
 				case(10):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(11):
-					return new GemInfo(2, 1);
+					return new GemInfo(Gem.FIRE, 1);
 				case(12):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(13):
-					return new GemInfo(2, 1);
+					return new GemInfo(Gem.FIRE, 1);
 				case(14):
 				case(15):
 				case(16):
-					return new GemInfo(5, 1);
+					return new GemInfo(Gem.SOUL, 1);
 				case(17):
-					return new GemInfo(2, 1);
+					return new GemInfo(Gem.FIRE, 1);
 				case(18):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(19):
-					return new GemInfo(5, 1);
+					return new GemInfo(Gem.SOUL, 1);
 				case(20):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(23):
-					return new GemInfo(2, 1);
+					return new GemInfo(Gem.FIRE, 1);
 				case(26):
 				case(27):
 				case(28):
 				case(29):
-					return new GemInfo(5, 1);
+					return new GemInfo(Gem.SOUL, 1);
 			}
 		}
-        return new GemInfo(up ? 4 : 1, 1);
+        return new GemInfo(up ? Gem.AIR : Gem.WATER, 1);
 	}
 	
 	private static IEnumerator ManyEnemyCourutine() {

@@ -62,7 +62,7 @@ class Stage3
 						bool earth = i == 2 && j == 6;
 						// Cell order matters: electric beats bonus, and bonus beats earth, where
 						// they overlap.
-						gi[i,j] = new GemInfo(electric ? 1 : bonus ? 5 : earth ? 2 : (i + j) % 2 == 1 ? 2 : 3, 1);
+						gi[i,j] = new GemInfo(electric ? Gem.WATER : bonus ? Gem.SOUL : earth ? Gem.FIRE : (i + j) % 2 == 1 ? Gem.FIRE : Gem.EARTH, 1);
 					}
 				}
 				GemFrame gemFrame = GameObject.Find("GemFrame").GetComponent<GemFrame>();
@@ -194,7 +194,7 @@ class Stage3
 				case(10):
 				case(11):
 				case(12):
-					return new GemInfo(1, 1);
+					return new GemInfo(Gem.WATER, 1);
 				case(17):
 				case(22):
 				case(23):
@@ -205,18 +205,18 @@ class Stage3
 				case(28):
 				case(29):
 				case(30):
-					return new GemInfo(5, 1);
+					return new GemInfo(Gem.SOUL, 1);
 				case(42):
-					return new GemInfo(4, 1);
+					return new GemInfo(Gem.AIR, 1);
 				case(45):
-					return new GemInfo(11, 1);
+					return new GemInfo(Gem.SILVER, 1);
 				case(46):
-					return new GemInfo(4, 1);
+					return new GemInfo(Gem.AIR, 1);
 				case(48):
-					return new GemInfo(6, 1);
+					return new GemInfo(Gem.STONE, 1);
 			}
 		}
-        return new GemInfo(up ? 2 : 3, 1);
+        return new GemInfo(up ? Gem.FIRE : Gem.EARTH, 1);
 	}
 	
 	private static IEnumerator ManyEnemyCourutine1() {

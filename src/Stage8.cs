@@ -23,7 +23,7 @@ class Stage8  {
 				for (int ii = 0; ii < 4; ii++) {
 					for (int jj = 0; jj < 13; jj++) {
 						bool spawn = (ii == 1 && jj == 8) || (ii==2 && (jj == 3 || jj == 4 || jj == 5));
-						array[ii, jj] = new GemInfo(spawn ? 2 : (ii + jj) % 2 == 1 ? 4 : 1, 1);
+						array[ii, jj] = new GemInfo(spawn ? Gem.FIRE : (ii + jj) % 2 == 1 ? Gem.AIR : Gem.WATER, 1);
 					}
 				}
 				GemFrame frame = GameObject.Find("GemFrame").GetComponent(typeof(GemFrame)) as GemFrame;
