@@ -43,7 +43,7 @@ class Stage4
 					GamePlace.StartGame();
 					GameObject.Find("NewSpell6").renderer.enabled = true;
 					// The table allows only spell 9 until five kills switch it to 11.
-					GemTable.OnlySpell = 9;
+					GemTable.OnlySpell = Evolution.POISON;
 					PersonAbility[] pas = new PersonAbility[5];
 					for(int i = 0; i < pas.Length; i++) {
 						pas[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
@@ -59,7 +59,7 @@ class Stage4
 			case TutorialEvent.GEM_ADDED_TO_TABLE:
 				break;
 			case TutorialEvent.START_SPELL:
-				if((int)parameter == 11) {
+				if((int)parameter == Evolution.GOLEM_SPELL) {
 					PersonAbility pa = PersonAbility.GetPersonAbility(Person.SKELETON);
 					pa.minSpeed = 25;
 					pa.maxSpeed = 25;
@@ -72,7 +72,7 @@ class Stage4
 				if(killed == 5) {
 					GameObject.Find("NewSpell6").renderer.enabled = false;
 					GameObject.Find("NewSpell5").renderer.enabled = true;
-					GemTable.OnlySpell = 11;
+					GemTable.OnlySpell = Evolution.GOLEM_SPELL;
 				}
 				break;
 		}

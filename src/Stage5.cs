@@ -40,7 +40,7 @@ class Stage5  {
 			if (stageLoaded == 0) {
 				stageLoaded++;
 				GamePlace.StartGame();
-				GemTable.OnlySpell = 10;
+				GemTable.OnlySpell = Evolution.SHIELD;
 			}
 				break;
 			case TutorialEvent.JOIN_DETECTED:
@@ -51,7 +51,7 @@ class Stage5  {
 				break;
 			case TutorialEvent.START_SPELL:
 				// The parameter must be a boxed int, or the cast throws.
-				if ((int) parameter == 10) {
+				if ((int) parameter == Evolution.SHIELD) {
 					PersonAbility ability = PersonAbility.GetPersonAbility(Person.BOMBER_MAN);
 					// Equal minimum and maximum speed gives this champion a fixed speed of 75.
 					ability.minSpeed = 75f;

@@ -60,7 +60,7 @@ class Stage6  {
 			case TutorialEvent.GEM_ADDED_TO_TABLE:
 				break;
 			case TutorialEvent.START_SPELL:
-				if ((int) parameter == 13) {
+				if ((int) parameter == Evolution.MUD) {
 					PersonAbility ability = PersonAbility.GetPersonAbility(Person.SCARECROW);
 					ability.minSpeed = 0f;
 					ability.maxSpeed = 0f;
@@ -81,7 +81,7 @@ class Stage6  {
 				unlocks++;
 				// The third unlock ends the lock lesson and shows the new spell.
 				if (unlocks == 3) {
-					GemTable.OnlySpell = 13;
+					GemTable.OnlySpell = Evolution.MUD;
 					GameObject.Find("NewSpell8").renderer.enabled = true;
 					GameObject.Find("LockTutorialText").renderer.enabled = false;
 					phase = 2;

@@ -52,7 +52,7 @@ class Stage7  {
 			if (gemsLoaded == 0) {
 				gemsLoaded++;
 				GamePlace.StartGame();
-				GemTable.OnlySpell = 12;
+				GemTable.OnlySpell = Evolution.PHOENIX;
 			}
 				break;
 			case TutorialEvent.JOIN_DETECTED:
