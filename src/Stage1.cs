@@ -106,10 +106,10 @@ class Stage1
 				// wave spawns and free joining resumes.
 				if(phase2) {
 					p2Join++;
-					SpriteRenderer tmp = GameObject.Find ("Stage1TutorialNum").GetComponent<SpriteRenderer>();
+					SpriteRenderer numSprite = GameObject.Find ("Stage1TutorialNum").GetComponent<SpriteRenderer>();
 					// Loads sprite "brown" plus the remaining count, e.g. after 3 joins it loads
 					// "brown7".
-					tmp.sprite = Resources.Load("brown"+(10-p2Join),typeof(Sprite)) as Sprite;
+					numSprite.sprite = Resources.Load("brown"+(10-p2Join),typeof(Sprite)) as Sprite;
 					if(p2Join == 10) {
 						Person.StartNewPerson(Person.SCARECROW, 100);
 						Person.StartNewPerson(Person.SCARECROW, 175);
@@ -129,8 +129,8 @@ class Stage1
 				break;
 			case TutorialEvent.ENEMY_KILLED:
 				// The parameter is unboxed as int, so this event must always carry an int.
-				int enemyType = (int)parameter;
-				switch(enemyType) {
+				int enemyId = (int)parameter;
+				switch(enemyId) {
 					case(1):
 						GemFrame.setTutorialArrow(new GemPosition(6,2), new GemPosition(7,1));
 						PersonAbility pa1 = PersonAbility.GetPersonAbility(Person.SCARECROW);
@@ -147,9 +147,9 @@ class Stage1
 						break;
 					case(10):
 						GameObject.Find ("Stage1TutorialText").renderer.enabled = true;
-						SpriteRenderer tmp = GameObject.Find ("Stage1TutorialNum").GetComponent<SpriteRenderer>();
-						tmp.renderer.enabled = true;
-						tmp.sprite = Resources.Load("brown10",typeof(Sprite)) as Sprite;
+						SpriteRenderer numSprite = GameObject.Find ("Stage1TutorialNum").GetComponent<SpriteRenderer>();
+						numSprite.renderer.enabled = true;
+						numSprite.sprite = Resources.Load("brown10",typeof(Sprite)) as Sprite;
 						phase2 = true;
 						GemFrame.tutorialLock = false;
 						GemFrame.ngd = null;
