@@ -18,16 +18,16 @@ class Stage8  {
 				// The board is 4 rows by 13 columns. Cell [1,8] and cells [2,3] to [2,5] are gem
 				// type 2. Every other cell alternates between types 4 and 1 by (row + column)
 				// parity.
-				GemInfo[,] array = new GemInfo[4, 13];
+				GemInfo[,] board = new GemInfo[4, 13];
 				
 				for (int ii = 0; ii < 4; ii++) {
 					for (int jj = 0; jj < 13; jj++) {
-						bool spawn = (ii == 1 && jj == 8) || (ii==2 && (jj == 3 || jj == 4 || jj == 5));
-						array[ii, jj] = new GemInfo(spawn ? Gem.FIRE : (ii + jj) % 2 == 1 ? Gem.AIR : Gem.WATER, 1);
+						bool fire = (ii == 1 && jj == 8) || (ii==2 && (jj == 3 || jj == 4 || jj == 5));
+						board[ii, jj] = new GemInfo(fire ? Gem.FIRE : (ii + jj) % 2 == 1 ? Gem.AIR : Gem.WATER, 1);
 					}
 				}
 				GemFrame frame = GameObject.Find("GemFrame").GetComponent(typeof(GemFrame)) as GemFrame;
-				frame.FillGemFrame(array);
+				frame.FillGemFrame(board);
 				frame.StartCoroutine(frame.ShowGemsFirst());
 			
 				break;

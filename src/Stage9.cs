@@ -17,16 +17,16 @@ class Stage9  {
 		switch (e) {
 			case TutorialEvent.STAGE_LOADED:
 				// This sets up the same board and join tutorial as Stage8.
-				GemInfo[,] array = new GemInfo[4, 13];
+				GemInfo[,] board = new GemInfo[4, 13];
 				
 				for (int ii = 0; ii < 4; ii++) {
 					for (int jj = 0; jj < 13; jj++) {
-						bool spawn = (ii == 1 && jj == 8) || (ii==2 && (jj == 3 || jj == 4 || jj == 5));
-						array[ii, jj] = new GemInfo(spawn ? Gem.FIRE : (ii + jj) % 2 == 1 ? Gem.AIR : Gem.WATER, 1);
+						bool fire = (ii == 1 && jj == 8) || (ii==2 && (jj == 3 || jj == 4 || jj == 5));
+						board[ii, jj] = new GemInfo(fire ? Gem.FIRE : (ii + jj) % 2 == 1 ? Gem.AIR : Gem.WATER, 1);
 					}
 				}
 				GemFrame frame = GameObject.Find("GemFrame").GetComponent(typeof(GemFrame)) as GemFrame;
-				frame.FillGemFrame(array);
+				frame.FillGemFrame(board);
 				frame.StartCoroutine(frame.ShowGemsFirst());
 			
 				break;
