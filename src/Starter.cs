@@ -19,7 +19,7 @@ public class Starter  {
 	/// <summary>
 	/// The last 50 seconds of the loop get replayed on each repeat pass.
 	/// </summary>
-	private const int e2 = 25 * 2;
+	private const int replayedSeconds = 25 * 2;
 	public static void Set(int stage) {
 		for (int ii = 0; ii < 500; ii++) {
 			SecondStarter second = Points.GetSecond(stage, ii);
@@ -33,13 +33,13 @@ public class Starter  {
 		// another spawn pass. Example: bigLoop 400, sec 901: rep 2, so n is 100 once and 350
 		// twice.
 		for (int rep = (sec - 1) / bigLoop, ii = 0; ii <= rep; ii++) {
-			int n = ii == 0 ? ((sec - 1) % bigLoop) : ((sec - 1) % e2) + bigLoop - e2;
+			int n = ii == 0 ? ((sec - 1) % bigLoop) : ((sec - 1) % replayedSeconds) + bigLoop - replayedSeconds;
 			if (seconds[n].type1 >= 0) {
 				// A type1 of 99 means a gem lock and a negative value means nothing spawns. A
 				// champion flag applies only in normal mode.
 				if (seconds[n].type1 != 99) Person.StartNewPerson(seconds[n].type1, true, 365.0f, null, null, seconds[n].champ && GamePlace.Mode == GameMode.NORMAL); else GemFrame.NewLock(0);
 			}
-			if (_Save.saveData.CurrentGameHistory.otherDatas[2] && seconds[n].type2 >= 0) {
+			if (_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] && seconds[n].type2 >= 0) {
 				if (seconds[n].type2 != 99) Person.StartNewPerson(seconds[n].type2, true, 365.0f, null, null, false); else GemFrame.NewLock(0);
 			}
 		}
