@@ -145,7 +145,7 @@ public class Dialog : ButtonBar
 		}
 		
 		// The first page depends on progress: with no stars, only the tutorial is offered.
-		if(_Save.saveData.CurrentStages.CurrentStageStar >= 1)
+		if(_Save.saveData.CurrentStages.CurrentStageStar >= StageInformation.TUTORIAL_DONE)
 		{
 			setPageEnabled(NORMAL, true);
 			state			= NORMAL;
@@ -239,7 +239,7 @@ public class Dialog : ButtonBar
 		if(buttonName.Equals("ChallengeButton"))
 		{
 			// A locked challenge button gives no press feedback.
-			if(_Save.saveData.CurrentStages.CurrentStageStar >= 4)
+			if(_Save.saveData.CurrentStages.CurrentStageStar >= StageInformation.GOLD)
 				go.transform.localScale = new Vector3(1,1,1) * 0.95f;
 		}
 		else
@@ -307,7 +307,7 @@ public class Dialog : ButtonBar
 		else
 		if(buttonName.Equals("NormalButton"))
 		{
-			if(_Save.saveData.CurrentStages.CurrentStageStar >= 1)
+			if(_Save.saveData.CurrentStages.CurrentStageStar >= StageInformation.TUTORIAL_DONE)
 			{
 				selectedMode	= GameMode.NORMAL;
 				SetChosen(GameMode.NORMAL);
@@ -319,12 +319,12 @@ public class Dialog : ButtonBar
 		{
 			go.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
 
-			// otherDatas[0] holds the help on/off flag. The try/catch covers helpChecked, because
+			// DATA_HELP_SYSTEM holds the help on/off flag. The try/catch covers helpChecked, because
 			// Start may destroy the help checkbox when help is disabled.
-			_Save.saveData.CurrentGameHistory.otherDatas[0] = !_Save.saveData.CurrentGameHistory.otherDatas[0];
+			_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_HELP_SYSTEM] = !_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_HELP_SYSTEM];
 			try
 			{
-				helpChecked.enabled = _Save.saveData.CurrentGameHistory.otherDatas[0];
+				helpChecked.enabled = _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_HELP_SYSTEM];
 			}
 			catch (Exception)
 			{
@@ -334,7 +334,7 @@ public class Dialog : ButtonBar
 		else
 		if(buttonName.Equals("TrainingButton"))
 		{
-			if(_Save.saveData.CurrentStages.CurrentStageStar >= 1)
+			if(_Save.saveData.CurrentStages.CurrentStageStar >= StageInformation.TUTORIAL_DONE)
 			{
 				selectedMode	= GameMode.TRAINING;
 				SetChosen(GameMode.TRAINING);
@@ -344,7 +344,7 @@ public class Dialog : ButtonBar
 		else
 		if(buttonName.Equals("ChallengeButton"))
 		{
-			if(_Save.saveData.CurrentStages.CurrentStageStar >= 4)
+			if(_Save.saveData.CurrentStages.CurrentStageStar >= StageInformation.GOLD)
 			{
 				selectedMode	= GameMode.CHALLENGE;
 				SetChosen(GameMode.CHALLENGE);
@@ -525,7 +525,7 @@ public class Dialog : ButtonBar
 			// Normal and training need at least 1 stored star, and challenge needs 4. The sprite
 			// and the collider are set together so a locked button neither looks nor acts
 			// pressable.
-			bool tmpCanTrait = stars >= 1;
+			bool tmpCanTrait = stars >= StageInformation.TUTORIAL_DONE;
 			string butName = tmpCanTrait ? "ButtonNormal" : "ButtonNormalDisable";
 			NormalButton.GetComponent<SpriteRenderer>().sprite = Resources.Load(butName, typeof(Sprite)) as Sprite;			
 			NormalButton.collider2D.enabled = tmpCanTrait;
@@ -534,7 +534,7 @@ public class Dialog : ButtonBar
 			TrainingButton.GetComponent<SpriteRenderer>().sprite = Resources.Load(butName, typeof(Sprite)) as Sprite;			
 			TrainingButton.collider2D.enabled = tmpCanTrait;
 
-			bool tmpCanChal = stars >= 4;
+			bool tmpCanChal = stars >= StageInformation.GOLD;
 			butName = tmpCanChal ? "ButtonChallenge" : "ButtonChallengeDisable";
 			ChallengeButton.GetComponent<SpriteRenderer>().sprite = Resources.Load(butName, typeof(Sprite)) as Sprite;			
 			ChallengeButton.collider2D.enabled = tmpCanChal;
@@ -582,11 +582,11 @@ public class Dialog : ButtonBar
 			pauseModeText.text =	GamePlace.Mode == GameMode.TUTORIAL ?	"tutorial mode" :
 									GamePlace.Mode == GameMode.TRAINING ?	"training mode" :
 									GamePlace.Mode == GameMode.NORMAL ?		"normal mode" : "challenge mode";
-			// otherDatas[2] selects the Veteran difficulty label.
-			pauseDifficultyText.text =	(_Save.saveData.CurrentGameHistory.otherDatas[2] ? "Veteran" : "Standard") + " Difficulty";
+			// DATA_DIFFICULTY_VETERAN selects the Veteran difficulty label.
+			pauseDifficultyText.text =	(_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] ? "Veteran" : "Standard") + " Difficulty";
 			try
 			{
-				helpChecked.enabled = _Save.saveData.CurrentGameHistory.otherDatas[0];
+				helpChecked.enabled = _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_HELP_SYSTEM];
 			}
 			catch (Exception)
 			{
