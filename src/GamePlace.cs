@@ -166,7 +166,7 @@ public class GamePlace : BELNODORObject {
 		beginTime=System.DateTime.Now;
 		pauseAll=System.DateTime.Now-System.DateTime.Now;
 		Stage.StartStage();
-		if(_Save.saveData.CurrentStages.GetStageStar(1)>=1) SpellsButton.In(); else SpellsButton.Out();
+		if(_Save.saveData.CurrentStages.GetStageStar(1)>=StageInformation.TUTORIAL_DONE) SpellsButton.In(); else SpellsButton.Out();
 		GameObject.Find("DialogShadow").GetComponent<BoxCollider2D>().collider2D.enabled=false;
 		GameObject.Find("Gameplace").collider2D.enabled=true;
 
@@ -245,7 +245,7 @@ public class GamePlace : BELNODORObject {
 	
 	private static IEnumerator EndGameCoroutine() {
 		yield return new WaitForSeconds(1.8f);
-		Dialog.DialogSlideIn(6);
+		Dialog.DialogSlideIn(Dialog.ENDBATTLE);
 	}
 	
 	private static System.TimeSpan gameTime;
@@ -281,7 +281,7 @@ public class GamePlace : BELNODORObject {
 	private void OnMouseDown () {
 		if(Wizard.ActualHP>0) {
 			PauseOn();
-			Dialog.DialogSlideIn(5);
+			Dialog.DialogSlideIn(Dialog.PAUSE);
 			_Save.saveData.CurrentGameHistory.paused++;
 		}
 	}
@@ -291,7 +291,7 @@ public class GamePlace : BELNODORObject {
 		// Opens the pause dialog only when the app goes to the background during unpaused play.
 		if(pauseStatus==true && pause==false) {
 			PauseOn();
-			Dialog.DialogSlideIn(5);
+			Dialog.DialogSlideIn(Dialog.PAUSE);
 		}
 	}
 
