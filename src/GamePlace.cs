@@ -306,21 +306,21 @@ public class GamePlace : BELNODORObject {
 		return p/100;
 	}
 
-	private static float markerA;
-	private static float markerB;
-	private static float markerC;
-	private static float markerD;
+	private static float markerTargetFrom;
+	private static float markerTargetTo;
+	private static float markerFrom;
+	private static float markerTo;
 
 	/// <summary>
 	/// a and b are the target bounds. The first call snaps the smoothed bounds to them and records
 	/// the start time; later calls only move the targets.
 	/// </summary>
 	public static void StartMarker(float a,float b) {
-		markerA=a;
-		markerB=b;
+		markerTargetFrom=a;
+		markerTargetTo=b;
 		if(moveMarker==false) {
-			markerC=a;
-			markerD=b;
+			markerFrom=a;
+			markerTo=b;
 			spellMarker.GetComponent<Renderer>().enabled=true;
 			moveMarker=true;
 			beginMarker=(float)getTime().TotalMilliseconds;
@@ -357,13 +357,13 @@ public class GamePlace : BELNODORObject {
 		if(moveMarker==true) {
 			// Moves the bounds 1/20 of the remaining gap each frame, so the speed depends on frame
 			// rate.
-			markerC+=(markerA-markerC)/20;
-			markerD+=(markerB-markerD)/20;
-			// The cosine period is 2π/0.0035 ≈ 1795 ms. pos sweeps between 0.5+2.9·markerC and
-			// 0.5+2.9·markerD.
+			markerFrom+=(markerTargetFrom-markerFrom)/20;
+			markerTo+=(markerTargetTo-markerTo)/20;
+			// The cosine period is 2π/0.0035 ≈ 1795 ms. pos sweeps between 0.5+2.9·markerFrom and
+			// 0.5+2.9·markerTo.
 			float x=((beginMarker-(float)getTime().TotalMilliseconds)*0.0035f);
 			float	f=(Mathf.Cos(x)+1)/2;
-			float	pos=0.5f+f*(2.9f*(markerD-markerC))+2.9f*markerC;
+			float	pos=0.5f+f*(2.9f*(markerTo-markerFrom))+2.9f*markerFrom;
 			spellMarker.transform.localPosition=new Vector3(pos,spellMarker.transform.localPosition.y,spellMarker.transform.localPosition.z);
 		}
 		caluculateTime();
