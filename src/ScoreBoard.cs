@@ -164,7 +164,7 @@ public class ScoreBoard : BELNODORObject
                     textGold.text = gold.ToString();
                 else
                     textGold.text = gold.ToString("0 000");
-                _Save.saveData.CurrentGameHistory.SetAchivementValue(3, gold);
+                _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_COIN_COLLECTOR, gold);
                 updateBoard = true;
             }
 
