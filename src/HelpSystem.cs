@@ -31,9 +31,9 @@ class HelpSystem
         t /= (float)LastJoinTime.TotalSeconds;
         t = 0.59f;
 
-        // A hint is only scheduled when helping is on, the first history flag is set, the mode is
+        // A hint is only scheduled when helping is on, the help-system flag is set, the mode is
         // story or training, and the current stage is below 5.
-        enabled = IsHelpingEnabled && _Save.saveData.CurrentGameHistory.otherDatas[0]
+        enabled = IsHelpingEnabled && _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_HELP_SYSTEM]
             && (GamePlace.Mode == GameMode.NORMAL || GamePlace.Mode == GameMode.TRAINING)
             && _Save.saveData.CurrentStages.currentStage < 5;
 
@@ -78,7 +78,7 @@ class HelpSystem
     /// Types 7, 8 and 9 count as matching any type when checking a line of three.
     /// </summary>
     static bool Universal(int type) {
-        return type == 7 || type == 8 || type == 9;
+        return type == Gem.AMBER || type == Gem.AMETYST || type == Gem.DIAMOND;
     }
 
     /// <summary>
@@ -86,15 +86,15 @@ class HelpSystem
     /// value 25, and type 11 at either end always block a match.
     /// </summary>
     static int Joinable(GemInfo a, GemInfo b, GemInfo c) {
-        if (a.type == 6 || b.type == 6 || c.type == 6
+        if (a.type == Gem.STONE || b.type == Gem.STONE || c.type == Gem.STONE
             || a.value == 25 || b.value == 25 || c.value == 25
             || a.type == 0 || b.type == 0 || c.type == 0
-            || a.type == 11 || c.type == 11)
+            || a.type == Gem.SILVER || c.type == Gem.SILVER)
             return 0;
 
         // Type 11 in the middle still matches when both ends have the same type.
         if (a.type == c.type
-            && b.type == 11)
+            && b.type == Gem.SILVER)
             return a.type;
 
         int first = -1;
