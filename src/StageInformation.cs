@@ -31,8 +31,8 @@ public class StageInformation : ISerializable
         currentStage = 0;
         selectedStage = 0;
         // When god is true, every stage starts with 5 stars, the same value as CHALLENGE_DONE.
-        int anorm = god == true ? 5 : 0;
-        stageStar = new int[10] { anorm, anorm, anorm, anorm, anorm, anorm, anorm, anorm, anorm, anorm };
+        int startStars = god == true ? CHALLENGE_DONE : 0;
+        stageStar = new int[10] { startStars, startStars, startStars, startStars, startStars, startStars, startStars, startStars, startStars, startStars };
         stageHighScore = new float[10];
     }
 
