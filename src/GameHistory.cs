@@ -187,7 +187,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			case ACHI_TAKE_WHAT_YA_CAN:     	res = new Achivement(999,Achivements[num],"Take what ye can!"	 	    ,
  			                                 "Give nothin' back!", string.Empty, string.Empty,
 			                                 "stealed gold","from pirates:"); break;
-			case ACHI_THE_BAD_GUY:        		res = new Achivement(ACHI_MR_FREEZE,Achivements[num],"The bad guy"				    ,
+			case ACHI_THE_BAD_GUY:        		res = new Achivement(10,Achivements[num],"The bad guy"				    ,
  			                                 "Join the dark side! We teach","you everything about warfare,","except for shooting, sorry.",
 			                                 "shots missed with","blunderbuss:"); break;
 			case ACHI_ITS_ALIVE:          		res = new Achivement(150,Achivements[num],"It's Alive!!!"		    ,
