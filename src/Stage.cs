@@ -198,13 +198,13 @@ public class Stage : MonoBehaviour
 		
 			switch (stageNum + 1) {
 				// Stages 8 to 10 have no shared Starter call.
-				case 1: Starter.StartSecond(second, 300); Stage1.Normal(second); break;
-				case 2: Starter.StartSecond(second, 325); Stage2.Normal(second); break;
-				case 3: Starter.StartSecond(second, 350); Stage3.Normal(second);break;
-				case 4: Starter.StartSecond(second, 375); Stage4.Normal(second); break;
-				case 5: Starter.StartSecond(second, 400); Stage5.Normal(second); break;
-				case 6: Starter.StartSecond(second, 400); Stage6.Normal(second); break;
-				case 7: Starter.StartSecond(second, 400); Stage7.Normal(second); break;
+				case 1: Starter.StartSecond(second, Stage1.LOOP1); Stage1.Normal(second); break;
+				case 2: Starter.StartSecond(second, Stage2.LOOP2); Stage2.Normal(second); break;
+				case 3: Starter.StartSecond(second, Stage3.LOOP3); Stage3.Normal(second);break;
+				case 4: Starter.StartSecond(second, Stage4.LOOP4); Stage4.Normal(second); break;
+				case 5: Starter.StartSecond(second, Stage5.LOOP5); Stage5.Normal(second); break;
+				case 6: Starter.StartSecond(second, Stage6.LOOP6); Stage6.Normal(second); break;
+				case 7: Starter.StartSecond(second, Stage7.LOOP7); Stage7.Normal(second); break;
 				case 8: Stage8.Normal(second); break;
 				case 9: Stage9.Normal(second); break;
 				case 10: Stage10.Normal(second); break;
