@@ -40,7 +40,7 @@ class Stage1
 			Stage.Normal(second + 40);
 		}
 		else if(second == 180) {
-			Person.StartNewChampion(3);
+			Person.StartNewChampion(Person.ELITE_MERCENARY);
 		}
 	}
 	
@@ -63,7 +63,7 @@ class Stage1
 						// Fixed 4x13 board: fire gems at (1,8) and (2,3..5), the rest alternating
 						// by (i + j) parity in a checkerboard.
 						bool fire = i == 1 && j == 8 || i == 2 && (j == 3 || j == 4 || j == 5);
-						gi[i,j] = new GemInfo(fire ? 2 : (i + j) % 2 == 1 ? 4 : 1, 1);
+						gi[i,j] = new GemInfo(fire ? Gem.FIRE : (i + j) % 2 == 1 ? Gem.AIR : Gem.WATER, 1);
 					}
 				}
 				gemFrame.FillGemFrame(gi);
@@ -89,7 +89,7 @@ class Stage1
 			case TutorialEvent.JOIN_DONE:
 				joinCounter++;
 				if (joinCounter == 1) {
-					Person.StartNewPerson(-4, 250);
+					Person.StartNewPerson(Person.SCARECROW, 250);
 					GemFrame.setTutorialHand(new GemPosition(4,2));
 				} else if(joinCounter == 2) {
 					GemFrame.setTutorialHand(new GemPosition(6,1));
@@ -106,14 +106,14 @@ class Stage1
 				// wave spawns and free joining resumes.
 				if(phase2) {
 					p2Join++;
-					SpriteRenderer tmp = GameObject.Find ("Stage1TutorialNum").GetComponent<SpriteRenderer>();
+					SpriteRenderer numSprite = GameObject.Find ("Stage1TutorialNum").GetComponent<SpriteRenderer>();
 					// Loads sprite "brown" plus the remaining count, e.g. after 3 joins it loads
 					// "brown7".
-					tmp.sprite = Resources.Load("brown"+(10-p2Join),typeof(Sprite)) as Sprite;
+					numSprite.sprite = Resources.Load("brown"+(10-p2Join),typeof(Sprite)) as Sprite;
 					if(p2Join == 10) {
-						Person.StartNewPerson(-4, 100);
-						Person.StartNewPerson(-4, 175);
-						Person.StartNewChampion(-4, 250);
+						Person.StartNewPerson(Person.SCARECROW, 100);
+						Person.StartNewPerson(Person.SCARECROW, 175);
+						Person.StartNewChampion(Person.SCARECROW, 250);
 						GameObject.Find ("Stage1TutorialText").renderer.enabled = false;
 						GameObject.Find ("Stage1TutorialNum").renderer.enabled = false;
 						GemFrame.tutorialJoin = false;
@@ -129,14 +129,14 @@ class Stage1
 				break;
 			case TutorialEvent.ENEMY_KILLED:
 				// The parameter is unboxed as int, so this event must always carry an int.
-				int enemyType = (int)parameter;
-				switch(enemyType) {
+				int enemyId = (int)parameter;
+				switch(enemyId) {
 					case(1):
 						GemFrame.setTutorialArrow(new GemPosition(6,2), new GemPosition(7,1));
-						PersonAbility pa1 = PersonAbility.GetPersonAbility(-4);
+						PersonAbility pa1 = PersonAbility.GetPersonAbility(Person.SCARECROW);
 						pa1.maxHP = 10;
 						pa1.weight = 50;
-						Person.StartNewPerson(-4, true, 75, pa1);
+						Person.StartNewPerson(Person.SCARECROW, true, 75, pa1);
 						break;
 					case(2):
 						GemFrame.setTutorialArrow(new GemPosition(7,1), new GemPosition(3,1));
@@ -147,9 +147,9 @@ class Stage1
 						break;
 					case(10):
 						GameObject.Find ("Stage1TutorialText").renderer.enabled = true;
-						SpriteRenderer tmp = GameObject.Find ("Stage1TutorialNum").GetComponent<SpriteRenderer>();
-						tmp.renderer.enabled = true;
-						tmp.sprite = Resources.Load("brown10",typeof(Sprite)) as Sprite;
+						SpriteRenderer numSprite = GameObject.Find ("Stage1TutorialNum").GetComponent<SpriteRenderer>();
+						numSprite.renderer.enabled = true;
+						numSprite.sprite = Resources.Load("brown10",typeof(Sprite)) as Sprite;
 						phase2 = true;
 						GemFrame.tutorialLock = false;
 						GemFrame.ngd = null;
@@ -196,56 +196,56 @@ class Stage1
 			jsg++;
 			switch(jsg) {
 				case(1):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(2):
-					return new GemInfo(1, 1);
+					return new GemInfo(Gem.WATER, 1);
 				case(4):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(6):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(7):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(16):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 				case(17):
-					return new GemInfo(3, 1);
+					return new GemInfo(Gem.EARTH, 1);
 			}
 		}
-        return new GemInfo(up ? 4 : 1, 1);
+        return new GemInfo(up ? Gem.AIR : Gem.WATER, 1);
 	}
 	
 	private static IEnumerator ManyEnemyCourutine1() {
 		PersonAbility[] pas = new PersonAbility[5];
 		for(int i = 0; i < pas.Length; i++) {
-			pas[i] = PersonAbility.GetPersonAbility(-4);
+			pas[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
 			pas[i].maxHP = i == 4 ? 1 : 3;
 			pas[i].weight = 100;
 		}
 		yield return new WaitForSeconds(2.5f);
-		Person.StartNewPerson(-4, true, 70, pas[0]);
+		Person.StartNewPerson(Person.SCARECROW, true, 70, pas[0]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 110, pas[1]);
+		Person.StartNewPerson(Person.SCARECROW, true, 110, pas[1]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 150, pas[2]);
+		Person.StartNewPerson(Person.SCARECROW, true, 150, pas[2]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 190, pas[3]);
+		Person.StartNewPerson(Person.SCARECROW, true, 190, pas[3]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 230, pas[4]);
+		Person.StartNewPerson(Person.SCARECROW, true, 230, pas[4]);
 	}
 	
 	private static IEnumerator ManyEnemyCourutine2() {
 		PersonAbility[] pas = new PersonAbility[3];
 		for(int i = 0; i < pas.Length; i++) {
-			pas[i] = PersonAbility.GetPersonAbility(-4);
+			pas[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
 			// With three entries the index never reaches 4, so every enemy here gets 3 HP.
 			pas[i].maxHP = i == 4 ? 1 : 3;
 			pas[i].weight = 5;
 		}
-		Person.StartNewPerson(-4, true, 120, pas[0]);
+		Person.StartNewPerson(Person.SCARECROW, true, 120, pas[0]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 160, pas[1]);
+		Person.StartNewPerson(Person.SCARECROW, true, 160, pas[1]);
 		yield return new WaitForSeconds(.3f);
-		Person.StartNewPerson(-4, true, 200, pas[2]);		
+		Person.StartNewPerson(Person.SCARECROW, true, 200, pas[2]);		
 	}
 	
 	/// <summary>
@@ -258,7 +258,7 @@ class Stage1
 				bool fire = i == 3 && j == 5 || i == 2 && j == 5 || i == 2 && j == 6 || i == 1 && j == 5;
 				GemInfo gi;
 				if(prog == 1)
-					gi = new GemInfo(air ? 4 : fire ? 2 : (i + j) % 2 == 1 ? 4 : 1, air ? 1 : (i == 2 && j == 5) ? 4 : 1);
+					gi = new GemInfo(air ? Gem.AIR : fire ? Gem.FIRE : (i + j) % 2 == 1 ? Gem.AIR : Gem.WATER, air ? 1 : (i == 2 && j == 5) ? 4 : 1);
 				else
 					gi = new GemInfo(GemFrame.SimpleGem, 1);
 				bool stop = true;
@@ -282,7 +282,7 @@ class Stage1
 	
 	public static List<int> getEnemyList()
 	{
-		return new List<int> {0, 1, 2, 3};
+		return new List<int> {Person.GOBLIN, Person.ORC, Person.MERCENARY, Person.ELITE_MERCENARY};
 	}
 	
 	public static void Restart() {

@@ -21,7 +21,7 @@ class Stage4
 		// The challenge runs the normal wave schedule 50 seconds ahead.
 		Stage.Normal(second+50);
 		if(second == 250) {
-			Person.StartNewChampion(3);
+			Person.StartNewChampion(Person.ELITE_MERCENARY);
 		}
 	}
 	
@@ -43,12 +43,12 @@ class Stage4
 					GamePlace.StartGame();
 					GameObject.Find("NewSpell6").renderer.enabled = true;
 					// The table allows only spell 9 until five kills switch it to 11.
-					GemTable.OnlySpell = 9;
+					GemTable.OnlySpell = Evolution.POISON;
 					PersonAbility[] pas = new PersonAbility[5];
 					for(int i = 0; i < pas.Length; i++) {
-						pas[i] = PersonAbility.GetPersonAbility(-4);
+						pas[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
 						pas[i].maxHP = 100;
-						Person.StartNewPerson(-4, true, 215 + 25*i, pas[i]);
+						Person.StartNewPerson(Person.SCARECROW, true, 215 + 25*i, pas[i]);
 					}
 				}
 				break;
@@ -59,11 +59,11 @@ class Stage4
 			case TutorialEvent.GEM_ADDED_TO_TABLE:
 				break;
 			case TutorialEvent.START_SPELL:
-				if((int)parameter == 11) {
-					PersonAbility pa = PersonAbility.GetPersonAbility(13);
+				if((int)parameter == Evolution.GOLEM_SPELL) {
+					PersonAbility pa = PersonAbility.GetPersonAbility(Person.SKELETON);
 					pa.minSpeed = 25;
 					pa.maxSpeed = 25;
-					Person.StartNewChampion(13, 180, pa);
+					Person.StartNewChampion(Person.SKELETON, 180, pa);
 					GameObject.Find("NewSpell5").renderer.enabled = false;
 				}
 				break;
@@ -72,7 +72,7 @@ class Stage4
 				if(killed == 5) {
 					GameObject.Find("NewSpell6").renderer.enabled = false;
 					GameObject.Find("NewSpell5").renderer.enabled = true;
-					GemTable.OnlySpell = 11;
+					GemTable.OnlySpell = Evolution.GOLEM_SPELL;
 				}
 				break;
 		}
@@ -88,7 +88,7 @@ class Stage4
 	
 	public static List<int> getEnemyList()
 	{
-		return new List<int> {13, 14, 15, 12};
+		return new List<int> {Person.SKELETON, Person.SKELETON_KNIGHT, Person.SANDWORM, Person.EFREETI};
 	}
 	
 	public static void Restart() {

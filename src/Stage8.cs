@@ -9,7 +9,7 @@ class Stage8  {
 	/// </summary>
 	public static void Challenge(int second) {
 		if (second == 5) {
-            Person.StartNewChampion(3);
+            Person.StartNewChampion(Person.ELITE_MERCENARY);
 		}
 	}
 	public static void Tutorial(TutorialEvent e, object parameter){
@@ -18,16 +18,16 @@ class Stage8  {
 				// The board is 4 rows by 13 columns. Cell [1,8] and cells [2,3] to [2,5] are gem
 				// type 2. Every other cell alternates between types 4 and 1 by (row + column)
 				// parity.
-				GemInfo[,] array = new GemInfo[4, 13];
+				GemInfo[,] board = new GemInfo[4, 13];
 				
 				for (int ii = 0; ii < 4; ii++) {
 					for (int jj = 0; jj < 13; jj++) {
-						bool spawn = (ii == 1 && jj == 8) || (ii==2 && (jj == 3 || jj == 4 || jj == 5));
-						array[ii, jj] = new GemInfo(spawn ? 2 : (ii + jj) % 2 == 1 ? 4 : 1, 1);
+						bool fire = (ii == 1 && jj == 8) || (ii==2 && (jj == 3 || jj == 4 || jj == 5));
+						board[ii, jj] = new GemInfo(fire ? Gem.FIRE : (ii + jj) % 2 == 1 ? Gem.AIR : Gem.WATER, 1);
 					}
 				}
 				GemFrame frame = GameObject.Find("GemFrame").GetComponent(typeof(GemFrame)) as GemFrame;
-				frame.FillGemFrame(array);
+				frame.FillGemFrame(board);
 				frame.StartCoroutine(frame.ShowGemsFirst());
 			
 				break;
@@ -41,7 +41,7 @@ class Stage8  {
 				break;
 			case TutorialEvent.JOIN_DONE:
 				GemFrame.StopTutorial();
-				Person.StartNewChampion(-4, 200);
+				Person.StartNewChampion(Person.SCARECROW, 200);
 				break;
 			case TutorialEvent.GEM_ADDED_TO_TABLE:
 				break;
@@ -53,7 +53,7 @@ class Stage8  {
 	}
 	
 	public static List<int> getEnemyList(){
-		return new List<int>(new int[] {0, 1, 2, 3});
+		return new List<int>(new int[] {Person.GOBLIN, Person.ORC, Person.MERCENARY, Person.ELITE_MERCENARY});
 	}
 	
 	public static void Restart(){
